@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace beltatra.Stg
+{
+	public interface IAcceptStorageAdapterForGates : IStorageAdapterForGates
+	{
+		List<StorageAttributes> SelectByInitialEd(string edAuthor, string edDate, string edNo);
+	}
+}

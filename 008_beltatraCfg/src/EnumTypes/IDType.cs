@@ -1,0 +1,14 @@
+namespace beltatra.Cfg.EnumTypes
+{
+	/// <summary>
+	/// Формат регистрационного идентификатора
+	/// </summary>
+	public enum IDType
+	{
+		/// <summary>
+		/// Guid is member zero, the default.
+		/// </summary>
+		Guid,
+		EDRefID,
+	}
+}

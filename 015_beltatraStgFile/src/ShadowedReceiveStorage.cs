@@ -1,0 +1,30 @@
+namespace beltatra.Stg.File
+{
+    /// <summary>
+    /// Shadowed wrapper for received documents; it keeps the master storage for gates and a plain
+    /// shadow copy for other views.
+    /// </summary>
+    public class ShadowedReceiveStorage : ShadowedFileStorage
+    {
+        public IReceivedStorageAdapterForGates ReceiveStorage { get; }
+        readonly ShadowStorage _receiveShadowStorage;
+
+        public ShadowedReceiveStorage(ReceivedStorageFile storage) : base(storage)
+        {
+            ReceiveStorage = storage;
+            // The shadow shares the master description and the base class's event broker, so
+            // shadow changes raise their own events.
+            _receiveShadowStorage = new ShadowStorage( storage.Description, _shadowStorageEventBroker );
+        }
+
+        protected override void CreateShadowStorage()
+        {
+            _shadowStorage = _receiveShadowStorage;
+        }
+
+        internal override IStorageAdapterForGates CreateStorageForGates()
+        {
+            return new ReceiveStorageAdapterForGates( this );
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using beltatra.Cfg;
+using beltatra.Common.Tools;
+using beltatra.Gate.ProcessingData;
+using beltatra.Gate.Properties;
+using beltatra.Stg;
+
+namespace beltatra.Gate
+{
+    /// <summary>
+    /// Типы шлюзов кассового центра
+    /// </summary>
+    public enum GateComponentType
+    {
+        /// <summary>
+        /// The default value for an unset component type.
+        /// </summary>
+        Unk = 0,
+
+        /// <summary>
+        /// Шлюз УФЭБС/СВК-сообщений входящих для доставки в ОФЭБС
+        /// </summary>
+        Own = 1,
+
+        /// <summary>
+        /// Шлюз СВК-сообщения <see cref="SwiftMT"/>, входящие для доставки в СВИФТ
+        /// </summary>
+        SwiftMt = 2,
+
+        /// <summary>
+        /// Шлюз СВК-сообщения <see cref="SwiftMX"/>, входящие для доставки в СВИФТ
+        /// </summary>
+        SwiftMx = 3,
+
+        /// <summary>
+        /// Шлюз приема для контроля
+        /// </summary>
+        Val = 4,
+
+        /// <summary>
+        /// Шлюз отправки
+        /// </summary>
+        Snd = 5,
+
+        /// <summary>
+        /// Шлюз отправки СВК
+        /// </summary>
+        SndSVK = 6,
+
+        /// <summary>
+        /// Шлюз прием файла
+        /// </summary>
+        RcvFile = 7,
+
+        /// <summary>
+        /// Шлюз прием СВК
+        /// </summary>
+        RcvSVK = 8,
+
+        /// <summary>
+        /// Шлюз контроля и квитовки
+        /// </summary>
+        Chk = 9,
+
+        /// <summary>
+        /// Шлюз мониторинга сообщений
+        /// </summary>
+        Mon = 10,
+
+        /// <summary>
+        /// Шлюз технологических сообщений
+        /// </summary>
+        Info = 11,
+
+        /// <summary>
+        /// Шлюз первичных квитанций
+        /// </summary>
+        Agent = 12,
+
+        /// <summary>
+        /// Шлюз сообщений сервисного бюро (SwiftMx ED506)
+        /// </summary>
+        ServiceOfficeSwiftMxED506 = 13,
+
+        /// <summary>
+        /// Шлюз сообщений сервисного бюро (SwiftMx ED514)
+        /// </summary>
+        ServiceOfficeSwiftMxED514 = 14,
+
+        /// <summary>
+        /// Шлюз сообщений сервисного бюро (SwiftMt)
+        /// </summary>
+        ServiceOfficeSwiftMt = 15,
+
+        /// <summary>
+        /// Шлюз сообщений сервисного бюро (Own)
+        /// </summary>
+        ServiceOfficeOwn = 16
+    }
+}

@@ -1,0 +1,10 @@
+namespace obveza.Transport.Amqp
+{
+	/// <summary>
+	/// Queue writer that can also be closed.
+	/// </summary>
+	public interface IAmqpWriter : IWriter
+	{
+		void Close();
+	}
+}

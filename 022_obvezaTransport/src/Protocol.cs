@@ -1,0 +1,11 @@
+namespace obveza.Transport
+{
+    /// <summary>
+    /// Transport kinds: HTTP or message queue.
+    /// </summary>
+    public enum Protocol
+    {
+        HTTP,
+        MQ
+    }
+}
