@@ -192,6 +192,21 @@ namespace obveza.Tools
             return filePath_2;
         }
 
+        /// <summary>
+        /// Заменить символы, недопустимые в имени файла (и под Windows), на replacement.
+        /// </summary>
+        public static string ReplaceInvalidFileNameCharacters( this string fileName, string replacement = "_" )
+        {
+            var result = new System.Text.StringBuilder( fileName.Length );
+            foreach (char c in fileName) {
+                if (Array.IndexOf( Path.GetInvalidFileNameChars(), c ) >= 0 || "\\/:*?\"<>|".IndexOf( c ) >= 0)
+                    result.Append( replacement );
+                else
+                    result.Append( c );
+            }
+            return result.ToString();
+        }
+
 
         [Serializable]
         public sealed class CannotOpenFileException : Exception

@@ -28,6 +28,21 @@ namespace obveza.Tools
         /// <summary>
         /// Контроллер.
         /// </summary>
-        Controler = 4
+        Controler = 4,
+
+        /// <summary>
+        /// Просмотр (печать недоступна).
+        /// </summary>
+        Viewer = 5,
+
+        /// <summary>
+        /// Архивариус (печать недоступна).
+        /// </summary>
+        Archiver = 6,
+
+        // Имена, под которыми роли известны в других частях. Имя роли входит в хеш записи
+        // usr.Melnemex.rec, поэтому псевдоним не должен менять ToString() основных ролей.
+        None = Unknown,
+        User = Operator
     }
 }

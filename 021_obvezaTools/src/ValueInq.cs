@@ -8,7 +8,7 @@ namespace obveza.Tools
         /// <summary>
         /// Валидация даты
         /// </summary>
-        public static bool IsDate(string str)
+        public static bool IsDate(this string str)
         {
             // Checks only the yyyy-MM-dd shape with digits in place; values like "2008-13-45"
             // still pass.
@@ -34,7 +34,7 @@ namespace obveza.Tools
         /// Проверка строки на присутствие только символов цифр
         /// </summary>
         /// <param name="str">Проверяемое значение</param>
-        public static bool IsDidits(string str)
+        public static bool IsDidits(this string str)
         {
             // An empty string returns true, since the loop never runs.
             if (str == null)

@@ -1,4 +1,4 @@
-using obveza.Tools.FileOperations;
+using static obveza.Tools.FileOperations;
 using obveza.Tools.Properties;
 using obveza.Tools.UserTools;
 using System;

@@ -1,4 +1,3 @@
-using obveza.Tools.FileOperations;
 using obveza.Tools.Properties;
 using System;
 using System.IO;
@@ -23,7 +22,7 @@ namespace obveza.Tools.UserStorage
             {
                 // Opens with read sharing and a count of 10 passed to tryOpen, which can throw
                 // CannotOpenFileException.
-                using (var optionsStream = FileOperations.FileOperations.tryOpen(filename, true, FileShare.Read, 10))
+                using (var optionsStream = FileOperations.tryOpen(filename, true, FileShare.Read, 10))
                 {
                     if (optionsStream.Length == 0) return emptyOptions;
 
