@@ -22,7 +22,19 @@ namespace obveza.Logs
         /// <summary>
         /// Сообщение трассировочного лога для анализа сбоев
         /// </summary>
-        Trace
+        Trace,
+
+        // Другие написания тех же типов, которыми пользуются другие части (в файл пишется
+        // только одно из четырех имен выше, см. LogRecord.Translate).
+        ERROR = Error, error = Error, ERR = Error, Sys_Error = Error, LogError = Error, CRITICAL = Error, Red = Error,
+        WARNING = Warning, Warn = Warning, warn = Warning, Sys_Warning = Warning, Exclamation = Warning,
+        Information = Info, info = Info, INFO = Info, INF = Info, Message = Info, Event = Info, Success = Info,
+        Notification = Info, NOTICE = Info, Notice = Info, System = Info, BaseLevelLog = Info, Blue = Info, None = Info,
+        /// <summary>
+        /// Подробности для анализа сбоев: отладка и полный текст исключения.
+        /// </summary>
+        Debug = Trace, debug = Trace, LogDebug = Trace, Sys_Debug = Trace, AdditionallyDebug = Trace, VERB = Trace,
+        Details = Trace, All = Trace, Exception = Trace, Sys_Exception = Trace
     }
 
     /// <summary>

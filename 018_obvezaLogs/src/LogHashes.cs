@@ -16,7 +16,7 @@ namespace obveza.Logs
 		/// <summary>
 		/// The file is opened with ReadWrite sharing so a file still being written can be checked.
 		/// </summary>
-		public static bool CheckHash(string fileName, out byte[] hashCalc) {
+		public static bool CheckHash(string fileName, ref byte[] hashCalc) {
 			using (FileStream _fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				return CheckHash(_fs, out hashCalc);
 		}

@@ -104,7 +104,8 @@ namespace obveza.Logs {
             }
         }
         public override string ToString() {
-            return string.Format("", Translate(Type), Time, Comp, User, Prog, Text);
+            // \x03 opens the record, \x04 parts the fields and \x05 closes it (see LogWriter.ReadLogFromFileStream).
+            return string.Format("\x03{0}\x04{1}\x04{2}\x04{3}\x04{4}\x04{5}\x05", Translate(Type), Time, Comp, User, Prog, Text);
         }
     }
 }
