@@ -2,4 +2,8 @@
 # Builds every part and the tests into out/ (out/Bin is the install's Bin folder).
 set -e
 cd "$(dirname "$0")"
+# stubs/mqic: libmqic.so, the stand-in for IBM MQ's mqic.dll, beside the assemblies and the tests
+mkdir -p out/Bin out/Tests
+gcc -shared -fPIC -O2 -Wall -Wno-format-truncation -o out/Bin/libmqic.so stubs/mqic/mqic.c -lpthread
+cp out/Bin/libmqic.so out/Tests/
 dotnet build beltatra.sln -nologo -v q

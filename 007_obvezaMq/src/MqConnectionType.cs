@@ -14,6 +14,11 @@ namespace obveza.Mq
         /// Подключение выполняется как Server-Side.
         /// </summary>
         /// <remarks>Queue Manager и driver обязательно должны быть на одной и той-же тачке.</remarks>
-        Coi
+        Coi,
+        /// <summary>
+        /// Names the transports use for the same two ways.
+        /// </summary>
+        ClientConnection = Client,
+        BINDING = Coi
     }
 }

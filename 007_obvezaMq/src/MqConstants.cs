@@ -49,4 +49,12 @@ namespace obveza.Mq
         /// </summary>
         public static readonly IntPtr NULL = IntPtr.Zero;
     }
+
+    /// <summary>
+    /// Report options under the name the client MQ transport uses; they go to the int ReportType.
+    /// </summary>
+    public static class MQ_REPORTING
+    {
+        public const int REPORT_EXCEPTION = MqConstants.MQRO_EXCEPTION;
+    }
 }
