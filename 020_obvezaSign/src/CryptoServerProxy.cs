@@ -75,6 +75,14 @@ namespace obveza.Sign
         }
 
         /// <summary>
+        /// The key and its PIN are held by the server, so there is no PIN to ask for here.
+        /// </summary>
+        public override void InitWithPin(bool pkcs7)
+        {
+            Init(pkcs7);
+        }
+
+        /// <summary>
         /// A new client is created only when there is none or it reports disconnected. The 1000 ms
         /// send/receive timeouts are set after Connect, so they do not bound the connect itself.
         /// </summary>

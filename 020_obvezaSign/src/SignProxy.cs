@@ -144,7 +144,7 @@ namespace obveza.Sign
                 // 0xE0D5001A; any other error propagates to InitCore.
                 for (; ; i++)
                 {
-                    vo.QueryRegistryProfileEx(ref ProfileName, ref krStorePath, ref base64p12, ref base64p12pin, i);
+                    vo.QueryRegistryProfileEx(out ProfileName, out krStorePath, out base64p12, out base64p12pin, i);
                     profiles.Add(ProfileName);
                 }
             }
@@ -271,7 +271,7 @@ namespace obveza.Sign
 
                 byte[] result = null;
                 VerifyResultCollection vrc = null;
-                bool r = vo.CmsBlkDetVerifyMem(_verifyParameters, data, sign, ref result, ref vrc);
+                bool r = vo.CmsBlkDetVerifyMem(_verifyParameters, data, sign, out result, out vrc);
 
                 // Signer information is captured before validation so callers receive it even when
                 // verifyResult throws.

@@ -136,7 +136,13 @@ namespace obveza.Vcpia2
 				GostR34_12_15MG			= 0x00020000,
 				GostR34_12_15GH			= 0x00040000,
 				AddOmacAttribute		= 0x00080000,
-				RecipientKeyAgreement	= 0x00100000
+				RecipientKeyAgreement	= 0x00100000,
+				/// <summary>
+				///		The library writes its messages in DER with no choice of encoding, so
+				///		these names set no bit.
+				///</summary>
+				CMS_ENCODING_BASE64		= NoFlag,
+				CMS_ENCODING_DER		= NoFlag
 			};
 
 			/// <summary>

@@ -6859,6 +6859,14 @@ namespace obveza.Vcpia2
             /// Initialize context in verify only mode.
             /// </summary>
             InitVerifyCtx = unchecked((int)0x80000000),
+            /// <summary>
+            /// A windowed application: the library may show its notifications (ExpiringObjectUI).
+            /// </summary>
+            INITIALIZE_VISUAL_APPL = ExpiringObjectUI,
+            /// <summary>
+            /// The profile is opened read-only: nothing is saved back to it (DisableCacheSave).
+            /// </summary>
+            INITIALIZE_READONLY = DisableCacheSave,
         }
 
         /// <summary>

@@ -87,6 +87,21 @@ namespace obveza.Vcpia2.Interop
 		/// </summary>
 		internal const uint FIELD_ALGORITHM_OID_FORMAT	= 0x80000000;
 
+		/// <summary>
+		/// The FIELD_ bits under the names that Certificate uses.
+		/// </summary>
+		internal enum CertificateFields : uint
+		{
+			SN = FIELD_SERIAL, ISSUER = FIELD_ISSUER, SUBJECT = FIELD_SUBJECT,
+			NOTBEFORE = FIELD_NOTBEFORE, NOTAFTER = FIELD_NOTAFTER, KEYUSAGE = FIELD_KEYUSAGE,
+			IAN = FIELD_ISSUERALTNAME, SAN = FIELD_SUBJECTALTNAME, EXTKEYUSAGE = FIELD_EXTKEYUSAGE,
+			POLICIES = FIELD_POLICY, EXTENSION = FIELD_EXTENSIONS,
+			NOTBEFOREPRIVATE = FIELD_NOTBEFOREPRIVATE, NOTAFTERPRIVATE = FIELD_NOTAFTERPRIVATE,
+			KEYID = FIELD_KEYID, CERTENCODED = FIELD_CERTENCODED, CERTHASH = FIELD_CERTHASH,
+			ALGORITHM = FIELD_ALGORITHM, QUALIFIED_SUBJECT = FIELD_SUBJECT_QUALIFIED,
+			ALGORITHM_IS_OID = FIELD_ALGORITHM_OID_FORMAT
+		}
+
 		#endregion
 
 		#region CrlInfo
@@ -144,6 +159,19 @@ namespace obveza.Vcpia2.Interop
 		internal const uint FLAG_VERIFY_NOATTACHEDCERT  = 0x00001000;
 		internal const uint FLAG_VERIFY_USEREVTIME      = 0x00002000;
 
+		// The signing and verification flags under the names that VerifyParameters uses.
+		internal const int SIGN_DETACHED = (int)FLAG_DETACHED;
+		internal const int SIGN_DELETE_SIGN = (int)FLAG_VERIFY_DELSIGN;
+		internal const int VERIFY_KEY_USAGE = (int)FLAG_VERIFY_KEYUSAGE;
+		internal const int VERIFY_POLICY = (int)FLAG_VERIFY_POLICY;
+		internal const int VERIFY_EXTENDED_KEY_USAGE = (int)FLAG_VERIFY_EXTKEYUSAGE;
+		internal const int VERIFY_MINIMUM_SIGNS = (int)FLAG_VERIFY_MINSIGNS;
+		internal const int VERIFY_DO_NOT_CRL_CHECK = (int)FLAG_VERIFY_NOCRLCHECK;
+		internal const int VERIFY_DO_NOT_CHECK_KEY_TIME = (int)FLAG_VERIFY_NOTIMECHECK;
+		internal const int VERIFY_DO_NOT_CACHE_CERTIFICATE = (int)FLAG_VERIFY_NOCACHECERT;
+		internal const int VERIFY_DO_NOT_CHECK_ATTACHED_CERTIFICATE = (int)FLAG_VERIFY_NOATTACHEDCERT;
+		internal const int VERIFY_USE_REVOCATION_TIME = (int)FLAG_VERIFY_USEREVTIME;
+
 		// Delete All Signs Parameter
 		internal const int DELETE_ALL_SIGNS          = -1;
 		#endregion
@@ -195,6 +223,24 @@ namespace obveza.Vcpia2.Interop
 		internal const uint VCERT_E_UNSECURE_CREDENTIALS    = 0xE02000AC;   /* Unsecure credentials to access LDAP */
 		internal const uint VCERT_E_CMS_NOT_ENCRYPTED       = 0xE0700083;   /* Not an authenticated-enveloped encrypted message */ 
 		internal const uint VCERT_E_TLS_NOT_COMPLETE        = 0xE0700184;   /* Session handshake not complete yet */
+
+		// The per-signature status codes under the names that VerifyResult uses.
+		internal const uint VERIFY_OK = VCERT_OK;
+		internal const uint VERIFY_ERROR = VCERT_E_VERIFY;
+		internal const uint VERIFY_CERTIFICATE_ERROR = VCERT_E_VERIFY_CERT;
+		internal const uint VERIFY_CERTIFICATE_MISSING = VCERT_E_CERT_MISSING;
+		internal const uint VERIFY_CERTIFICATE_EXPIRED = VCERT_E_CERT_EXPIRED;
+		internal const uint VERIFY_CERTIFICATE_DAMAGED = VCERT_E_CERT_DAMAGED;
+		internal const uint VERIFY_CERTIFICATE_REVOKED = VCERT_E_CERT_REVOKED;
+		internal const uint VERIFY_CERTIFICATE_UNTRUSTED = VCERT_E_CERT_UNTRUSTED;
+		internal const uint VERIFY_CRL_MISSING = VCERT_E_CRL_MISSING;
+		internal const uint VERIFY_CRL_EXPIRED = VCERT_E_CRL_EXPIRED;
+		internal const uint VERIFY_CRL_DAMAGED = VCERT_E_CRL_DAMAGED;
+		internal const uint VERIFY_BUILD_CHAIN_ERROR = VCERT_E_CHAIN_ERROR;
+		internal const uint VERIFY_INVALID_USAGE = VCERT_E_INVALID_USAGE;
+		internal const uint VERIFY_INVALID_SIGNATURE = VCERT_E_INVALID_SIGNATURE;
+		internal const uint VERIFY_PUBLIC_KEY_NOT_FOUND = VCERT_E_PUBKEY_NOT_FOUND;
+		internal const uint VERIFY_CERTIFICATE_NOT_FOUND = VCERT_E_CERT_NOT_FOUND;
 
 		//
 		//	Flags for VCERT_VerifyCertificatePolicy
