@@ -24,11 +24,10 @@ namespace beltatra.Tests
         public SignProfiles()
         {
             _rootCreated = !Directory.Exists(Root);
-            Write(User, "local.pse", Cert("CN=Иванов Иван,SN=Иванов,OU=044525000,ST=Москва", "01A2B3", "4F3A2B1C", UserOid, "00112233445566778899aabbccddeeff00112233445566778899aabbccddeeff")
-                + "organization=ООО \"Тест\"\n");
+            Write(User, "local.pse", Cert("CN=Иванов Иван,SN=Иванов,OU=044525000,ST=Москва", "01A2B3", "4F3A2B1C", UserOid, "00112233445566778899aabbccddeeff00112233445566778899aabbccddeeff"));
             Write(User, "local.gdbm", Cert("CN=Банк,OU=044525001", "0B", "BANK01", BankOid, "ffeeddccbbaa99887766554433221100ffeeddccbbaa99887766554433221100"));
             Write(Pinned, "local.pse", Cert("CN=Петров Пётр,SN=Петров,OU=044525002", "0C", "5E6F7A8B", UserOid, "0102030405060708091011121314151617181920212223242526272829303132")
-                + "pin=1234\n");
+                + "organization=ООО \"Тест\"\npin=1234\n");
         }
 
         private static string Cert(string subject, string serial, string keyid, string eku, string key) =>
@@ -191,6 +190,9 @@ namespace beltatra.Tests
                 Assert.Equal(new DateTime(2098, 12, 31), info.TimeKey);
                 Assert.Equal("1.3.6.1.4.1.3670.4.20.20", info.ReglamentKeyUsage);
                 Assert.Equal(new[] { SignProfiles.UserOid }, info.KeyUsage);
+                Assert.Equal("ООО \"Тест\"", info.OwnerOrganizationName);
+                Assert.Contains("Петров Пётр", ObvezaSign.Sign.Description[0]);
+                Assert.Equal("УГО: \"ООО \"Тест\"\"", ObvezaSign.Sign.Description[1]);
 
                 ObvezaSign.Sign.Sign(new byte[] { 1, 2, 3 }, out byte[] sig);
                 ObvezaSign.Done();
@@ -200,16 +202,6 @@ namespace beltatra.Tests
             {
                 timer.Dispose();
             }
-        }
-
-        [Fact]
-        public void OrganizationAndDescriptionOfUserCertificate()
-        {
-            var proxy = OpenUser();
-            Assert.Equal("ООО \"Тест\"", proxy.UserCertInfo.OwnerOrganizationName);
-            Assert.Contains("Иванов Иван", proxy.Description[0]);
-            Assert.Equal("УГО: \"ООО \"Тест\"\"", proxy.Description[1]);
-            proxy.Done();
         }
 
         // The transport passwords of the configuration (022 SvkConfig, 008 AmqpMapper).
