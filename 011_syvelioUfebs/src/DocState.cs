@@ -136,6 +136,64 @@ namespace syvelio.Ufebs {
         /// <summary>
         /// Обработка в подсистеме мониторинга завершена
         /// </summary>
-        MonFinish
+        MonFinish,
+
+        /// <summary>
+        /// States other parts must tell apart from those above. They follow MonFinish, so no
+        /// earlier number shifts.
+        /// </summary>
+        Signed,
+        SignError,
+        ControlError,
+        Controlled,
+        Packed,
+        Returned,
+        Blocked,
+        ConflictEd,
+        RBK_BANK,
+        INP_PROC_STARTED,
+        ACC_PROC_ERROR,
+        ACC_PROC_ERROR_REPEAT,
+
+        /// <summary>
+        /// Other spellings of the states above; the first name of each value is the canonical one.
+        /// </summary>
+        INP_ERR = InputError,
+        Error = InputError,
+        ErrorAccess = InputError,
+        Created = ProcessReady,
+        Proceed = ProcessReady,
+        Registered = ProcessReady,
+        AsRegistered = ProcessReady,
+        Saved = ProcessReady,
+        psWaiting = ProcessReady,
+        Processed = ProcessPassed,
+        psProcessed = ProcessPassed,
+        Formed = ProcessPassed,
+        Performed = ProcessPassed,
+        Sending = Transmitted,
+        DocExportingWaitCw = Transmitted,
+        ProcessingError = SendError,
+        SendOk = Passed,
+        Sent = Sended,
+        EdSent = Sended,
+        Refused = AcceptError,
+        PAY_ACCEPTED = Accepted,
+        Entered = ReceiveProcess,
+        Decoded = Received,
+        INP_ED = Received,
+        Completed = Received,
+        SecondAttributeControl = ProcChkOper,
+        Executed = ProcOk,
+        Rejected = Negative,
+        FormatError = Invalid,
+        InvalidFormat = Invalid,
+        Cancelled = Kill,
+        UNDEFINED = Indeterminate,
+        psStatus = Indeterminate,
+        Certified = Signed,
+        Sign = Signed,
+        ER_SIGN = SignError,
+        BlockedDocCode = Blocked
     } 
 }

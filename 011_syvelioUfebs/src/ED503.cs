@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using obveza.Ufebs;
-using obveza.Ufebs.Ed;
 using obveza.Ufebs.Enums;
 using obveza.Ufebs.Serialization;
-using obveza.Ufebs.Suip;
 
 namespace syvelio.Ufebs
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using obveza.Ufebs;
-using obveza.Ufebs.Ed;
 using obveza.Ufebs.Enums;
 using obveza.Ufebs.Serialization;
-using obveza.Ufebs.Suip;
 
 namespace syvelio.Ufebs
 {

@@ -5,6 +5,11 @@ namespace syvelio.Ufebs
 {
 	public abstract class AUfebsComponentSerializer
 	{
+		/// <summary>
+		/// Prefix of the message namespace in the serializer's table.
+		/// </summary>
+		protected const string EsidNameSpaceAbbrev = "ed";
+
 		internal abstract void read(XmlReader reader);
 		internal abstract void write(XmlWriter writer, string ns);
 

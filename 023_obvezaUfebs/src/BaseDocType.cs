@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
 
 namespace obveza.Ufebs
 {
@@ -62,7 +64,7 @@ namespace obveza.Ufebs
         /// <summary>
         /// Список соответствия загаловков xml сообщений УФЭБС и указанием вида загруженных данных
         /// </summary>
-        public static readonly ReadOnlyDictionary<string, DocTypeName> DocTypeNames = new ReadOnlyDictionary<string, DocTypeName>(new Dictionary<string, DocTypeName>()
+        public static readonly ReadOnlyDictionary<string, DocTypeName> DocTypeNames = new ReadOnlyDictionary<string, DocTypeName>(docTypeNames = new Dictionary<string, DocTypeName>()
         {
             { UNKNOWN,       new DocTypeName(Enums.DocTypes.Unknown,          UNKNOWN,    NONE, Properties.Resources.obvezaUFEBSUnknownDocType,     NONE, NONE)},
             { ED101,       new DocTypeName(Enums.DocTypes.ED101,            ED101,      INITIAL | RECEIVE,  "Платёжное поручение",                           PCKEPD,  OBVEZA )},
@@ -363,6 +365,32 @@ namespace obveza.Ufebs
         /// types, and a lookup by "Envelope" needs the mapping in GetDocTypeNamesKey.
         /// </summary>
         private const string ENVELOPE = "Envelope";
+        /// <summary>
+        /// The table behind DocTypeNames, so that a relocalized entry can be stored back.
+        /// </summary>
+        private static readonly Dictionary<string, DocTypeName> docTypeNames;
+
+        public const Enums.DocTypes SigEnvelope = Enums.DocTypes.SigEnvelope;
+
+        /// <summary>
+        /// The first name each value is declared under. Enum.GetName returns any one of the names
+        /// that share a value, and DocTypes has other spellings for many of them.
+        /// </summary>
+        private static readonly Dictionary<Enums.DocTypes, string> typeNames = typeof(Enums.DocTypes)
+            .GetFields(BindingFlags.Public | BindingFlags.Static)
+            .GroupBy(f => (Enums.DocTypes)f.GetValue(null))
+            .ToDictionary(g => g.Key, g => g.First().Name);
+
+        /// <summary>
+        /// Canonical member name of a document type (the table key and the element name), or null
+        /// for a value DocTypes does not define.
+        /// </summary>
+        public static string GetTypeName(Enums.DocTypes docType)
+        {
+            string name;
+            return typeNames.TryGetValue(docType, out name) ? name : null;
+        }
+
         #region Relocalization methods
 
         /// <summary>
@@ -372,19 +400,20 @@ namespace obveza.Ufebs
         /// <param name="newDescription"></param>
         private static void RelocalizeDocType(Enums.DocTypes docType, string newDescription)
         {
-            // Enum.GetName gives the member name, e.g. DocTypes.ED501 becomes "ED501", which is
+            // GetTypeName gives the member name, e.g. DocTypes.ED501 becomes "ED501", which is
             // also its table key. For a numeric value not defined in DocTypes it returns null, and
             // the dictionary lookup then throws ArgumentNullException.
-            string type = Enum.GetName(typeof(Enums.DocTypes), docType);
+            string type = GetTypeName(docType);
 
             DocTypeName docTypeName;
 
-            // A type with no table entry is skipped without error. ReadOnlyDictionary only blocks
-            // adding, removing or replacing entries; the description is changed on the entry
-            // obtained from it, while the keys and the set of entries stay fixed.
+            // A type with no table entry is skipped without error. ReadOnlyDictionary blocks
+            // callers from replacing entries, so the changed copy of the struct is stored back
+            // through the table behind it; the keys and the set of entries stay fixed.
             if (DocTypeNames.TryGetValue(type, out docTypeName))
             {
                 docTypeName.Description = newDescription;
+                docTypeNames[type] = docTypeName;
             }
         }
 
@@ -445,7 +474,7 @@ namespace obveza.Ufebs
             // Same enum-to-key step as in RelocalizeDocType: an undefined numeric value gives null
             // and the lookup throws ArgumentNullException. A defined value without an entry
             // returns UnknownDocTypeName.name, "Unknown".
-            string type = Enum.GetName(typeof(Enums.DocTypes), docType);
+            string type = GetTypeName(docType);
 
             DocTypeName docTypeName;
 
@@ -464,7 +493,7 @@ namespace obveza.Ufebs
         {
             // Undefined numeric values throw ArgumentNullException here too, for the same reason
             // as in GetDocumentName.
-            string type = Enum.GetName(typeof(Enums.DocTypes), docType);
+            string type = GetTypeName(docType);
 
             DocTypeName docTypeName;
 

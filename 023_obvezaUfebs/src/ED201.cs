@@ -1,6 +1,4 @@
-using obveza.Common;
 using obveza.Ufebs.Serialization;
-using obveza.Ufebs.Common;
 
 namespace obveza.Ufebs
 {

@@ -1,5 +1,4 @@
 using obveza.Ufebs.Serialization;
-using obveza.Ufebs.Common;
 
 namespace obveza.Ufebs
 {

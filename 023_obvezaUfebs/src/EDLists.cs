@@ -153,11 +153,16 @@ namespace obveza.Ufebs
     /// </summary>
     public class Esid : ED
     {
+        /// <summary>
+        /// Prefix of the message namespace in the serializer's table.
+        /// </summary>
+        protected const string EsidNameSpaceAbbrev = "ed";
+
         public override void Save(BaseEDSerializer sr)
         {
             // The tag is the enum name of edType, so edType must be set to the message type before
             // Save or Load.
-            sr.Writer.WriteStartElement("ed", edType.ToString(), sr.NSMan.LookupNamespace("ed"));
+            sr.Writer.WriteStartElement("ed", BaseDocType.GetTypeName(edType), sr.NSMan.LookupNamespace("ed"));
 
             // Attributes must be written before any child content, so the signature and the
             // elements come after them.
@@ -171,7 +176,7 @@ namespace obveza.Ufebs
         public override object Load(BaseEDSerializer sr)
         {
             // Only the local name is compared here; the namespace is not checked.
-            if (sr.Reader.NodeType == XmlNodeType.Element && sr.Reader.LocalName == edType.ToString())
+            if (sr.Reader.NodeType == XmlNodeType.Element && sr.Reader.LocalName == BaseDocType.GetTypeName(edType))
                 readAttributes(sr);
             else
                 throw new ESerializerException(edType.ToString());
@@ -193,7 +198,7 @@ namespace obveza.Ufebs
                     readElement(sr);
                 }
 
-                if (sr.Reader.NodeType == XmlNodeType.EndElement && sr.Reader.LocalName == edType.ToString())
+                if (sr.Reader.NodeType == XmlNodeType.EndElement && sr.Reader.LocalName == BaseDocType.GetTypeName(edType))
                 {
                     break;
                 }

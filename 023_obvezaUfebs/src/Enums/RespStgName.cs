@@ -18,6 +18,14 @@ namespace obveza.Ufebs.Enums
         /// <summary>
         /// Запрос на квитанцию
         /// </summary>
-        Kvit = 2
+        Kvit = 2,
+
+        /// <summary>
+        /// Other spellings: a response from the acceptance storage, and a composed receipt.
+        /// </summary>
+        DocResponse = Acp,
+        AckStg = Acp,
+        rsStgFile = Acp,
+        UfebsReplyCompose = Kvit
     }
 }
