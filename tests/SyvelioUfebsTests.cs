@@ -138,5 +138,134 @@ namespace beltatra.Tests
             var ex = Assert.Throws<ESerializerException>(() => new EDSerializer().Deserialize(new StringReader(xml)));
             Assert.IsType<FormatException>(ex.InnerException);
         }
+
+        [Theory]
+        [InlineData("ed501.xml", DocTypes.ED501, "ED501", "125", "4525000000", "4583001999")]
+        [InlineData("envelope.xml", DocTypes.SoapEnvelope, "Envelope", null, null, null)]
+        [InlineData("sigenvelope.xml", DocTypes.SigEnvelope, "SigEnvelope", null, null, null)]
+        public void FileInfoIsTold(string file, DocTypes type, string name, string number, string author, string actualReceiver)
+        {
+            var info = DocInquirer.GetFileInfo(ObvezaUfebsTests.Data(file));
+            Assert.Equal(type, info.docType);
+            Assert.Equal(name, info.strName);
+            Assert.Equal(BaseDocType.GetDocumentDescription(type), info.strDesc);
+            Assert.Equal(number, info.strNumber);
+            Assert.Equal(author, info.strAuthor);
+            Assert.Equal(actualReceiver, info.strActualReceiver);
+        }
+
+        [Fact]
+        public void NonXmlFileInfoCarriesTheParseError()
+        {
+            var info = DocInquirer.GetFileInfo(ObvezaUfebsTests.Data("notxml.bin"));
+            Assert.Equal(DocTypes.Unknown, info.docType);
+            Assert.Equal("", info.strNumber);
+            Assert.NotEqual(BaseDocType.GetDocumentDescription(DocTypes.Unknown), info.strDesc);
+        }
+
+        [Fact]
+        public void StreamAndObjectInfoAgreeWithTheFile()
+        {
+            var bytes = File.ReadAllBytes(ObvezaUfebsTests.Data("ed501.xml"));
+            var stream = new MemoryStream(bytes);
+            var fromStream = DocInquirer.GetStreamInfo(stream);
+            Assert.Equal(0, stream.Position);
+            var ed = (ED501)new EDSerializer().Deserialize(stream);
+            Assert.Equal("Сообщение в свободном формате", ed.ProprietoryDocument);
+            var fromObject = DocInquirer.GetObjectInfo(ed);
+            Assert.Equal(fromStream.docType, fromObject.docType);
+            Assert.Equal(fromStream.strName, fromObject.strName);
+            Assert.Equal(fromStream.strNumber, fromObject.strNumber);
+            Assert.Equal(DocTypes.Unknown, DocInquirer.GetObjectInfo("not a document").docType);
+        }
+
+        // Range rules the gates, reports and screens rely on, under the spellings they use.
+        [Fact]
+        public void DocTypeKindsFollowTheRanges()
+        {
+            Assert.True(DocType.IsESID(DocTypes.Ed503));
+            Assert.True(DocType.IsESID(DocTypes.ED530));
+            Assert.True(DocType.IsESID(DocTypes.ED819));
+            Assert.True(DocType.IsESID(DocTypes.Esid));
+            Assert.False(DocType.IsESID(DocTypes.ED201));
+            Assert.False(DocType.IsESID(DocTypes.ED663));
+            Assert.True(DocType.IsSOAP(DocTypes.TckAcp));
+            Assert.True(DocType.IsSOAP(DocTypes.Gateway));
+            Assert.False(DocType.IsSOAP(DocTypes.Signature));
+            Assert.False(DocType.IsSOAP(DocTypes.Statement));
+            Assert.True(DocType.IsNSI(DocTypes.ED574));
+            Assert.True(DocType.IsTicket(DocTypes.ED814));
+            Assert.False(DocType.IsTicket(DocTypes.ED501));
+        }
+
+        [Fact]
+        public void SourceAndStateDescriptionsAreLookedUpBothWays()
+        {
+            string import = DocInquirer.GetSourceDescription(DocSource.ImNative);
+            Assert.Equal("Document source: with ImportedDoc", import);
+            Assert.True(DocInquirer.TryFindDocSourceDescriptionValue(import, out var source));
+            Assert.Equal(DocSource.Import, source);
+            Assert.Equal("???", DocInquirer.GetSourceDescription(DocSource.FromSenddir));
+            Assert.False(DocInquirer.TryFindDocSourceDescriptionValue("nothing", out source));
+            Assert.Equal(DocSource.None, source);
+
+            Assert.Equal("MonFinish", DocInquirer.GetDocStateDescription(DocState.MonFinish));
+            Assert.Equal(DocInquirer.GetDocStateDescription(DocState.Kill), DocInquirer.GetDocStateDescription(DocState.Cancelled));
+            Assert.True(DocInquirer.TryFindDocStateDescriptionValue("IsSended", out var state));
+            Assert.Equal(DocState.EdSent, state);
+            Assert.Equal("???", DocInquirer.GetDocStateDescription(DocState.Blocked));
+            Assert.Equal(28, DocInquirer.GetDocStateDescriptionList().Count);
+        }
+
+        // The monitor line the gates write (acceptance storage, rsStgFile) reads back as the
+        // storage the monitor window opens (AckStg); a composed receipt reads back as its own.
+        [Fact]
+        public void MonitorResponseLineIsReadBack()
+        {
+            var written = new ResponseStr { stgName = RespStgName.rsStgFile, key = "K1", edType = DocTypes.Ed501, edNo = "7", insTime = "05.03.2024 14:07:09", state = "04", fileName = "f.xml" };
+            Assert.Equal("0*K1*501*7***05.03.2024 14:07:09*04*f.xml", written.Response);
+            var read = new ResponseStr { Response = written.Response };
+            Assert.Equal(RespStgName.AckStg, read.stgName);
+            Assert.Equal(DocTypes.ED501, read.edType);
+            Assert.Equal("f.xml", read.fileName);
+            Assert.Equal(RespStgName.UfebsReplyCompose, new ResponseStr { Response = "2*K*574*1*****" }.stgName);
+            Assert.Throws<IndexOutOfRangeException>(() => new ResponseStr { Response = "1*K*501" });
+            var reset = new ResponseStr { Response = "" };
+            Assert.Equal(RespStgName.DocResponse, reset.stgName);
+            Assert.Null(reset.key);
+        }
+
+        [Fact]
+        public void SwiftMessageIsParsedAndRenumbered()
+        {
+            var swift = new SwiftDocument();
+            using (var file = File.OpenRead(ObvezaUfebsTests.Data("mt103.txt")))
+                Assert.True(swift.Load(file));
+            Assert.True(swift.H1.IsCorrect);
+            Assert.Equal("0000012345", swift.H1.TerminalSessionNum);
+            Assert.Equal("AAAABBCCXXX", swift.H1.LTCode11);
+            Assert.True(swift.H2.IsCorrect);
+            Assert.Equal("103", swift.H2.MsgType);
+            Assert.Equal("DDDDEEFF", swift.H2.LTCode8);
+            Assert.Equal("REF-2024-0001", swift.F108);
+
+            string original = File.ReadAllText(ObvezaUfebsTests.Data("mt103.txt"), Encoding.GetEncoding(1251));
+            string renumbered = swift.GetRenumberedSwift(42);
+            Assert.Equal(original.Replace("0000012345", "0000000042"), renumbered);
+        }
+
+        [Theory]
+        [InlineData("no blocks", "First Bracket not found")]
+        [InlineData("{1:F01AAAABBCCAXXX0000012345}{2:I103DDDDEEFFXXXXN", "Second Bracket not found")]
+        [InlineData("{2:I103DDDDEEFFXXXXN}", "Elements have not any first part")]
+        [InlineData("{1:F01AAAABBCCAXXX0000012345}{2:I103DDDDEEFFXXXXN}{1:F01AAAABBCCAXXX0000012345}", "not ordered")]
+        [InlineData("{1:F01AAAABBCCAXXX0000012345}{4:\r\n-}", "wrong order")]
+        [InlineData("{1:F01AAAABBCCAXXX0000012345}x{2:I103DDDDEEFFXXXXN}", "Wrong document structure")]
+        public void MalformedSwiftMessageIsRefused(string text, string error)
+        {
+            var swift = new SwiftDocument();
+            Assert.False(swift.Load(text));
+            Assert.Contains(error, swift.ErrorMsg);
+        }
     }
 }
