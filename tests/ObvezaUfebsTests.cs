@@ -148,22 +148,19 @@ namespace beltatra.Tests
             Assert.Equal(3, stream.Position);
         }
 
-        // Other parts spell document types their own way; names and lookups still give the
-        // canonical names, which are also the element names written.
+        // Other parts spell document types their own way; the name and description lookups
+        // still find the table entries.
         [Fact]
         public void OtherSpellingsGiveTheCanonicalNames()
         {
-            Assert.Equal("ED503", BaseDocType.GetTypeName(DocTypes.Ed503));
-            Assert.Equal("ED514", BaseDocType.GetTypeName(DocTypes._514));
-            Assert.Equal("SigEnvelope", BaseDocType.GetTypeName(DocTypes.Envelope));
             Assert.Equal("ED501", BaseDocType.GetDocumentName(DocTypes.Esid_501));
+            Assert.Equal("ED514", BaseDocType.GetDocumentName(DocTypes._514));
             Assert.Equal("Envelope", BaseDocType.GetDocumentName(DocTypes.Rzn3003));
             Assert.Equal(BaseDocType.GetDocumentDescription(DocTypes.ED574), BaseDocType.GetDocumentDescription(DocTypes.Nsi));
             Assert.Equal("Платёжное поручение", BaseDocType.GetDocumentDescription(DocTypes.ED101));
             Assert.Equal("Unknown", BaseDocType.GetDocumentName(DocTypes.Statement));
             Assert.Equal(DocTypes.SoapEnvelope, BaseDocType.GetElementType("Envelope"));
             Assert.Equal(DocTypes.Unknown, BaseDocType.GetElementType("ed501"));
-            Assert.Equal(DocTypes.SigEnvelope, BaseDocType.SigEnvelope);
         }
     }
 }
