@@ -65,4 +65,15 @@ namespace syvelio.Ufebs
 				(docType == DocTypes.Ticket813);
 		}
 	}
+
+	/// <summary>
+	/// The DocType test in the form the gates call it on a document type.
+	/// </summary>
+	public static class DocTypesExtensions
+	{
+		public static bool IsSOAP(this DocTypes docType)
+		{
+			return DocType.IsSOAP(docType);
+		}
+	}
 }
