@@ -12,6 +12,7 @@ using obveza.Logs;
 using obveza.Common.Ui.Forms;
 
 using beltatra.Cfg;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Helpers;
 using beltatra.Usr;
 using beltatra.Common.UI;
@@ -347,10 +348,10 @@ namespace beltatra.MELNEMEX
 			}
 
 			UserInfo info = BeltatraUsr.GetUser(userName);
-			// The signed-in user may not edit their own entry while it holds UserAdmin. Names are
+			// The signed-in user may not edit their own entry while it holds MELNEMEX. Names are
 			// compared case-insensitively by upper-casing both sides.
 			if (info.UserName.ToUpper() == BeltatraUsr.UserName.ToUpper()
-				&& info.Role == UserRole.UserAdmin)
+				&& info.Role == UserRole.MELNEMEX)
 			{
 				MsgBox.Show(string.Format(Resources.melnemexRoleChangingForbiddenFor, userName),
 					Resources.melnemexRoleChangingCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using beltatra.Admin.ConfigurationPages;
 using beltatra.Cfg;
 using beltatra.Cfg.ConfigMappers;
-using Common.UI;
+using EnumTypes = beltatra.Cfg.EnumTypes;
 
 namespace beltatra.MELNEMEX
 {

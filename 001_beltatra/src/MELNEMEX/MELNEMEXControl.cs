@@ -6,13 +6,15 @@ namespace beltatra.MELNEMEX
     {
         DATE,
         DATEBEFORE,
-        ALL
+        ALL,
+        ClearDeleteFile = ALL
     }
 
     enum DlgMode
     {
         SETPRM,
-        PROCESS
+        PROCESS,
+        CONFIG = SETPRM
     }
 
     /// <summary>

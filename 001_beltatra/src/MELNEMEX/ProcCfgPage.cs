@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Common.UI;
 using obveza.Common.Ui.Forms;
 using beltatra.Admin;
 using beltatra.Admin.ConfigurationPages;

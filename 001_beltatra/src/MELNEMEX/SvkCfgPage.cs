@@ -10,6 +10,7 @@ using obveza.Mq;
 using beltatra.Admin.ConfigurationPages;
 using beltatra.Admin.Properties;
 using beltatra.Cfg;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 
 namespace beltatra.MELNEMEX
 {
