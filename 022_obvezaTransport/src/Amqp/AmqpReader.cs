@@ -213,7 +213,7 @@ namespace obveza.Transport.Amqp
                 }
                 _receiver = _session.CreateReceiver(_linkName, _queueName);
                 _receiver.Closed += OnReceiverClosed;
-                _receiver.SetCredit(MESSAGE_CREDIT_COUNT_CREDIT);
+                _receiver.SetCredit(MESSAGE_CREDIT_COUNT_CREDIT, true);
                 ObvezaLog.PrintArgs(LogMsgTypes.Info, "AmqpReader.InitReceiver",
                     LINKNAME_QUEUENAME, _linkName, _queueName, RECEIVER_INITIALIZED);
             }

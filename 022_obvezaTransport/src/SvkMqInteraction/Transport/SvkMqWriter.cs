@@ -38,7 +38,7 @@ namespace obveza.Transport.SvkMqInteraction.Transport
         /// Builds a two-record DIME package: a SOAP envelope with routing data, followed by the
         /// payload as the last record.
         /// </summary>
-        protected byte[] writeInfo(InfoToSvkMessage item)
+        protected internal static byte[] writeInfo(InfoToSvkMessage item)
         {
             SoapEnvelope soapEnvelope = new SoapEnvelope();
             soapEnvelope.MessageInfo13 = new MessageInfo13();
@@ -52,6 +52,8 @@ namespace obveza.Transport.SvkMqInteraction.Transport
             soapEnvelope.MessageInfo13.CreateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ");
             soapEnvelope.MessageInfo13.SendTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ");
             soapEnvelope.MessageInfo13.AckRequest = item.AckRequest;
+            // The envelope's body is the signed envelope inside the message (closed below).
+            soapEnvelope.StreamBody = new MemoryStream(item.Data);
 
             ObvezaLog.PrintArgs(LogMsgTypes.Sys_Debug, "SvkMqWriter", Properties.Resources.CreateSoapEnvelope, item.Filename);
             ObvezaLog.PrintArgs(LogMsgTypes.Sys_Debug, "SvkMqWriter", Properties.Resources.CreateSigEnvelope, item.Filename);
