@@ -6,4 +6,7 @@ cd "$(dirname "$0")"
 mkdir -p out/Bin out/Tests
 gcc -shared -fPIC -O2 -Wall -Wno-format-truncation -o out/Bin/libmqic.so stubs/mqic/mqic.c -lpthread
 cp out/Bin/libmqic.so out/Tests/
+# stubs/spki1: libspki1.so, the stand-in for the crypto library spki1.dll, beside the assemblies and the tests
+gcc -shared -fPIC -O2 -Wall -o out/Bin/libspki1.so stubs/spki1/spki1.c -lgcrypt
+cp out/Bin/libspki1.so out/Tests/
 dotnet build beltatra.sln -nologo -v q
