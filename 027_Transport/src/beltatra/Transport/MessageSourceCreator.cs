@@ -8,6 +8,7 @@ using obveza.Transport.SvkMqInteraction.Transport;
 using beltatra.Cfg;
 using beltatra.Cfg.SectionMappers;
 
+using Constants = beltatra.Cfg.Constants;
 using Resource = Transport.Properties.Resource;
 
 namespace beltatra.Transport
