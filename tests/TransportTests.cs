@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Mono.Unix;
 using obveza.Crypto;
 using obveza.Mq;
 using obveza.Transport;
@@ -386,31 +387,82 @@ namespace beltatra.Tests
             }
         }
 
-        [Fact]
-        public void MailSenderMailsTheConnectionState()
+        // Debian's python3-aiosmtpd (it belongs to /usr/bin/python3), keeping mails in a maildir.
+        private string StartSmtp(out int port)
         {
-            var port = FreePort();
+            port = FreePort();
             var maildir = Path.Combine(root, "mail");
-            // Debian's python3-aiosmtpd belongs to /usr/bin/python3.
             server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:{port} -c aiosmtpd.handlers.Mailbox {maildir}") { UseShellExecute = false });
             var watch = Stopwatch.StartNew();
             while (!Listening(port) && watch.Elapsed < TimeSpan.FromSeconds(20))
                 Thread.Sleep(100);
+            return maildir;
+        }
 
+        private static string[] Mails(string maildir, int count)
+        {
+            var watch = Stopwatch.StartNew();
+            string[] mails;
+            do
+            {
+                Thread.Sleep(200);
+                mails = Directory.GetFiles(Path.Combine(maildir, "new")).Select(File.ReadAllText).ToArray();
+            } while (mails.Length < count && watch.Elapsed < TimeSpan.FromSeconds(40));
+            return mails;
+        }
+
+        [Fact]
+        public void MailSenderMailsTheConnectionState()
+        {
+            var maildir = StartSmtp(out var port);
             MailSender.ApplicationName = "beltatra";
             var ntf = new NotificationConfig { host = $"127.0.0.1:{port}", from = "gate@bank.test" };
             new MailSender(ntf, "SVK").SendConnectionState("admin@bank.test", false, "MQ 2538");
 
-            string mail = null;
-            while (mail == null && watch.Elapsed < TimeSpan.FromSeconds(40))
-            {
-                Thread.Sleep(100);
-                mail = Directory.GetFiles(Path.Combine(maildir, "new")).Select(File.ReadAllText).FirstOrDefault();
-            }
-            Assert.NotNull(mail);
+            var mail = Assert.Single(Mails(maildir, 1));
             Assert.Contains("Subject: beltatra: Connection lost", mail);
             Assert.Contains("To: admin@bank.test", mail);
             Assert.Contains("MQ 2538", mail);
+        }
+
+        [Fact]
+        public void SvkSourceMailsOnceWhenTheConnectionIsLostAndOnceWhenItIsBack()
+        {
+            var maildir = StartSmtp(out var port);
+            var ntf = new NotificationConfig { bMsgOnMail = true, host = $"127.0.0.1:{port}", from = "gate@bank.test", addrConnectionTo = "admin@bank.test" };
+            const string uri = "svk-mq://127.0.0.1:1414/CHAN/QM1/SVK.OUT";
+            var gate = Gate(ntf: ntf);
+            var output = new SvkMqOutput(uri, gate, new SvkMqWriter(uri, gate.SvkParameters, null));
+            var message = new OutcomingMessage { Data = Bytes("<ED101/>"), Format = "XMLEPD" };
+            Assert.False(output.Put(message).Processed);
+            Assert.False(output.Put(message).Processed);
+            var lost = Assert.Single(Mails(maildir, 1));
+            Assert.Contains("Connection lost", lost);
+            Assert.Contains("2538", lost);
+
+            Queue("127.0.0.1(1414)", "QM1", "SVK.OUT");
+            Assert.True(output.Put(message).Processed);
+            Assert.True(output.Put(message).Processed);
+            Assert.Equal(2, Mails(maildir, 2).Length);
+            Thread.Sleep(1000);
+            Assert.Equal(2, Mails(maildir, 2).Length);
+        }
+
+        [Fact]
+        public void FileIoPatchedMovesASymlinkAsALinkToTheSameFile()
+        {
+            var from = Directory.CreateDirectory(Path.Combine(root, "from")).FullName;
+            var to = Directory.CreateDirectory(Path.Combine(root, "to")).FullName;
+            File.WriteAllText(Path.Combine(from, "ed.xml"), "<ED101/>");
+            new UnixSymbolicLinkInfo(Path.Combine(from, "link.xml")).CreateSymbolicLinkTo("ed.xml");
+
+            FileIoPatched.Move(Path.Combine(from, "link.xml"), Path.Combine(to, "link.xml"));
+            Assert.False(File.Exists(Path.Combine(from, "link.xml")));
+            Assert.True(new UnixSymbolicLinkInfo(Path.Combine(to, "link.xml")).IsSymbolicLink);
+            Assert.Equal("<ED101/>", File.ReadAllText(Path.Combine(to, "link.xml")));
+
+            FileIoPatched.Copy(Path.Combine(from, "ed.xml"), Path.Combine(to, "copy.xml"), false);
+            Assert.Equal("<ED101/>", File.ReadAllText(Path.Combine(to, "copy.xml")));
         }
     }
 }
