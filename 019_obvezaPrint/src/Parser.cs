@@ -22,6 +22,7 @@ namespace obveza.Print
         public ErrCodes parse(ParseMode mode)
         {
             CReportPrm.init();
+            CReportPrm.ReportName = null;
             using (var xr = XmlReader.Create(CPrm.SrcFileName))
             using (var dat = new StreamWriter(CPrm.DatFileName, false, Encoding))
             using (var tags = new BinaryWriter(new FileStream(CPrm.TagFileName, FileMode.Create)))

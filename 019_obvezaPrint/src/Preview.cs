@@ -38,10 +38,10 @@ namespace obveza.Print
             this.options = options;
             reader = new PreviewReportReader(Encoding, this);
             Name = "Preview";
-            Text = PreviewText;
+            Text = CReportPrm.ReportName == null ? PreviewText : PreviewText + " - " + CReportPrm.ReportName;
             StartPosition = FormStartPosition.Manual;
             var tools = new ToolStrip { Name = "tools" };
-            tools.Items.Add(new ToolStripButton(Resources.PreviewPrint, null, (s, e) => new Print(new DialogWrapper()).print(false)) { Name = "print" });
+            tools.Items.Add(new ToolStripButton(Resources.PreviewPrint, null, (s, e) => print()) { Name = "print" });
             tools.Items.Add(new ToolStripButton(Resources.PreviewPreviousPage, null, (s, e) => showPage(pageNumber - 1)) { Name = "previous" });
             tools.Items.Add(new ToolStripButton(Resources.PreviewNextPage, null, (s, e) => showPage(pageNumber + 1)) { Name = "next" });
             tools.Items.Add(pageLabel);
@@ -68,11 +68,27 @@ namespace obveza.Print
         {
             if (!SelectFragment.select(new DialogWrapper())) return;
             Print.setPage(pageSettings);
+            layout();
+            showPage(1);
+            ShowDialog();
+        }
+
+        private void layout()
+        {
             reader.init(CReportPrm.Font.GetHeight(100f), pageSettings);
             using (var index = new PreparedFilePagesIndexReader(CPrm.PrvFileName + "-index"))
                 pageCount = (int) (index.BaseStream.Length / 8) + 1;
-            showPage(1);
-            ShowDialog();
+        }
+
+        /// <summary>
+        /// Prints the fragments shown; printing lays the file out for its own paper, so the
+        /// preview's layout is made again.
+        /// </summary>
+        private void print()
+        {
+            new Print(new DialogWrapper()).print(false);
+            layout();
+            showPage(Math.Min(pageNumber, pageCount));
         }
 
         public void printForEvent(Graphics graphics, int x, float y, string text)
