@@ -26,8 +26,9 @@ namespace obveza.Print
             using (var dialog = new PrintDialog { Document = document, UseEXDialog = true })
             {
                 document.DocumentName = CReportPrm.ReportName ?? Preview.PreviewText ?? "";
-                setPage(document.DefaultPageSettings);
                 if (dialogWrapper.ShowDialog(dialog) != DialogResult.OK) return;
+                // The report's paper, on the printer chosen.
+                setPage(document.DefaultPageSettings);
                 var reader = new AllPagesReportReader(Preview.Encoding, this);
                 document.PrintPage += reader.printPage;
                 try
