@@ -9,7 +9,8 @@ using obveza.Ufebs;
 using obveza.Ufebs.Enums;
 using beltatra.Cfg;
 using beltatra.Cfg.Helpers;
-using beltatra.Cfg.Messages;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
+using EnumTypes = beltatra.Cfg.EnumTypes;
 
 namespace beltatra.Common.Tools
 	{

@@ -1,7 +1,7 @@
 using syvelio.Ufebs;
 using obveza.Ufebs;
 using beltatra.Common.Tools.Properties;
-using beltatra.Common.Tools.XmlValidation.XmlValidators;
+using static beltatra.Common.Tools.XmlValidation.XmlValidators;
 using System;
 using System.IO;
 using System.Xml.Schema;

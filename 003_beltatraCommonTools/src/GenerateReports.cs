@@ -11,14 +11,13 @@ using obveza.Ufebs.Serialization;
 using obveza.Logs;
 using obveza.Tools;
 using obveza.Tools.Extensions;
-using obveza.Transport.implement;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Helpers;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 using beltatra.Common.Tools.Properties;
 using beltatra.Stg;
 using beltatra.Usr;
-using Transformator;
-using obveza.Common.Ui.Dialogs.Implements;
+using beltatra.Common.Tools.Transformator;
 namespace beltatra.Common.Tools
 {
     public static class GenerateReports
@@ -1683,7 +1682,7 @@ namespace beltatra.Common.Tools
                         // A key that cannot be read aborts the whole selection; the report file
                         // written so far is left without its closing tags and the method returns
                         // false.
-                        if (!stg.Select(key, ref item, out attributes))
+                        if (!stg.Select(key, out item, out attributes))
                         {
                             throw new ObvezaException(Resource.beltatraCommGenRepSelectDocCaption + string.Format(
                                                    Resource.beltatraCommStorageReadingFailsException, "strKey", key));
@@ -1794,7 +1793,8 @@ namespace beltatra.Common.Tools
             string rep = "777";
             if (docType != DocTypes.NoType)
             {
-                rep = table ? docType + "_T" : docType.ToString();
+                string name = BaseDocType.GetTypeName(docType) ?? docType.ToString();
+                rep = table ? name + "_T" : name;
             }
             // The declared encoding has to match the Windows-1251 writer created by the callers;
             // if the two differ, Cyrillic text in the report is decoded incorrectly.
@@ -2422,7 +2422,7 @@ namespace beltatra.Common.Tools
             // The whole document is deserialized before the type switch; a cast below throws
             // InvalidCastException if the detected type does not match the object that was
             // deserialized.
-            ED tmpRec = new EDSerializer().Deserialize(tr);
+            ED tmpRec = (ED)new EDSerializer().Deserialize(tr);
 
             switch (docType)
             {

@@ -5,6 +5,7 @@ using obveza.Tools.Extensions;
 using beltatra.Cfg;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools.Properties;
+using HashMap = beltatra.Cfg.HashMap;
 
 namespace beltatra.Common.Tools
 	{

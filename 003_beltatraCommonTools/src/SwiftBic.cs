@@ -142,7 +142,7 @@ namespace beltatra.Common.Tools
 				// headerInfo
 				sw.WriteLine(headerInfo.ToString());
 				// _items
-				foreach (var item in _items)
+				foreach (var item in _items.Values)
 					sw.WriteLine(item.ToString());
 			}
 		}

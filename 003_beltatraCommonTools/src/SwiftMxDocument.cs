@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using beltatra.Common.Tools.Properties;
-using beltatra.Common.Tools.XmlValidation.XmlValidators;
+using static beltatra.Common.Tools.XmlValidation.XmlValidators;
 
 namespace beltatra.Common.Tools
 {

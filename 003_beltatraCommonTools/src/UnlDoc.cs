@@ -6,7 +6,7 @@ using syvelio.Ufebs.Serialization;
 
 using obveza.Ufebs;
 
-using Transformator;
+using beltatra.Common.Tools.Transformator;
 
 
 namespace beltatra.Common.Tools
