@@ -60,6 +60,20 @@ namespace beltatra.Stg
 		//---------------------------------------------------------------------
 		// пользовательский (StringFilterRecord)
 		//---------------------------------------------------------------------
-		User = 10   
+		User = 10,
+
+		//---------------------------------------------------------------------
+		// Other spellings in 004 (StgControl, StorageFilterFactory); TransmitStage is the control
+		// flag that 004 shows as "processing"
+		//---------------------------------------------------------------------
+		None = Unknown,
+		Alphanumeric = String,
+		Int32 = Int,
+		Int64 = Summa,
+		DocType = ED,
+		DocState = State,
+		DocSource = Source,
+		TransmitStage = Control,
+		UserAccount = User
 	}
 }

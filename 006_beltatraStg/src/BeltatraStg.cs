@@ -7,6 +7,7 @@ using obveza.Logs;
 
 using beltatra.Cfg;
 using beltatra.Cfg.Helpers;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 
 namespace beltatra.Stg
 {

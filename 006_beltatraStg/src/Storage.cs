@@ -2,7 +2,6 @@ namespace beltatra.Stg {
     using System.Collections.Generic;
     using syvelio.Ufebs;
     using System;
-    using RECCONST = Cfg.Constants.roles;
     using obveza.Tools;
 
     /// <summary>
@@ -34,7 +33,10 @@ namespace beltatra.Stg {
     /// <summary>
     /// Unknown is the last member, so new attributes must be added before it.
     /// </summary>
-    public enum StorageAttribute { RecId, Timestamp, EDNo, EDDate, EDAuthor, EDType, State, FileName, UserName, MessageId, AppMessageId, RefMessageId, SendTime, ReceiveTime, AcceptTime, Reason, KA, Control, InitialEd, InitialEdEdNo, InitialEdEdDate, InitialEdEdAuthor, EDRefId, Source, LogFileName, PartInfo, NSI, Response, EDRecipient, WorkplaceNumber, Nick, Full, Role, LastAccess, LastChange, Hash, Unknown }
+    public enum StorageAttribute { RecId, Timestamp, EDNo, EDDate, EDAuthor, EDType, State, FileName, UserName, MessageId, AppMessageId, RefMessageId, SendTime, ReceiveTime, AcceptTime, Reason, KA, Control, InitialEd, InitialEdEdNo, InitialEdEdDate, InitialEdEdAuthor, EDRefId, Source, LogFileName, PartInfo, NSI, Response, EDRecipient, WorkplaceNumber, Nick, Full, Role, LastAccess, LastChange, Hash, Unknown,
+        // Other spellings in 001, 004, 014 and 015; the date-times are the "dd.MM.yyyy HH:mm:ss" times
+        TimeStamp = Timestamp, EdDate = EDDate, DocType = EDType, MessageID = MessageId, AuthorUniqueID = EDAuthor,
+        CreateDateTime = AcceptTime, SendDateTime = SendTime, ReceiveDateTime = ReceiveTime }
 
     public interface IStorageForGui : IStorage {
 

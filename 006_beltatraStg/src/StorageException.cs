@@ -71,7 +71,8 @@ namespace beltatra.Stg
 			/// <summary>
 			/// Недопустимое выполнение действия для данной СУБД.
 			/// </summary>
-    		DbmsError = 13
+    		DbmsError = 13,
+    		e_recordNotFound = RecordNotFound
     	}
 
     	/// <summary>

@@ -20,6 +20,12 @@ namespace beltatra.Stg.File
         {
         }
 
+        public AcceptStorageFile(StorageDescription sd):
+            base(sd)
+        {
+            CreateIndex(StorageAttribute.InitialEdEdAuthor, StorageAttribute.InitialEdEdDate, StorageAttribute.InitialEdEdNo);
+        }
+
         public List<StorageAttributes> SelectByInitialEd(string edAuthor, string edDate, string edNo)
         {
             // Only the three initial ED fields are set, so the index lookup matches on exactly

@@ -9,6 +9,13 @@ namespace beltatra.Stg.File
     /// </summary>
     internal class InputShadowStorage : ShadowStorage
     {
+        public InputShadowStorage(StorageDescription masterStorageDescription, ShadowStorageEventBroker eventBroker)
+            : base(masterStorageDescription, eventBroker)
+        {
+            // Index 0, the same key as InputStorageFile's ED_REF_ID_INDEX.
+            _records.AddIndex(new StorageIndex(StorageAttribute.EDAuthor, StorageAttribute.EDDate, StorageAttribute.EDNo));
+        }
+
         public Boolean ExistsEdRefId(String edAuthor, String edDate, String edNo)
         {
             var filterAttributes= new StorageAttributes{

@@ -25,6 +25,16 @@ namespace beltatra.Stg.File
         {
         }
 
+        public InputStorageFile(StorageDescription sd) :
+            base(sd)
+        {
+            _records.OnAddRecord += OnAddRecord;
+            _records.OnDeleteRecord += OnDeleteRecord;
+
+            // Index ED_REF_ID_INDEX (0), the lookup of ExistsEdRefId and SelectByEdRefId.
+            CreateIndex(StorageAttribute.EDAuthor, StorageAttribute.EDDate, StorageAttribute.EDNo);
+        }
+
         public virtual Boolean ExistsEdRefId(String edAuthor, String edDate, String edNo)
         {
             lock(_lockThis)

@@ -38,7 +38,7 @@ namespace beltatra.Stg.Filters
 			DocSource m;
 			// A description that maps to a known source is treated like the enum value and gets
 			// the lower weight.
-			if (Enum.TryParse(value, out m) || DocInquirer.TryFindDocSourceDescriptionValue(value, ref m))
+			if (Enum.TryParse(value, out m) || DocInquirer.TryFindDocSourceDescriptionValue(value, out m))
 			{
 				_value = m;
 				Weight = SOURCE_FILTER_WEIGHT;

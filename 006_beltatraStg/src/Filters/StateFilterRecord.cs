@@ -36,7 +36,7 @@ namespace beltatra.Stg.Filters
 
 			DocState state;
 			// Known state descriptions resolve to the enum value and use the lower weight.
-			if (Enum.TryParse(value, out state) || DocInquirer.TryFindDocStateDescriptionValue(value, ref state))
+			if (Enum.TryParse(value, out state) || DocInquirer.TryFindDocStateDescriptionValue(value, out state))
 			{
 				_value = state;
 				Weight = STATE_FILTER_WEIGHT;

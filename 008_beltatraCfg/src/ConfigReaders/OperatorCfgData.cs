@@ -1,5 +1,4 @@
 using obveza.Tools;
-using obveza.Tools.DataObject;
 
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Helpers;

@@ -9,6 +9,18 @@ namespace beltatra.Cfg.EnumTypes
 		Agent,
 		AgentCombined,
 		ServiceOffice,
-		ServiceOfficeCombined
+		ServiceOfficeCombined,
+
+		/// <summary>
+		/// Other spellings: 001's ModeCfgPage lists the five modes in this order, and 010 tests
+		/// the two agent modes as AGENT and CITY.
+		/// </summary>
+		Isolated = Participant,
+		StandaloneMaster = Agent,
+		StandaloneSlave = AgentCombined,
+		ServiceOfficeClient = ServiceOffice,
+		ServiceOfficeServer = ServiceOfficeCombined,
+		AGENT = Agent,
+		CITY = AgentCombined
 	}
 }

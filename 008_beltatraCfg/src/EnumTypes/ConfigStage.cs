@@ -11,5 +11,6 @@ namespace beltatra.Cfg.EnumTypes
 		Install = 0, // Конфигурация установки
 		Initial = 1, // Стартовая конфигурация
 		Config = 2, // Конфигурация
+		Initialized = Config, // 001 AdminForm: the administrator has configured the workstation
 	}
 }

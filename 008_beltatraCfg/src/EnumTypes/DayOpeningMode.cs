@@ -17,5 +17,12 @@ namespace beltatra.Cfg.EnumTypes
 		/// переход выполняется в указанное время (в автоматическом режиме)
 		/// </summary>
 		Time,
+
+		/// <summary>
+		/// Other spellings: 010 opens the day on ED574 as SWIFT_RECEIVE_574, 026 runs its timer
+		/// for the timed mode as Config.
+		/// </summary>
+		SWIFT_RECEIVE_574 = Ed574,
+		Config = Time,
 	}
 }

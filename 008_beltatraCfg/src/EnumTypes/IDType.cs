@@ -10,5 +10,6 @@ namespace beltatra.Cfg.EnumTypes
 		/// </summary>
 		Guid,
 		EDRefID,
+		OnByEdRefID = EDRefID,
 	}
 }

@@ -21,6 +21,22 @@ namespace beltatra.Cfg.EnumTypes
 		/// <summary>
 		/// Клиент-РЦ-МСФО
 		/// </summary>
-		COSiso
+		COSiso,
+
+		/// <summary>
+		/// Other spellings in 001, 003 and 010: the document numbers are the SYVELIO counter, the
+		/// envelope's sequence number is Msg.
+		/// </summary>
+		Ed = SYVELIO,
+		DocNumber = SYVELIO,
+		ED501 = SYVELIO,
+		ED_SEQ = SYVELIO,
+		INPUT_SEQ = SYVELIO,
+		EUIDST = SYVELIO,
+		Local = SYVELIO,
+		Out = SYVELIO,
+		Outgoing = SYVELIO,
+		ReceiverSide = SYVELIO,
+		Send = Msg
 	}
 }

@@ -11,5 +11,26 @@ namespace beltatra.Cfg.EnumTypes
 		Combined,
 		Auto,
 		Manual,
+
+		/// <summary>
+		/// Modes that 001's CommonCfgPage and 010's gates name and test for, with no counterpart
+		/// above; they follow Manual so no stored value shifts.
+		/// </summary>
+		Debug,
+		Automation,
+		Live,
+		LiveManualInputOnly,
+		LiveFull,
+		DebugFull,
+		LocalService,
+		DiskInOut,
+		BankPfr,
+		FullExchange,
+		FileToFile,
+		MergeAutomat,
+		Gateway,
+		ServiceOffice,
+		SWIFT,
+		Agent,
 	}
 }

@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// The file storages (015, assembly StgFile) build StorageException, StorageDescription and read
+// MemoryStorage.Modified.
+[assembly: InternalsVisibleTo("StgFile")]
