@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using beltatra.Cfg.Helpers;
+using beltatra.Stg;
+using obveza.Tools;
+using syvelio.Ufebs;
+using obveza.Ufebs.Enums;
+using Xunit;
+
+namespace beltatra.Tests
+{
+    /// <summary>
+    /// The storages as the start builds them: BeltatraStg.Create from the shipped storage.desc
+    /// (StgFile loaded by name), the shadow storages and the Init calls, then Done. Each test
+    /// starts from an empty Root\Stg.
+    /// </summary>
+    public class StgTests : IDisposable
+    {
+        private static readonly string DescDir =
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(StgTests).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
+
+        public StgTests()
+        {
+            var root = CfgStgRoot.Ensure();
+            if (Directory.Exists(Path.Combine(root, "Stg")))
+                Directory.Delete(Path.Combine(root, "Stg"), true);
+            Start(shadowed: true);
+        }
+
+        public void Dispose() => BeltatraStg.Done(null);
+
+        private static void Start(bool shadowed)
+        {
+            BeltatraStg.Create(DescDir);
+            if (shadowed)
+                BeltatraStg.CreateShadowStorages();
+            BeltatraStg.InitDocumentStg();
+            BeltatraStg.InitMessageStg();
+            BeltatraStg.InitErrorStg();
+        }
+
+        private static void Restart()
+        {
+            BeltatraStg.Done(null);
+            Start(shadowed: true);
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        private static StorageAttributes Ed(IStorage storage, string no, DocState state)
+        {
+            var attributes = storage.CreateAttributes();
+            attributes.EDAuthor = "4525000000";
+            attributes.EDDate = "2025-03-14";
+            attributes.EDNo = no;
+            attributes.DocType = DocTypes.ED501;
+            attributes.State = state;
+            attributes.FileName = "ed" + no + ".xml";
+            return attributes;
+        }
+
+        private static string Insert(IStorageForGui storage, string no, DocState state = DocState.ProcessReady)
+        {
+            var id = storage.Insert(Encoding.ASCII.GetBytes("<ED501 EDNo=\"" + no + "\"/>"), Ed(storage, no, state));
+            WaitFor(() => storage.DoesExist(id));
+            return id;
+        }
+
+        // One document through the input storage: inserted with its attributes and data, selected,
+        // its state updated by the gates, found by a filter, deleted; the screens hear each change.
+        [Fact]
+        public void ADocumentIsInsertedSelectedUpdatedFoundAndDeletedWithItsEvents()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var changes = new ConcurrentQueue<string>();
+            var inserted = 0;
+            input.OnChanged += (s, e) => { for (var i = 0; i < e.Keys.Length; i++) changes.Enqueue(e.States[i] + ":" + e.Keys[i]); };
+            input.OnInserted += () => Interlocked.Increment(ref inserted);
+
+            var id = Insert(input, "800000001");
+
+            Assert.True(input.Select(id, out var data, out var attributes));
+            Assert.Equal("<ED501 EDNo=\"800000001\"/>", Encoding.ASCII.GetString(data));
+            Assert.Equal(("4525000000", "800000001", DocTypes.ED501, DocState.ProcessReady),
+                (attributes.EDAuthor, attributes.EDNo, attributes.DocType, attributes.State));
+            Assert.Equal(obveza.Tools.UserTools.UserTools.CurrentUserName, attributes.UserName);
+            Assert.True(File.Exists(BeltatraStg.GateStorages.Input.GetDataFilename(id)));
+
+            Assert.True(BeltatraStg.GateStorages.Input.UpdateState(id, DocState.Transmitted));
+            WaitFor(() => { input.SelectAttributes(id, out var a); return a.State == DocState.Transmitted; });
+            Assert.Equal(new[] { id }, input.Find(new FilterAttributes(DocState.Transmitted)));
+            Assert.Equal(new[] { id }, input.Find(new FilterAttributes(StorageAttribute.EDNo, "800000001")));
+            Assert.Empty(input.Find(new FilterAttributes(DocState.ProcessReady)));
+
+            input.Delete(id);
+            WaitFor(() => !input.DoesExist(id));
+            Assert.False(File.Exists(BeltatraStg.GateStorages.Input.GetDataFilename(id)));
+            WaitFor(() => changes.Count >= 3);
+            Assert.Equal(new[] { "c:" + id, "u:" + id, "d:" + id }, changes.Where(c => c.EndsWith(":" + id)));
+            Assert.Equal(1, inserted);
+        }
+
+        // A state only moves forward, unless forced; the gates' lists of input errors and sent
+        // documents follow the state.
+        [Fact]
+        public void AStateMovesOnlyForwardUnlessForcedAndTheGatesListsFollowIt()
+        {
+            var gate = BeltatraStg.GateStorages.Input;
+            var id = Insert(BeltatraStg.Storages.Input, "800000002", DocState.InputError);
+            Assert.Equal(new[] { id }, gate.FindInputErrors());
+
+            Assert.True(gate.UpdateState(id, DocState.Sent));
+            Assert.False(gate.UpdateState(id, DocState.ProcessReady));
+            Assert.Equal(new[] { id }, gate.FindSent());
+            Assert.Empty(gate.FindInputErrors());
+
+            gate.UpdateStateForced(id, DocState.ProcessReady);
+            gate.UpdateState(id, DocState.Negative, "rejected");
+            gate.SelectAttributes(id, out var attributes);
+            Assert.Equal((DocState.Negative, "rejected"), (attributes.State, attributes.Response));
+            Assert.Empty(gate.FindSent());
+        }
+
+        // The lookups by index: the input's ED reference (master and shadow), the accepted
+        // document's initial ED, the outgoing message's ids.
+        [Fact]
+        public void DocumentsAreLookedUpByTheirIndexes()
+        {
+            var id = Insert(BeltatraStg.Storages.Input, "800000003");
+            Assert.True(BeltatraStg.Storages.Input.ExistsEdRefId("4525000000", "2025-03-14", "800000003"));
+            Assert.True(BeltatraStg.GateStorages.Input.ExistsEdRefId("4525000000", "2025-03-14", "800000003"));
+            Assert.False(BeltatraStg.Storages.Input.ExistsEdRefId("4525000000", "2025-03-14", "800000004"));
+            Assert.Equal(id, BeltatraStg.GateStorages.Input.SelectByEdRefId("4525000000", "2025-03-14", "800000003").Single().RecId);
+
+            var accepted = Ed(BeltatraStg.Storages.Accept, "1", DocState.Received);
+            accepted.InitialEdEdAuthor = "4525000000";
+            accepted.InitialEdEdDate = "2025-03-14";
+            accepted.InitialEdEdNo = "800000003";
+            var acceptedId = BeltatraStg.GateStorages.Accept.Insert(new byte[0], accepted);
+            Assert.Equal(acceptedId, BeltatraStg.GateStorages.Accept.SelectByInitialEd("4525000000", "2025-03-14", "800000003").Single().RecId);
+
+            var message = Ed(BeltatraStg.Storages.Send, "2", DocState.Transmitted);
+            message.MessageId = "m-1";
+            message.AppMessageId = "a-1";
+            var messageId = BeltatraStg.GateStorages.Send.Insert(new byte[0], message);
+            Assert.Equal(messageId, BeltatraStg.GateStorages.Send.SelectByMessageId("m-1").Single().RecId);
+            Assert.Equal(messageId, BeltatraStg.GateStorages.Send.SelectByAppMessageId("a-1").Single().RecId);
+            Assert.Equal(new[] { messageId }, BeltatraStg.GateStorages.Send.FindTransmitted());
+        }
+
+        // Filters by type: a substring of the author, a range of ED dates and the document types,
+        // all at once; an attribute with no description matches nothing.
+        [Fact]
+        public void FiltersMatchByTheAttributesType()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var a = Insert(input, "800000010");
+            var april = Ed(input, "800000011", DocState.ProcessReady);
+            april.EDDate = "2025-04-01";
+            var b = input.Insert(new byte[0], april);
+            WaitFor(() => input.DoesExist(b));
+
+            var filter = new FilterAttributes(
+                AFilterRecord.Create(StorageAttribute.EDAuthor, "25000", null),
+                AFilterRecord.Create(StorageAttribute.EDDate, "2025-03-01", "2025-03-31"),
+                AFilterRecord.Create(StorageAttribute.EDType, ((int)DocTypes.ED501).ToString(), null));
+            Assert.Equal(new[] { a }, input.Find(filter));
+            Assert.Equal(new[] { a, b }, input.Find(null));
+            Assert.Empty(input.Find(new FilterAttributes(StorageAttribute.KA, "")));
+        }
+
+        // What the storages hold is written to Root\Stg on Done and loaded on the next start; new
+        // records take ids after the loaded ones.
+        [Fact]
+        public void RecordsSurviveARestartAndNewIdsFollowThem()
+        {
+            var first = Insert(BeltatraStg.Storages.Input, "800000020");
+            var ticket = BeltatraStg.GateStorages.Ticket.Insert(new byte[0], Ed(BeltatraStg.Storages.Ticket, "3", DocState.Received));
+            Restart();
+
+            Assert.True(BeltatraStg.Storages.Input.DoesExist(first));
+            Assert.Equal(1, BeltatraStg.Storages.Ticket.Count);
+            BeltatraStg.Storages.Input.SelectAttributes(first, out var attributes);
+            Assert.Equal("800000020", attributes.EDNo);
+            var second = Insert(BeltatraStg.Storages.Input, "800000021");
+            Assert.Equal(int.Parse(first) + 1, int.Parse(second));
+            Assert.True(File.Exists(Path.Combine(Directories.Common.Stg, "tck", "tck.rec")));
+        }
+
+        // The backup storage (bck, not shadowed) as the backup screens use it: documents copied in
+        // from another storage's files with their attributes, read back, cleared to restore into.
+        [Fact]
+        public void ADocumentIsBackedUpIntoTheBackupStorageAndRestored()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var id = Insert(input, "800000030");
+            var backup = BeltatraStg.Storages.Backup;
+            var tmp = Path.Combine(Directories.Common.Tmp, "backup");
+            Directory.CreateDirectory(tmp);
+            var file = Path.Combine(tmp, id + ".content");
+            File.Delete(file);
+            input.SelectFile(id, file);
+            Assert.ThrowsAny<IOException>(() => input.SelectFile(id, file));
+            input.SelectAttributes(id, out var attributes);
+
+            backup.Clear();
+            backup.BeginUpdate();
+            var copy = backup.Insert(file, backup.CreateAttributes() | attributes);
+            backup.EndUpdate();
+
+            Assert.Equal(1, backup.Count);
+            Assert.True(backup.Select(copy, out var data, out var restored));
+            Assert.Equal("<ED501 EDNo=\"800000030\"/>", Encoding.ASCII.GetString(data));
+            Assert.Equal(("800000030", DocState.ProcessReady), (restored.EDNo, restored.State));
+
+            backup.Clear();
+            Assert.Equal(0, backup.Count);
+            Assert.Empty(Directory.GetFiles(Path.Combine(Directories.Common.Stg, "bck"), "bck*.dat"));
+        }
+
+        // A shadowed storage refuses Clear; an unknown record is refused with RecordNotFound.
+        [Fact]
+        public void UnknownRecordsAndClearingAShadowedStorageAreRefused()
+        {
+            Assert.Throws<NotSupportedException>(() => BeltatraStg.Storages.Input.Clear());
+            Assert.Throws<StorageException>(() => BeltatraStg.GateStorages.Input.SelectData("999", out byte[] _));
+        }
+    }
+}
