@@ -10,3 +10,6 @@ cp out/Bin/libmqic.so out/Tests/
 gcc -shared -fPIC -O2 -Wall -o out/Bin/libspki1.so stubs/spki1/spki1.c -lgcrypt
 cp out/Bin/libspki1.so out/Tests/
 dotnet build beltatra.sln -nologo -v q
+# 003: Bin/arms.hash, the installed files with their hashes (software check, schema list), made by ArmsHash from out/Bin, out/Xsd
+mkdir -p out/Tools && cp out/Bin/libspki1.so out/Tools/
+MONO_IOMAP=all mono out/Tools/ArmsHash.exe out >/dev/null
