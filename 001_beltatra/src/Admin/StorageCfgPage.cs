@@ -13,6 +13,7 @@ using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.UI;
 using ADIS = beltatra.Admin.ConfigurationPages;
+using EnumTypes = beltatra.Cfg.EnumTypes;
 
 namespace beltatra.Admin
 {

@@ -11,7 +11,6 @@ using beltatra.Admin;
 using beltatra.Admin.ConfigurationPages;
 using beltatra.Cfg;
 using beltatra.Cfg.ConfigMappers;
-using beltatra.Cfg.ConfigMappers.Abstractions;
 using beltatra.Cfg.Constants;
 using beltatra.Cfg.EnumTypes;
 using beltatra.Cfg.Helpers;

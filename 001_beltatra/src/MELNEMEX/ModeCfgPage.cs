@@ -9,6 +9,7 @@ using beltatra.Admin.Properties;
 using beltatra.Common.UI;
 using beltatra.Cfg.Constants;
 using ConfigMappers = beltatra.Cfg.ConfigMappers;
+using EnumTypes = beltatra.Cfg.EnumTypes;
 
 namespace beltatra.MELNEMEX
 {
