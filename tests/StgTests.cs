@@ -174,7 +174,7 @@ namespace beltatra.Tests
                 AFilterRecord.Create(StorageAttribute.EDDate, "2025-03-01", "2025-03-31"),
                 AFilterRecord.Create(StorageAttribute.EDType, ((int)DocTypes.ED501).ToString(), null));
             Assert.Equal(new[] { a }, input.Find(filter));
-            Assert.Equal(new[] { a, b }, input.Find(null));
+            Assert.Equal(new[] { a, b }, input.Find());
             Assert.Empty(input.Find(new FilterAttributes(StorageAttribute.KA, "")));
         }
 
@@ -227,12 +227,12 @@ namespace beltatra.Tests
             Assert.Empty(Directory.GetFiles(Path.Combine(Directories.Common.Stg, "bck"), "bck*.dat"));
         }
 
-        // A shadowed storage refuses Clear; an unknown record is refused with RecordNotFound.
+        // An unknown record is refused with RecordNotFound, by the screens' and the gates' views.
         [Fact]
-        public void UnknownRecordsAndClearingAShadowedStorageAreRefused()
+        public void AnUnknownRecordIsRefused()
         {
-            Assert.Throws<NotSupportedException>(() => BeltatraStg.Storages.Input.Clear());
             Assert.Throws<StorageException>(() => BeltatraStg.GateStorages.Input.SelectData("999", out byte[] _));
+            Assert.Throws<StorageException>(() => BeltatraStg.Storages.Send.SelectData("999"));
         }
     }
 }

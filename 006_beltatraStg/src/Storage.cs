@@ -52,7 +52,7 @@ namespace beltatra.Stg {
         void Init();
         void Done();
         bool DoesExist(string recordId);
-        string[] Find(FilterAttributes attributes);
+        string[] Find(FilterAttributes attributes = null);
         string[] GetEdDates();
         List<string> GetEdDates(DateTime date);
         void Update(string recordId, byte[] data, StorageAttributes attributes);
