@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Lays out an install from the build: ROOT/Bin (out/Bin) and the data files the jobs need in ROOT/Cfg.
+# What the program writes on first run (arms.cfg, counters, user lists, logs) it writes itself.
+# usage: bash install.sh [ROOT]   (default: ./install)
+set -e
+cd "$(dirname "$0")"
+root=$(realpath -m "${1:-install}")
+mkdir -p "$root/Bin" "$root/Cfg"
+cp -a out/Bin/. "$root/Bin/"
+cp 006_beltatraStg/Cfg/storage.desc "$root/Cfg/"
+cp -a 019_obvezaPrint/Cfg/PrnPrm "$root/Cfg/"
+echo "$root"
