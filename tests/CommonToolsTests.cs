@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using beltatra.Common.Tools;
+using beltatra.Common.Tools.Helpers;
 using beltatra.Common.Tools.XmlValidation;
 using beltatra.Stg;
 using beltatra.Usr;
@@ -300,6 +301,39 @@ namespace beltatra.Tests
             var invalid = EDHelper.Create(Ed504(File.ReadAllText(Data("tslc.xml")).Replace("<Id>TSLC-0001</Id>", "")));
             Assert.Throws<ObvezaApplicationException>(() => ((IContainerValidator)invalid).ValidateContainers(log, false));
             Assert.StartsWith("1#", File.ReadAllLines(log, Cp1251).First());
+        }
+
+        // The gates' limits on attachments, from the configuration: the decoded size of an
+        // ED506's documents against its own limit while the check is on, the count of an ED514's
+        // containers against SwiftMx, and no limit on types that have none.
+        [Fact]
+        public void AttachmentsAreCheckedAgainstTheConfiguredLimits()
+        {
+            var ufebs = beltatra.Cfg.ConfigMappers.beltatraCfg.Ufebs;
+            var swiftMx = beltatra.Cfg.ConfigMappers.beltatraCfg.SwiftMx;
+            var saved = (ufebs.IsEd506MaxSizeEnabled, ufebs.Ed506MaxSize, swiftMx.CountCheck, swiftMx.Count);
+            try
+            {
+                var size = File.ReadAllBytes(Data("pacs008.xml")).Length;
+                ufebs.Ed506MaxSize = size - 1;
+                ufebs.IsEd506MaxSizeEnabled = false;
+                Assert.True(AttachmentHelper.IsAttachmentsSizeCorrect(Ed506("pacs.008.001.08"), out var measured));
+                Assert.Equal(size, measured);
+                ufebs.IsEd506MaxSizeEnabled = true;
+                Assert.False(AttachmentHelper.IsAttachmentsSizeCorrect(Ed506("pacs.008.001.08"), out measured));
+                ufebs.Ed506MaxSize = size;
+                Assert.True(AttachmentHelper.IsAttachmentsSizeCorrect(DocTypes.DT_506, size));
+
+                swiftMx.CountCheck = true;
+                swiftMx.Count = 1;
+                Assert.True(AttachmentHelper.IsAttachmentCountCorrect(DocTypes.ED514, 1));
+                Assert.False(AttachmentHelper.IsAttachmentCountCorrect(DocTypes.ED514, 2));
+                Assert.True(AttachmentHelper.IsAttachmentCountCorrect(DocTypes.ED506, 1000));
+            }
+            finally
+            {
+                (ufebs.IsEd506MaxSizeEnabled, ufebs.Ed506MaxSize, swiftMx.CountCheck, swiftMx.Count) = saved;
+            }
         }
 
         // --- SWIFT BIC dictionaries ------------------------------------------------------------
