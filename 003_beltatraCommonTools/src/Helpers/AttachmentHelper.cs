@@ -50,9 +50,13 @@ namespace beltatra.Common.Tools.Helpers
 			}
 		}
 
+		/// <summary>
+		/// The document is its text when it has one, else its stream, as the ED501 is written.
+		/// </summary>
 		public static bool IsAttachmentsSizeCorrect(ED501 ed, out long size)
 		{
-			size = Base64Length(ed.ProprietoryDocument) + Base64Length(ed.ProprietoryAttachment);
+			size = (string.IsNullOrEmpty(ed.ProprietoryDocument) ? ed.ProprietoryDocumentStream?.Length ?? 0 : Base64Length(ed.ProprietoryDocument))
+				+ Base64Length(ed.ProprietoryAttachment);
 			return IsAttachmentsSizeCorrect(DocTypes.ED501, size);
 		}
 
