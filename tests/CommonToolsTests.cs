@@ -226,7 +226,8 @@ namespace beltatra.Tests
             Assert.Throws<XmlSchemaException>(() => XmlValidators.UfebsValidator.ValidateFile(noDeclaration, false));
         }
 
-        // ISO 20022 and TSLC documents each against their own folder's schemas.
+        // ISO 20022 and TSLC documents each against their own folder's schemas; an ISO file read
+        // for an ED506 gives its format, identifier and content.
         [Fact]
         public void IsoAndTslcDocumentsAreValidatedByTheirOwnSchemas()
         {
@@ -235,6 +236,8 @@ namespace beltatra.Tests
             Assert.ThrowsAny<XmlSchemaException>(() => XmlValidators.IsoValidator.ValidateString(pacs.Replace("<MsgId>PACS-0001</MsgId>", "")));
             Assert.True(XmlValidators.IsoValidator.HasSchema("urn:iso:std:iso:20022:tech:xsd:pacs.008.001.08"));
             Assert.False(XmlValidators.TslcValidator.HasSchema("urn:iso:std:iso:20022:tech:xsd:pacs.008.001.08"));
+            var parsed = IsoDocument.Parse(new Ed506IsoAttributesParser(), Data("pacs008.xml"));
+            Assert.Equal(("pacs.008.001.08", "PACS-0001", CommonToolsInstall.Base64("pacs008.xml")), (parsed.formatType, parsed.terminalSessionNum, parsed.docISO));
 
             var tslc = File.ReadAllText(Data("tslc.xml"));
             var log = Path.Combine(ToolsTests.NewFolder(), "tslc.log");
