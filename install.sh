@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Lays out an install from the build: ROOT/Bin (out/Bin) and the data files the jobs need in ROOT/Cfg.
+# Lays out an install from the build: ROOT/Bin (out/Bin) and the data files the jobs need: ROOT/Cfg, ROOT/Xsd (the schemas, listed with Bin in Bin/arms.hash).
 # What the program writes on first run (arms.cfg, counters, user lists, logs) it writes itself.
 # usage: bash install.sh [ROOT]   (default: ./install)
 set -e
@@ -9,4 +9,5 @@ mkdir -p "$root/Bin" "$root/Cfg"
 cp -a out/Bin/. "$root/Bin/"
 cp 006_beltatraStg/Cfg/storage.desc "$root/Cfg/"
 cp -a 019_obvezaPrint/Cfg/PrnPrm "$root/Cfg/"
+cp -a out/Xsd "$root/"
 echo "$root"
