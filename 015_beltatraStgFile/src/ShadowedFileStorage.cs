@@ -95,9 +95,13 @@ namespace beltatra.Stg.File
             throw new NotSupportedException();
         }
 
+        /// <summary>
+        /// Every record is deleted as Delete deletes one: from the files, then from the shadow.
+        /// </summary>
         public void Clear()
         {
-            throw new NotSupportedException();
+            foreach (var recordId in Find(null))
+                Delete(recordId);
         }
 
         public bool DoesExist(string recordId)
