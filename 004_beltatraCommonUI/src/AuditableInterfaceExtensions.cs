@@ -1,4 +1,3 @@
-using obveza.Common.Ui.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using obveza.Tools;
 using beltatra.Cfg;
+using Constants = beltatra.Cfg.Constants;
 using beltatra.Common.UI;
 using beltatra.Common.UI.ExtendedControls;
 using beltatra.Common.UI.Properties;
@@ -33,7 +34,9 @@ namespace beltatra.Common.UI
 		{
 			Text,   // Подпись
 			Input,  // Вход
-			Output  // Выход
+			Output, // Выход
+			In = Input, IN = Input, Out = Output, OUT = Output,
+			Directory = Text, Folder = Text, Any = Text
 		}
 
 		#region Events

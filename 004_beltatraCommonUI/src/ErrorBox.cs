@@ -61,12 +61,12 @@ namespace beltatra.Common.UI
 			Show(msgType, action, text, stack, writeLog);
 		}
 
-		public static void Show(string action, string text, LogMsgTypes msgType, bool writeLog)
+		public static void Show(string action, string text, LogMsgTypes msgType = LogMsgTypes.Error, bool writeLog = true)
 		{
 			Show(msgType, action, text, MakeStackString(), writeLog);
 		}
 
-		public static void Show(string text, LogMsgTypes msgType, bool writeLog)
+		public static void Show(string text, LogMsgTypes msgType = LogMsgTypes.Error, bool writeLog = true)
 		{
 			Show(msgType, null, text, MakeStackString(), writeLog);
 		}

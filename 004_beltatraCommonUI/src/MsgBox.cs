@@ -9,7 +9,7 @@ namespace beltatra.Common.UI
     {
         private readonly MessageBoxButtons _buttons;
 
-        private MsgBox(
+        protected MsgBox(
             string text, 
             string caption,
             MessageBoxButtons buttons,

@@ -814,7 +814,7 @@ namespace beltatra.Common.UI
 				}
 				else if (column.Attribute == StorageAttribute.DocType)
 				{
-					cell.Text = docType.ToString();
+					cell.Text = DocType.GetTypeName(docType);
 					cell.Tag = (long)docType;
 				}
 				else
@@ -851,7 +851,7 @@ namespace beltatra.Common.UI
 				case StorageAttribute.EDDate:
 					DateTime edDate = DateTime.MinValue;
 					string strDate = attributes.EDDate;
-					cell.Text = string.IsNullOrEmpty(strDate) ? string.Empty : Convertor.ConvertDate(strDate, ref edDate);
+					cell.Text = string.IsNullOrEmpty(strDate) ? string.Empty : Convertor.ConvertDate(strDate, out edDate);
 					cell.Tag = edDate.Ticks;
 					break;
 				case StorageAttribute.Control:

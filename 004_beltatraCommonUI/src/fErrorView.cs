@@ -12,6 +12,7 @@ using obveza.Ufebs;
 using obveza.Common.Ui.Forms;
 using beltatra.Common.Tools;
 using beltatra.Common.Tools.XmlValidation;
+using Transformator = beltatra.Common.Tools.Transformator;
 using beltatra.Usr;
 
 namespace beltatra.Common.UI
@@ -167,7 +168,7 @@ namespace beltatra.Common.UI
                 // When the file is a signed envelope that passes the check, it is replaced on disk
                 // by the extracted content. Later reads, and the jump to positions, work on that
                 // content.
-                if (BaseDocInquirer.GetFileType(xmlFileName) == DocFormatTypes.BaseContract)
+                if (BaseDocInquirer.GetFileType(xmlFileName) == obveza.Ufebs.Enums.DocTypes.SigEnvelope)
                 {
                     // проверка как УФЭБС
                     try

@@ -11,7 +11,6 @@ using obveza.Logs;
 using syvelio.Ufebs;
 using beltatra.Usr;
 using beltatra.Stg;
-using beltatra.Common.UI.Controls;
 using beltatra.Common.UI.ExtendedControls;
 using beltatra.Common.UI.FilterTools.Filters;
 using beltatra.Common.UI.Properties;
@@ -26,7 +25,7 @@ namespace beltatra.Common.UI.FilterTools
     {
         internal Parameters(DocTypes dt)
         {
-            _name = Enum.GetName(typeof(DocTypes), dt);
+            _name = DocType.GetTypeName(dt);
             _value = ((int) dt).ToString();
         }
 
