@@ -5,12 +5,16 @@ using System.Windows.Forms;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Constants;
 using beltatra.Cfg.Helpers;
+using beltatra.Common.Tools;
+using beltatra.Common.Tools.XmlValidation;
 using beltatra.Properties;
 using beltatra.Stg;
+using beltatra.Usr;
 using obveza.Common.Ui.Forms;
 using obveza.Logs;
 using obveza.Sign;
 using obveza.Tools;
+using obveza.Tools.UserTools;
 
 namespace beltatra
 {
@@ -59,12 +63,18 @@ namespace beltatra
             // Root is the parent of the folder that holds Core.exe.
             Directory.CreateDirectory(Directories.Common.Log);
             Directory.CreateDirectory(Path.Combine(Directories.Common.Cfg, CfgConstants.OPERATOR_CONFIG_FOLDER));
+            Directory.CreateDirectory(Directories.Common.Spr);
+            Directory.CreateDirectory(Directories.Common.Tmp);
 
             var logError = ObvezaLog.Init(new HashedMainLogsDirectory(Directories.Common.Log),
                 CfgConstants.APPLICATION_PREFIX, CfgConstants.APPLICATION_PREFIX);
             if (logError != null)
                 Log(LogMsgTypes.Error, Resource.beltatraCoreProtocolOpening, string.Format(Resource.beltatraCoreLogJournalInitError, logError.Message));
             Log(LogMsgTypes.Info, Resource.beltatraCoreActionInitialization, string.Format(Resource.beltatraCoreLogLaunchFromFolder, Directories.Root));
+
+            Log(LogMsgTypes.Info, Resource.beltatraCoreSoftwareIntegrityControl, Resource.beltatraCoreLogSoftwareChecking);
+            SoftwareCheck.Check(false);
+            Log(LogMsgTypes.Info, Resource.beltatraCoreSoftwareIntegrityControl, Resource.beltatraCoreLogSoftwareIsChecked);
 
             Log(LogMsgTypes.Info, Resource.beltatraCoreConfigurationLoading, Resource.beltatraCoreLogReadingConfiguration);
             if (!File.Exists(Path.Combine(Directories.Common.Cfg, CfgConstants.MAIN_CONFIG_FILENAME)))
@@ -84,7 +94,25 @@ namespace beltatra
             Log(LogMsgTypes.Info, Resource.beltatraCoreConfigurationLoading, Resource.beltatraCoreLogConfigurationLoaded);
             ObvezaLog.initSystemLogs(beltatraCfg.CreateObvezaLogsConfig());
 
-            ObvezaSign.Init(true);
+            XmlValidators.InitUfebsValidator();
+            XmlValidators.InitIsoValidator();
+            XmlValidators.InitTslcValidator();
+            Log(LogMsgTypes.Info, Resource.beltatraCoreXMLSchemasLoading, Resource.beltatraCoreLogSchemasLoaded);
+            try
+            {
+                _ = SwiftBic.Instance;
+                _ = ServiceOfficeSwiftBic.Instance;
+                Log(LogMsgTypes.Info, Resource.beltatraCoreNSILoading, Resource.beltatraCoreLogSWIFTDictionaryInitialized);
+            }
+            catch (Exception ex)
+            {
+                Log(LogMsgTypes.Error, Resource.beltatraCoreNSILoading, string.Format(Resource.beltatraCoreLogSWIFTDictionaryInitializeError, ex.Message));
+            }
+
+            BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
+            Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreLogPersonalStorageInitialized);
+
+            ObvezaSign.Init(true, BeltatraUsr.GetUser(BeltatraUsr.UserName)?.AskPin ?? false);
             Log(LogMsgTypes.Info, Resource.beltatraCoreCryptoSystemInitializing, Resource.beltatraCoreLogCryptoSystemInitialized);
 
             BeltatraStg.Create(Directories.Common.Cfg);
@@ -102,6 +130,7 @@ namespace beltatra
             Log(LogMsgTypes.Info, Resource.beltatraCoreApplicationClosing, Resource.beltatraCoreLogApplicationClosing);
             Try(() => BeltatraStg.Done(null));
             Try(ObvezaSign.Done);
+            Try(BeltatraUsr.Done);
             Try(OperatorConfigMapper.Instance.Done);
             Try(StartupConfigMapper.Instance.Done);
             Try(beltatraCfg.Done);
