@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+using System.Reflection;
+using System.Windows.Forms;
+using beltatra.Admin;
+using beltatra.Cfg.ConfigMappers;
+using beltatra.Cfg.EnumTypes;
+using beltatra.Cfg.Helpers;
+using beltatra.Stg;
+using beltatra.Usr;
+using obveza.Logs;
+using obveza.Tools;
+using obveza.Tools.UserTools;
+using Xunit;
+using obveza.Ufebs.Enums;
+using syvelio.Ufebs;
+using beltatra.Common.UI;
+using beltatra.MELNEMEX;
+
+namespace beltatra.Tests
+{
+    /// <summary>
+    /// A workstation as the start leaves it for the Admin and MELNEMEX windows: the install of
+    /// CfgStgRoot with its configuration and operator file, the storages from the shipped
+    /// storage.desc, and the user storage holding an administrator, a security officer and an
+    /// operator, the current user being the one given.
+    /// </summary>
+    internal static class AdminEnv
+    {
+        private static readonly string DescDir =
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdminEnv).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
+
+        public static void Start(string userName)
+        {
+            var root = CfgStgRoot.Ensure();
+            foreach (var dir in new[] { "Stg", "Bck", "Tmp" })
+                if (Directory.Exists(Path.Combine(root, dir)))
+                    Directory.Delete(Path.Combine(root, dir), true);
+            Directory.CreateDirectory(Directories.Common.Tmp);
+            beltatraCfg.Init();
+            if (!File.Exists(Path.Combine(root, "Cfg", "Operator", "operator.cfg")))
+                OperatorConfigMapper.CreateFile();
+            OperatorConfigMapper.Instance.Init();
+            BeltatraStg.Create(DescDir);
+            BeltatraStg.CreateShadowStorages();
+            BeltatraStg.InitDocumentStg();
+            BeltatraStg.InitMessageStg();
+            BeltatraStg.InitErrorStg();
+            StartLog();
+            BeltatraUsr.Init(Directories.Common.Stg, userName);
+            AddUser("admin", UserRole.Admin);
+            AddUser("secoff", UserRole.MELNEMEX);
+            AddUser("oper", UserRole.Operator);
+        }
+
+        // The audit log on Root\Log, opened once for the run as the start opens it.
+        private static void StartLog()
+        {
+            if ((ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory)?.FolderName == Directories.Common.Log)
+                return;
+            Directory.CreateDirectory(Directories.Common.Log);
+            var dir = new HashedMainLogsDirectory(Directories.Common.Log);
+            ObvezaLog.initLogRecovery(dir);
+            LogHash.IsMELNEMEXRecoveryState = false;
+            Assert.Null(ObvezaLog.Init(dir, "Core", "beltatra"));
+        }
+
+        // A document of the given date in a storage, as the gates store one.
+        public static string Insert(IStorageForGui storage, string no, string date = "2025-03-14")
+        {
+            var attributes = storage.CreateAttributes();
+            attributes.EDAuthor = "4525000000";
+            attributes.EDDate = date;
+            attributes.EDNo = no;
+            attributes.DocType = DocTypes.ED501;
+            attributes.State = DocState.ProcessReady;
+            attributes.FileName = "ed" + no + ".xml";
+            var id = storage.Insert(Encoding.ASCII.GetBytes("<ED501 EDNo=\"" + no + "\"/>"), attributes);
+            WaitFor(() => storage.DoesExist(id));
+            return id;
+        }
+
+        public static void WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.True(condition());
+        }
+
+        public static void AddUser(string name, UserRole role) =>
+            BeltatraUsr.AddUser(new UserInfo { UserName = name, FullName = name + " full", Role = role });
+
+        public static void Stop()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToArray())
+                form.Dispose();
+            BeltatraUsr.Done();
+            BeltatraStg.Done(null);
+        }
+
+        // A control as its window holds it: in a shown form.
+        public static T Shown<T>(T control) where T : Control
+        {
+            var form = new Form { Size = new System.Drawing.Size(900, 600) };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return control;
+        }
+
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        public static object Call(object owner, string name, params object[] args) =>
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+    }
+
+    /// <summary>
+    /// Answers the modal windows an action opens, in order: each answer gets the window and
+    /// returns the result to close it with (null leaves it to the answer). Returns the windows'
+    /// types and captions.
+    /// </summary>
+    internal static class Modal
+    {
+        public static List<Form> Answer(Action action, params Func<Form, DialogResult?>[] answers)
+        {
+            var seen = new List<Form>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
+                if (form == null)
+                    return;
+                seen.Add(form);
+                var answer = seen.Count <= answers.Length ? answers[seen.Count - 1] : f => DialogResult.Cancel;
+                // Answered after the tick, so that a window the answer opens gets its own tick.
+                form.BeginInvoke(new Action(() =>
+                {
+                    var result = answer(form);
+                    if (result.HasValue)
+                        form.DialogResult = result.Value;
+                }));
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return seen;
+        }
+    }
+
+    public class AdminTests : IDisposable
+    {
+        public AdminTests() => AdminEnv.Start("admin");
+
+        public void Dispose() => AdminEnv.Stop();
+
+        private static AdminForm Open()
+        {
+            var form = new AdminForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static DialogResult? User(Form dialog, string name, string fullName)
+        {
+            var user = (UserDialog)dialog;
+            user.UserName = name;
+            user.FullName = fullName;
+            return DialogResult.OK;
+        }
+
+        // Staff: the list shows the stored users; a new user is stored with no role (the security
+        // officer gives it one); the full name is edited; an operator is deleted after a
+        // confirmation.
+        [Fact]
+        public void AdministratorListsAddsEditsAndDeletesUsers()
+        {
+            var form = Open();
+            AdminEnv.Call(form, "menuItemViewUsers_Click", null, EventArgs.Empty);
+            var view = AdminEnv.Field<UserView>(form, "viewUsers");
+            var list = AdminEnv.Field<ListView>(view, "listViewUsers");
+            Assert.Equal(new[] { "admin", "secoff", "oper" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+
+            Modal.Answer(() => AdminEnv.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Второй"));
+            Assert.Equal((UserRole.Unknown, "Второй"), (BeltatraUsr.GetUser("oper2").Role, BeltatraUsr.GetUser("oper2").FullName));
+
+            list.Items[3].Selected = true;
+            Modal.Answer(() => AdminEnv.Call(view, "menuItemEditUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Иванов"));
+            Assert.Equal("Иванов", BeltatraUsr.GetUser("oper2").FullName);
+
+            list.Items[2].Selected = true;
+            var asked = Modal.Answer(() => AdminEnv.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
+            Assert.Single(asked);
+            Assert.Null(BeltatraUsr.GetUser("oper"));
+            Assert.Equal(new[] { "admin", "secoff", "oper2" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+        }
+    
+
+        private static List<Form> Delete(UserView view, string name)
+        {
+            var list = AdminEnv.Field<ListView>(view, "listViewUsers");
+            list.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == name).Selected = true;
+            return Modal.Answer(() => AdminEnv.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
+        }
+
+        // Deleting is refused for the own account, for the last security officer and for any
+        // role but operator, each with a message and no question; a new user named like the
+        // current one is refused.
+        [Fact]
+        public void UserDeletionAndAdditionRefusals()
+        {
+            var view = AdminEnv.Shown(new UserView());
+            view.LoadData();
+            foreach (var name in new[] { "admin", "secoff" })
+            {
+                Assert.Single(Delete(view, name));
+                Assert.NotNull(BeltatraUsr.GetUser(name));
+            }
+            AdminEnv.AddUser("secoff2", UserRole.MELNEMEX);
+            view.LoadData();
+            Assert.Single(Delete(view, "secoff"));
+            Assert.NotNull(BeltatraUsr.GetUser("secoff"));
+
+            var shown = Modal.Answer(() => AdminEnv.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "ADMIN", ""), d => DialogResult.OK);
+            Assert.Equal(2, shown.Count);
+            Assert.Equal(4, BeltatraUsr.GetUsers().Count());
+        }
+    
+
+        private static string[] Pages(Form config) =>
+            AdminEnv.Field<TreeView>(config, "treeView").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag.GetType().Name).ToArray();
+
+        private static readonly string[] ParticipantPages =
+        {
+            "CommonCfgPage", "ProcCfgPage", "SKCfgPage", "SignCfgPage", "UfebsCfgPage", "SwiftCfgPage", "SwiftMxCfgPage", "OwnCfgPage",
+            "ModeCfgPage", "SvkCfgPage", "TransportCfgPage", "CasTransportConfigurationPage", "LogCfgPage", "EdConfigurationPage"
+        };
+
+        // Adds a branch through its dialog (answered by Branch), fills the SVK HTTP settings and
+        // presses Save.
+        private static void EditAndSave(Form config)
+        {
+            AdminEnv.Call(AdminEnv.Field<ProcCfgPage>(config, "pageProc"), "bNew_Click", null, EventArgs.Empty);
+            var svk = AdminEnv.Field<SvkCfgPage>(config, "pageSVK");
+            foreach (var name in new[] { "tbHTTPAdrFrom", "tbHTTPAdrTo", "tbAppUser", "applicationPasswordTextBox" })
+                AdminEnv.Field<TextBox>(svk, name).Text = "http://127.0.0.1:8080/";
+            Save(config);
+        }
+
+        private static void Save(Form config) => AdminEnv.Field<Button>(config, "gBtnSaveCfg").PerformClick();
+
+        private static DialogResult? Branch(Form dialog)
+        {
+            AdminEnv.Field<MaskedTextBox>(dialog, "tbUIS").Text = "4525000001";
+            AdminEnv.Field<TextBox>(dialog, "tbName").Text = "Филиал";
+            AdminEnv.Call(dialog, "btnOk_Click", null, EventArgs.Empty);
+            return null;
+        }
+
+        // The configuration dialog with the pages of the participant's work mode: a branch and the
+        // SVK settings are entered; Save creates the missing backup folder on Yes and accepts the
+        // envelope's gaps on Yes; the file then holds the new values.
+        [Fact]
+        public void ConfigurationIsEditedCheckedAndSaved()
+        {
+            var shown = Modal.Answer(() => Assert.Equal(DialogResult.OK, new ConfigView().ShowDialog()),
+                config =>
+                {
+                    Assert.Equal(ParticipantPages, Pages(config));
+                    AdminEnv.Field<MaskedTextBox>(AdminEnv.Field<CommonCfgPage>(config, "pageCommon"), "mtbUis").Text = "4525000002";
+                    EditAndSave(config);
+                    return null;
+                }, Branch, d => DialogResult.Yes, d => DialogResult.Yes);
+            Assert.Equal(4, shown.Count);
+            beltatraCfg.Init();
+            Assert.Equal("4525000002", beltatraCfg.Processing.EdReceiver);
+            Assert.Equal(new[] { "4525000001#Филиал" }, beltatraCfg.ClientInfo.ClientList);
+            Assert.True(Directory.Exists(Directories.Common.Bck));
+        }
+
+        // Save stops with the dialog open while the branch list is empty, and when the envelope's
+        // gaps are not accepted; Cancel then leaves the file as it was.
+        [Fact]
+        public void ConfigurationSaveStopsOnEmptyBranchesOrRefusedGaps()
+        {
+            var file = Path.Combine(Directories.Common.Cfg, "arms.cfg");
+            var before = File.ReadAllBytes(file);
+            Modal.Answer(() => Assert.Equal(DialogResult.Cancel, new ConfigView().ShowDialog()),
+                config =>
+                {
+                    Save(config);
+                    Assert.Equal(DialogResult.None, config.DialogResult);
+                    EditAndSave(config);
+                    Assert.Equal(DialogResult.None, config.DialogResult);
+                    return DialogResult.Cancel;
+                }, d => DialogResult.OK, Branch, d => DialogResult.Yes, d => DialogResult.No);
+            Assert.Equal(before, File.ReadAllBytes(file));
+        }
+
+        // An agent gets the input and isolated exchange pages; choosing the service office on the
+        // mode page rebuilds the tree with the service office page instead; Cancel restores the
+        // stored mode.
+        [Fact]
+        public void ConfigurationPagesFollowTheWorkMode()
+        {
+            beltatraCfg.BeltatraWorkMode = BeltatraWorkMode.Agent;
+            Modal.Answer(() => new ConfigView().ShowDialog(), config =>
+            {
+                Assert.Equal(new[] { "CfgPageInput", "IsolatedCfgPage" }, Pages(config).Except(ParticipantPages));
+                AdminEnv.Field<ComboBox>(AdminEnv.Field<ModeCfgPage>(config, "pageMode"), "cbMode").SelectedIndex = 3;
+                Assert.Equal(new[] { "CfgPageServiceOffice" }, Pages(config).Except(ParticipantPages));
+                return DialogResult.Cancel;
+            });
+            Assert.Equal(BeltatraWorkMode.Participant, beltatraCfg.BeltatraWorkMode);
+        }
+    
+
+        private static DialogResult? Yes(Form dialog) => DialogResult.Yes;
+
+        // Opening the day: the new processing date and first document number are kept, every
+        // storage is archived into Bck by document date, the storages are cleared and, on Yes,
+        // the files of the exchange folders deleted.
+        [Fact]
+        public void OpenDaySetsTheDayArchivesAndClears()
+        {
+            AdminEnv.Insert(BeltatraStg.Storages.Input, "800000001");
+            Directory.CreateDirectory(beltatraCfg.Ufebs.In);
+            var old = Path.Combine(beltatraCfg.Ufebs.In, "old.xml");
+            File.WriteAllText(old, "<ED/>");
+            var form = Open();
+            var shown = Modal.Answer(() => AdminEnv.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            {
+                AdminEnv.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                AdminEnv.Field<TextBox>(day, "tbDocNumber").Text = "800000100";
+                AdminEnv.Field<Button>(day, "btnOk").PerformClick();
+                return null;
+            }, Yes, Yes, Yes);
+            Assert.Equal(4, shown.Count);
+            Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
+            Assert.Equal(800000100, beltatraCfg.Input.DocNumberSeed);
+            Assert.True(File.Exists(Path.Combine(Directories.Common.Bck, "20250314", "inp.zip")));
+            AdminEnv.WaitFor(() => BeltatraStg.Storages.Input.Count == 0);
+            Assert.False(File.Exists(old));
+        }
+
+        // Archive and clear from the File menu: the dialog runs each step at once; clearing
+        // the storages by date removes only that day's documents.
+        [Fact]
+        public void StoragesAreArchivedAndClearedFromTheMenu()
+        {
+            var input = BeltatraStg.Storages.Input;
+            AdminEnv.Insert(input, "800000001");
+            var kept = AdminEnv.Insert(input, "800000002", "2025-03-15");
+            var form = Open();
+            Modal.Answer(() => AdminEnv.Call(form, "miArchStg_Click", null, EventArgs.Empty), prm =>
+            {
+                AdminEnv.Field<Button>(prm, "bArchStg").PerformClick();
+                AdminEnv.Field<RadioButton>(prm, "rbClearDate").Checked = true;
+                AdminEnv.Field<DateTimePicker>(prm, "dtpClearDate").Value = new DateTime(2025, 3, 14);
+                AdminEnv.Field<Button>(prm, "bClearStg").PerformClick();
+                return DialogResult.Cancel;
+            }, Yes, d => DialogResult.OK, d => DialogResult.OK);
+            Assert.True(File.Exists(Path.Combine(Directories.Common.Bck, "20250315", "inp.zip")));
+            AdminEnv.WaitFor(() => input.Count == 1);
+            Assert.True(input.DoesExist(kept));
+        }
+    }
+}
