@@ -18,6 +18,7 @@ using obveza.Tools.UserTools;
 using Xunit;
 using obveza.Ufebs.Enums;
 using syvelio.Ufebs;
+using beltatra.Common.Tools;
 using beltatra.Common.UI;
 using beltatra.MELNEMEX;
 
@@ -25,7 +26,7 @@ namespace beltatra.Tests
 {
     /// <summary>
     /// A workstation as the start leaves it for the Admin and MELNEMEX windows: the install of
-    /// CfgStgRoot with its configuration and operator file, the storages from the shipped
+    /// CfgStgRoot (Ui.Install) with its configuration and operator file, the audit log, the storages from the shipped
     /// storage.desc, and the user storage holding an administrator, a security officer and an
     /// operator, the current user being the one given.
     /// </summary>
@@ -36,6 +37,7 @@ namespace beltatra.Tests
 
         public static void Start(string userName)
         {
+            Ui.Install();
             var root = CfgStgRoot.Ensure();
             foreach (var dir in new[] { "Stg", "Bck", "Tmp" })
                 if (Directory.Exists(Path.Combine(root, dir)))
@@ -115,6 +117,36 @@ namespace beltatra.Tests
             Application.DoEvents();
             return control;
         }
+
+        // Mono's file dialog: the path goes in the file name box and the button beside it
+        // (Open or Save) takes it.
+        public static DialogResult? FileName(Form dialog, string path)
+        {
+            var name = dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First();
+            name.Text = path;
+            dialog.Controls.OfType<Button>().First(b => b.Visible && b.Top == name.Top).PerformClick();
+            return null;
+        }
+
+        // An unload dialog (004 UnlDocDialog): the document's row saved whole to the file its
+        // save dialog is given.
+        public static DialogResult? SaveWhole(Form unload)
+        {
+            Field<ListView>(unload, "listView").Items[0].Selected = true;
+            Field<Button>(unload, "btnPure").PerformClick();
+            return DialogResult.Cancel;
+        }
+
+        public static string Data(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+
+        public static string TempFile(string name) => Path.Combine(Directories.Common.Tmp, name);
+
+        // The windows' types and texts, for a failure's message.
+        public static string Describe(IEnumerable<Control> windows) =>
+            string.Join("; ", windows.Select(w => w.GetType().Name + ": " + Texts(w)));
+
+        private static string Texts(Control c) =>
+            string.Join(" ", new[] { c.Text }.Concat(c.Controls.Cast<Control>().Select(Texts)).Where(s => s.Trim() != ""));
 
         public static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
@@ -372,6 +404,114 @@ namespace beltatra.Tests
             Assert.True(File.Exists(Path.Combine(Directories.Common.Bck, "20250315", "inp.zip")));
             AdminEnv.WaitFor(() => input.Count == 1);
             Assert.True(input.DoesExist(kept));
+        }
+    
+
+        // Storages: six tabs on the six storages; a document is unloaded to a file, the storage
+        // archived to a zip, cleared after Yes and restored from the zip.
+        [Fact]
+        public void StoragesAreViewedUnloadedArchivedClearedAndRestored()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var id = AdminEnv.Insert(input, "800000001");
+            var form = Open();
+            AdminEnv.Call(form, "menuItemViewStg_Click", null, EventArgs.Empty);
+            var view = AdminEnv.Field<StorageView>(form, "viewStorages");
+            Assert.Equal(new IStorageForGui[] { input, BeltatraStg.Storages.Accept, BeltatraStg.Storages.Send, BeltatraStg.Storages.Receive, BeltatraStg.Storages.Ticket, BeltatraStg.Storages.Error },
+                new[] { "ctrInp", "ctrAcp", "ctrSnd", "ctrRcv", "ctrTck", "ctrErr" }.Select(c => AdminEnv.Field<StgControl>(view, c).Storage));
+            var inp = AdminEnv.Field<StgControl>(view, "ctrInp");
+            AdminEnv.WaitFor(() => { inp.SelectedKeys = new[] { id }; return inp.SelectedKeys != null; });
+
+            var unloaded = AdminEnv.TempFile("unloaded.xml");
+            Modal.Answer(() => AdminEnv.Call(view, "ToolStripMenuItemUnload_Click", null, EventArgs.Empty),
+                AdminEnv.SaveWhole, d => AdminEnv.FileName(d, unloaded));
+            Assert.Equal("<ED501 EDNo=\"800000001\"/>", File.ReadAllText(unloaded));
+
+            var zip = Path.Combine(Directories.Common.Tmp, "inp.zip");
+            Modal.Answer(() => AdminEnv.Call(view, "menuItemBackup_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
+            Assert.True(File.Exists(zip));
+            Modal.Answer(() => AdminEnv.Call(view, "menuItemClear_Click", null, EventArgs.Empty), Yes);
+            AdminEnv.WaitFor(() => input.Count == 0);
+            Modal.Answer(() => AdminEnv.Call(view, "menuItemRestore_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip), Yes);
+            AdminEnv.WaitFor(() => input.Find(null).Length == 1);
+            input.SelectAttributes(input.Find(null)[0], out var restored);
+            Assert.Equal("800000001", restored.EDNo);
+        }
+    
+
+        // Transform to UFEBS (File menu): a received signature envelope is opened and its ED
+        // saved out of the envelope.
+        [Fact]
+        public void EnvelopeIsUnloadedToUfebs()
+        {
+            var form = Open();
+            var ed = AdminEnv.TempFile("ed.xml");
+            var shown = Modal.Answer(() => AdminEnv.Call(form, "menuItemUnload_Click", null, EventArgs.Empty),
+                d => AdminEnv.FileName(d, AdminEnv.Data("ufebs/sigenvelope.xml")), AdminEnv.SaveWhole, d => AdminEnv.FileName(d, ed));
+            Assert.IsType<UnlDocDialog>(shown[1]);
+            Assert.Contains("EDNo=\"125\"", File.ReadAllText(ed));
+        }
+
+        // Backups: a storage archive opens read-only in the backup storage, shown with its name.
+        [Fact]
+        public void BackupArchiveIsOpened()
+        {
+            var zip = AdminEnv.TempFile("arch.zip");
+            AdminEnv.Insert(BeltatraStg.Storages.Input, "800000007");
+            StorageBackup.BackupStorage(BeltatraStg.Storages.Input, zip);
+            var form = Open();
+            AdminEnv.Call(form, "menuItemViewBck_Click", null, EventArgs.Empty);
+            var view = AdminEnv.Field<BackupView>(form, "viewBackup");
+            Modal.Answer(() => AdminEnv.Call(view, "OpenBackup_ToolStripMenuItem_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
+            Assert.Equal(BeltatraStg.Storages.Backup, AdminEnv.Field<StgControl>(view, "ctrBck").Storage);
+            Assert.Equal(1, BeltatraStg.Storages.Backup.Count);
+            Assert.Equal(zip, AdminEnv.Field<Label>(view, "labelTop").Text);
+        }
+
+        // Exchange folders: a folder path whose start is replaced by an existing folder changes on
+        // Apply; one whose new folder does not exist keeps its old path.
+        [Fact]
+        public void ExchangeFoldersAreRenamed()
+        {
+            var root = Directories.Root;
+            var moved = Path.Combine(root, "Exg2");
+            Directory.CreateDirectory(Path.Combine(moved, "ufebs", "cli"));
+            var outFolder = beltatraCfg.Ufebs.Out;
+            var form = new beltatra.Admin.ChangeFoldersForm();
+            AdminEnv.Field<TextBox>(form, "textBoxReplace").Text = Path.Combine(root, "Exg");
+            AdminEnv.Field<TextBox>(form, "textBoxReplaceFor").Text = moved;
+            Assert.Equal(DialogResult.OK, Modal.Answer(() => form.ShowDialog(), d => { AdminEnv.Field<Button>(d, "btnOk").PerformClick(); return null; }).Single().DialogResult);
+            beltatraCfg.Init();
+            Assert.Equal(Path.Combine(moved, "ufebs", "cli"), beltatraCfg.Ufebs.In);
+            Assert.Equal(outFolder, beltatraCfg.Ufebs.Out);
+        }
+
+        // The log window opens and closes from the View menu; About opens the program's card.
+        [Fact]
+        public void LogWindowToggleAndAbout()
+        {
+            var form = Open();
+            AdminEnv.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Assert.True(beltatra.Log.UI.LogFormRev3.IsInited);
+            AdminEnv.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Assert.False(beltatra.Log.UI.LogFormRev3.IsInited);
+            var about = Modal.Answer(() => AdminEnv.Call(form, "menuItemHelpAbout_Click", null, EventArgs.Empty), d => DialogResult.OK);
+            Assert.True(about.Count == 1, AdminEnv.Describe(about));
+            Assert.IsType<AboutBox>(about[0]);
+        }
+
+        // On opening, documents older than the administrator's days are offered for deletion;
+        // Yes deletes them and keeps the newer ones.
+        [Fact]
+        public void OldDocumentsAreOfferedForDeletionOnOpening()
+        {
+            var input = BeltatraStg.Storages.Input;
+            AdminEnv.Insert(input, "800000001", DateTime.Today.AddYears(-1).ToString("yyyy-MM-dd"));
+            var fresh = AdminEnv.Insert(input, "800000002", DateTime.Today.ToString("yyyy-MM-dd"));
+            beltatraCfg.GatePrm.NotificationParameters.daysAdmin = 30;
+            var shown = Modal.Answer(() => Open(), Yes, d => DialogResult.OK);
+            Assert.IsType<ExitForm>(shown[0]);
+            AdminEnv.WaitFor(() => input.Find(null).SequenceEqual(new[] { fresh }));
         }
     }
 }
