@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-using System.Reflection;
 using System.Windows.Forms;
 using beltatra.Admin;
 using beltatra.Cfg.ConfigMappers;
@@ -72,7 +71,7 @@ namespace beltatra.Tests
         }
 
         // A document of the given date in a storage, as the gates store one.
-        public static string Insert(IStorageForGui storage, string no, string date = "2025-03-14")
+        public static string Insert(IStorageForGui storage, string no, string date = "2025-03-14", byte[] data = null)
         {
             var attributes = storage.CreateAttributes();
             attributes.EDAuthor = "4525000000";
@@ -81,7 +80,7 @@ namespace beltatra.Tests
             attributes.DocType = DocTypes.ED501;
             attributes.State = DocState.ProcessReady;
             attributes.FileName = "ed" + no + ".xml";
-            var id = storage.Insert(Encoding.ASCII.GetBytes("<ED501 EDNo=\"" + no + "\"/>"), attributes);
+            var id = storage.Insert(data ?? Encoding.ASCII.GetBytes("<ED501 EDNo=\"" + no + "\"/>"), attributes);
             WaitFor(() => storage.DoesExist(id));
             return id;
         }
@@ -132,8 +131,8 @@ namespace beltatra.Tests
         // save dialog is given.
         public static DialogResult? SaveWhole(Form unload)
         {
-            Field<ListView>(unload, "listView").Items[0].Selected = true;
-            Field<Button>(unload, "btnPure").PerformClick();
+            Ui.Field<ListView>(unload, "listView").Items[0].Selected = true;
+            Ui.Field<Button>(unload, "btnPure").PerformClick();
             return DialogResult.Cancel;
         }
 
@@ -148,23 +147,19 @@ namespace beltatra.Tests
         private static string Texts(Control c) =>
             string.Join(" ", new[] { c.Text }.Concat(c.Controls.Cast<Control>().Select(Texts)).Where(s => s.Trim() != ""));
 
-        public static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-
-        public static object Call(object owner, string name, params object[] args) =>
-            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
     }
 
     /// <summary>
     /// Answers the modal windows an action opens, in order: each answer gets the window and
-    /// returns the result to close it with (null leaves it to the answer). Returns the windows'
-    /// types and captions.
+    /// returns the result to close it with (null leaves it to the answer); windows beyond the
+    /// answers are cancelled. Returns the windows; an answer's failure fails the call.
     /// </summary>
     internal static class Modal
     {
         public static List<Form> Answer(Action action, params Func<Form, DialogResult?>[] answers)
         {
             var seen = new List<Form>();
+            Exception failure = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
@@ -176,14 +171,24 @@ namespace beltatra.Tests
                 // Answered after the tick, so that a window the answer opens gets its own tick.
                 form.BeginInvoke(new Action(() =>
                 {
-                    var result = answer(form);
-                    if (result.HasValue)
-                        form.DialogResult = result.Value;
+                    try
+                    {
+                        var result = answer(form);
+                        if (result.HasValue)
+                            form.DialogResult = result.Value;
+                    }
+                    catch (Exception e)
+                    {
+                        failure = failure ?? e;
+                        form.DialogResult = DialogResult.Cancel;
+                    }
                 }));
             };
             timer.Start();
             try { action(); }
             finally { timer.Dispose(); }
+            if (failure != null)
+                throw new Exception(AdminEnv.Describe(seen), failure);
             return seen;
         }
     }
@@ -217,20 +222,20 @@ namespace beltatra.Tests
         public void AdministratorListsAddsEditsAndDeletesUsers()
         {
             var form = Open();
-            AdminEnv.Call(form, "menuItemViewUsers_Click", null, EventArgs.Empty);
-            var view = AdminEnv.Field<UserView>(form, "viewUsers");
-            var list = AdminEnv.Field<ListView>(view, "listViewUsers");
+            Ui.Call(form, "menuItemViewUsers_Click", null, EventArgs.Empty);
+            var view = Ui.Field<UserView>(form, "viewUsers");
+            var list = Ui.Field<ListView>(view, "listViewUsers");
             Assert.Equal(new[] { "admin", "secoff", "oper" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
 
-            Modal.Answer(() => AdminEnv.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Второй"));
+            Modal.Answer(() => Ui.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Второй"));
             Assert.Equal((UserRole.Unknown, "Второй"), (BeltatraUsr.GetUser("oper2").Role, BeltatraUsr.GetUser("oper2").FullName));
 
             list.Items[3].Selected = true;
-            Modal.Answer(() => AdminEnv.Call(view, "menuItemEditUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Иванов"));
+            Modal.Answer(() => Ui.Call(view, "menuItemEditUser_Click", null, EventArgs.Empty), d => User(d, "oper2", "Иванов"));
             Assert.Equal("Иванов", BeltatraUsr.GetUser("oper2").FullName);
 
             list.Items[2].Selected = true;
-            var asked = Modal.Answer(() => AdminEnv.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
+            var asked = Modal.Answer(() => Ui.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
             Assert.Single(asked);
             Assert.Null(BeltatraUsr.GetUser("oper"));
             Assert.Equal(new[] { "admin", "secoff", "oper2" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
@@ -239,9 +244,9 @@ namespace beltatra.Tests
 
         private static List<Form> Delete(UserView view, string name)
         {
-            var list = AdminEnv.Field<ListView>(view, "listViewUsers");
+            var list = Ui.Field<ListView>(view, "listViewUsers");
             list.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == name).Selected = true;
-            return Modal.Answer(() => AdminEnv.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
+            return Modal.Answer(() => Ui.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
         }
 
         // Deleting is refused for the own account, for the last security officer and for any
@@ -262,14 +267,14 @@ namespace beltatra.Tests
             Assert.Single(Delete(view, "secoff"));
             Assert.NotNull(BeltatraUsr.GetUser("secoff"));
 
-            var shown = Modal.Answer(() => AdminEnv.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "ADMIN", ""), d => DialogResult.OK);
+            var shown = Modal.Answer(() => Ui.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "ADMIN", ""), d => DialogResult.OK);
             Assert.Equal(2, shown.Count);
             Assert.Equal(4, BeltatraUsr.GetUsers().Count());
         }
     
 
         private static string[] Pages(Form config) =>
-            AdminEnv.Field<TreeView>(config, "treeView").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag.GetType().Name).ToArray();
+            Ui.Field<TreeView>(config, "treeView").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag.GetType().Name).ToArray();
 
         private static readonly string[] ParticipantPages =
         {
@@ -281,20 +286,20 @@ namespace beltatra.Tests
         // presses Save.
         private static void EditAndSave(Form config)
         {
-            AdminEnv.Call(AdminEnv.Field<ProcCfgPage>(config, "pageProc"), "bNew_Click", null, EventArgs.Empty);
-            var svk = AdminEnv.Field<SvkCfgPage>(config, "pageSVK");
+            Ui.Call(Ui.Field<ProcCfgPage>(config, "pageProc"), "bNew_Click", null, EventArgs.Empty);
+            var svk = Ui.Field<SvkCfgPage>(config, "pageSVK");
             foreach (var name in new[] { "tbHTTPAdrFrom", "tbHTTPAdrTo", "tbAppUser", "applicationPasswordTextBox" })
-                AdminEnv.Field<TextBox>(svk, name).Text = "http://127.0.0.1:8080/";
+                Ui.Field<TextBox>(svk, name).Text = "http://127.0.0.1:8080/";
             Save(config);
         }
 
-        private static void Save(Form config) => AdminEnv.Field<Button>(config, "gBtnSaveCfg").PerformClick();
+        private static void Save(Form config) => Ui.Field<Button>(config, "gBtnSaveCfg").PerformClick();
 
         private static DialogResult? Branch(Form dialog)
         {
-            AdminEnv.Field<MaskedTextBox>(dialog, "tbUIS").Text = "4525000001";
-            AdminEnv.Field<TextBox>(dialog, "tbName").Text = "Филиал";
-            AdminEnv.Call(dialog, "btnOk_Click", null, EventArgs.Empty);
+            Ui.Field<MaskedTextBox>(dialog, "tbUIS").Text = "4525000001";
+            Ui.Field<TextBox>(dialog, "tbName").Text = "Филиал";
+            Ui.Call(dialog, "btnOk_Click", null, EventArgs.Empty);
             return null;
         }
 
@@ -308,7 +313,7 @@ namespace beltatra.Tests
                 config =>
                 {
                     Assert.Equal(ParticipantPages, Pages(config));
-                    AdminEnv.Field<MaskedTextBox>(AdminEnv.Field<CommonCfgPage>(config, "pageCommon"), "mtbUis").Text = "4525000002";
+                    Ui.Field<MaskedTextBox>(Ui.Field<CommonCfgPage>(config, "pageCommon"), "mtbUis").Text = "4525000002";
                     EditAndSave(config);
                     return null;
                 }, Branch, d => DialogResult.Yes, d => DialogResult.Yes);
@@ -348,7 +353,7 @@ namespace beltatra.Tests
             Modal.Answer(() => new ConfigView().ShowDialog(), config =>
             {
                 Assert.Equal(new[] { "CfgPageInput", "IsolatedCfgPage" }, Pages(config).Except(ParticipantPages));
-                AdminEnv.Field<ComboBox>(AdminEnv.Field<ModeCfgPage>(config, "pageMode"), "cbMode").SelectedIndex = 3;
+                Ui.Field<ComboBox>(Ui.Field<ModeCfgPage>(config, "pageMode"), "cbMode").SelectedIndex = 3;
                 Assert.Equal(new[] { "CfgPageServiceOffice" }, Pages(config).Except(ParticipantPages));
                 return DialogResult.Cancel;
             });
@@ -369,11 +374,11 @@ namespace beltatra.Tests
             var old = Path.Combine(beltatraCfg.Ufebs.In, "old.xml");
             File.WriteAllText(old, "<ED/>");
             var form = Open();
-            var shown = Modal.Answer(() => AdminEnv.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            var shown = Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
             {
-                AdminEnv.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
-                AdminEnv.Field<TextBox>(day, "tbDocNumber").Text = "800000100";
-                AdminEnv.Field<Button>(day, "btnOk").PerformClick();
+                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                Ui.Field<TextBox>(day, "tbDocNumber").Text = "800000100";
+                Ui.Field<Button>(day, "btnOk").PerformClick();
                 return null;
             }, Yes, Yes, Yes);
             Assert.Equal(4, shown.Count);
@@ -393,12 +398,12 @@ namespace beltatra.Tests
             AdminEnv.Insert(input, "800000001");
             var kept = AdminEnv.Insert(input, "800000002", "2025-03-15");
             var form = Open();
-            Modal.Answer(() => AdminEnv.Call(form, "miArchStg_Click", null, EventArgs.Empty), prm =>
+            Modal.Answer(() => Ui.Call(form, "miArchStg_Click", null, EventArgs.Empty), prm =>
             {
-                AdminEnv.Field<Button>(prm, "bArchStg").PerformClick();
-                AdminEnv.Field<RadioButton>(prm, "rbClearDate").Checked = true;
-                AdminEnv.Field<DateTimePicker>(prm, "dtpClearDate").Value = new DateTime(2025, 3, 14);
-                AdminEnv.Field<Button>(prm, "bClearStg").PerformClick();
+                Ui.Field<Button>(prm, "bArchStg").PerformClick();
+                Ui.Field<RadioButton>(prm, "rbClearDate").Checked = true;
+                Ui.Field<DateTimePicker>(prm, "dtpClearDate").Value = new DateTime(2025, 3, 14);
+                Ui.Field<Button>(prm, "bClearStg").PerformClick();
                 return DialogResult.Cancel;
             }, Yes, d => DialogResult.OK, d => DialogResult.OK);
             Assert.True(File.Exists(Path.Combine(Directories.Common.Bck, "20250315", "inp.zip")));
@@ -415,24 +420,24 @@ namespace beltatra.Tests
             var input = BeltatraStg.Storages.Input;
             var id = AdminEnv.Insert(input, "800000001");
             var form = Open();
-            AdminEnv.Call(form, "menuItemViewStg_Click", null, EventArgs.Empty);
-            var view = AdminEnv.Field<StorageView>(form, "viewStorages");
+            Ui.Call(form, "menuItemViewStg_Click", null, EventArgs.Empty);
+            var view = Ui.Field<StorageView>(form, "viewStorages");
             Assert.Equal(new IStorageForGui[] { input, BeltatraStg.Storages.Accept, BeltatraStg.Storages.Send, BeltatraStg.Storages.Receive, BeltatraStg.Storages.Ticket, BeltatraStg.Storages.Error },
-                new[] { "ctrInp", "ctrAcp", "ctrSnd", "ctrRcv", "ctrTck", "ctrErr" }.Select(c => AdminEnv.Field<StgControl>(view, c).Storage));
-            var inp = AdminEnv.Field<StgControl>(view, "ctrInp");
+                new[] { "ctrInp", "ctrAcp", "ctrSnd", "ctrRcv", "ctrTck", "ctrErr" }.Select(c => Ui.Field<StgControl>(view, c).Storage));
+            var inp = Ui.Field<StgControl>(view, "ctrInp");
             AdminEnv.WaitFor(() => { inp.SelectedKeys = new[] { id }; return inp.SelectedKeys != null; });
 
             var unloaded = AdminEnv.TempFile("unloaded.xml");
-            Modal.Answer(() => AdminEnv.Call(view, "ToolStripMenuItemUnload_Click", null, EventArgs.Empty),
+            Modal.Answer(() => Ui.Call(view, "ToolStripMenuItemUnload_Click", null, EventArgs.Empty),
                 AdminEnv.SaveWhole, d => AdminEnv.FileName(d, unloaded));
             Assert.Equal("<ED501 EDNo=\"800000001\"/>", File.ReadAllText(unloaded));
 
             var zip = Path.Combine(Directories.Common.Tmp, "inp.zip");
-            Modal.Answer(() => AdminEnv.Call(view, "menuItemBackup_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
+            Modal.Answer(() => Ui.Call(view, "menuItemBackup_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
             Assert.True(File.Exists(zip));
-            Modal.Answer(() => AdminEnv.Call(view, "menuItemClear_Click", null, EventArgs.Empty), Yes);
+            Modal.Answer(() => Ui.Call(view, "menuItemClear_Click", null, EventArgs.Empty), Yes);
             AdminEnv.WaitFor(() => input.Count == 0);
-            Modal.Answer(() => AdminEnv.Call(view, "menuItemRestore_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip), Yes);
+            Modal.Answer(() => Ui.Call(view, "menuItemRestore_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip), Yes);
             AdminEnv.WaitFor(() => input.Find(null).Length == 1);
             input.SelectAttributes(input.Find(null)[0], out var restored);
             Assert.Equal("800000001", restored.EDNo);
@@ -446,7 +451,7 @@ namespace beltatra.Tests
         {
             var form = Open();
             var ed = AdminEnv.TempFile("ed.xml");
-            var shown = Modal.Answer(() => AdminEnv.Call(form, "menuItemUnload_Click", null, EventArgs.Empty),
+            var shown = Modal.Answer(() => Ui.Call(form, "menuItemUnload_Click", null, EventArgs.Empty),
                 d => AdminEnv.FileName(d, AdminEnv.Data("ufebs/sigenvelope.xml")), AdminEnv.SaveWhole, d => AdminEnv.FileName(d, ed));
             Assert.IsType<UnlDocDialog>(shown[1]);
             Assert.Contains("EDNo=\"125\"", File.ReadAllText(ed));
@@ -460,12 +465,12 @@ namespace beltatra.Tests
             AdminEnv.Insert(BeltatraStg.Storages.Input, "800000007");
             StorageBackup.BackupStorage(BeltatraStg.Storages.Input, zip);
             var form = Open();
-            AdminEnv.Call(form, "menuItemViewBck_Click", null, EventArgs.Empty);
-            var view = AdminEnv.Field<BackupView>(form, "viewBackup");
-            Modal.Answer(() => AdminEnv.Call(view, "OpenBackup_ToolStripMenuItem_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
-            Assert.Equal(BeltatraStg.Storages.Backup, AdminEnv.Field<StgControl>(view, "ctrBck").Storage);
+            Ui.Call(form, "menuItemViewBck_Click", null, EventArgs.Empty);
+            var view = Ui.Field<BackupView>(form, "viewBackup");
+            Modal.Answer(() => Ui.Call(view, "OpenBackup_ToolStripMenuItem_Click", null, EventArgs.Empty), d => AdminEnv.FileName(d, zip));
+            Assert.Equal(BeltatraStg.Storages.Backup, Ui.Field<StgControl>(view, "ctrBck").Storage);
             Assert.Equal(1, BeltatraStg.Storages.Backup.Count);
-            Assert.Equal(zip, AdminEnv.Field<Label>(view, "labelTop").Text);
+            Assert.Equal(zip, Ui.Field<Label>(view, "labelTop").Text);
         }
 
         // Exchange folders: a folder path whose start is replaced by an existing folder changes on
@@ -478,9 +483,9 @@ namespace beltatra.Tests
             Directory.CreateDirectory(Path.Combine(moved, "ufebs", "cli"));
             var outFolder = beltatraCfg.Ufebs.Out;
             var form = new beltatra.Admin.ChangeFoldersForm();
-            AdminEnv.Field<TextBox>(form, "textBoxReplace").Text = Path.Combine(root, "Exg");
-            AdminEnv.Field<TextBox>(form, "textBoxReplaceFor").Text = moved;
-            Assert.Equal(DialogResult.OK, Modal.Answer(() => form.ShowDialog(), d => { AdminEnv.Field<Button>(d, "btnOk").PerformClick(); return null; }).Single().DialogResult);
+            Ui.Field<TextBox>(form, "textBoxReplace").Text = Path.Combine(root, "Exg");
+            Ui.Field<TextBox>(form, "textBoxReplaceFor").Text = moved;
+            Assert.Equal(DialogResult.OK, Modal.Answer(() => form.ShowDialog(), d => { Ui.Field<Button>(d, "btnOk").PerformClick(); return null; }).Single().DialogResult);
             beltatraCfg.Init();
             Assert.Equal(Path.Combine(moved, "ufebs", "cli"), beltatraCfg.Ufebs.In);
             Assert.Equal(outFolder, beltatraCfg.Ufebs.Out);
@@ -491,11 +496,11 @@ namespace beltatra.Tests
         public void LogWindowToggleAndAbout()
         {
             var form = Open();
-            AdminEnv.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
             Assert.True(beltatra.Log.UI.LogFormRev3.IsInited);
-            AdminEnv.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
             Assert.False(beltatra.Log.UI.LogFormRev3.IsInited);
-            var about = Modal.Answer(() => AdminEnv.Call(form, "menuItemHelpAbout_Click", null, EventArgs.Empty), d => DialogResult.OK);
+            var about = Modal.Answer(() => Ui.Call(form, "menuItemHelpAbout_Click", null, EventArgs.Empty), d => DialogResult.OK);
             Assert.True(about.Count == 1, AdminEnv.Describe(about));
             Assert.IsType<AboutBox>(about[0]);
         }
@@ -512,6 +517,42 @@ namespace beltatra.Tests
             var shown = Modal.Answer(() => Open(), Yes, d => DialogResult.OK);
             Assert.IsType<ExitForm>(shown[0]);
             AdminEnv.WaitFor(() => input.Find(null).SequenceEqual(new[] { fresh }));
+        }
+    }
+
+    /// <summary>
+    /// The first run's user registration (012 InstallDialog), which the start shows while the
+    /// user list is empty.
+    /// </summary>
+    public class InstallDialogTests
+    {
+        private static DialogResult? Add(Form install) { Ui.Field<Button>(install, "btnAdd").PerformClick(); return null; }
+
+        private static DialogResult? User(Form dialog, string name)
+        {
+            ((UserDialog)dialog).UserName = name;
+            return DialogResult.OK;
+        }
+
+        // The first user added is the administrator, the second the security officer; closing
+        // is refused (with a message) until both exist, then OK hands both back.
+        [Fact]
+        public void FirstRunRegistersTheAdministratorThenTheSecurityOfficer()
+        {
+            CfgStgRoot.Ensure();
+            var install = new InstallDialog { Users = new UserInfo[0] };
+            var shown = Modal.Answer(() => Assert.Equal(DialogResult.OK, install.ShowDialog()), d =>
+            {
+                Add(d);
+                Ui.Field<Button>(d, "btnCancel").PerformClick();
+                Assert.True(d.Visible);
+                Add(d);
+                Ui.Field<Button>(d, "btnOk").PerformClick();
+                return null;
+            }, d => User(d, "admin"), d => DialogResult.OK, d => User(d, "secoff"));
+            Assert.IsType<beltatra.Common.UI.MsgBox>(shown[2]);
+            Assert.Equal(new[] { ("admin", UserRole.Admin), ("secoff", UserRole.MELNEMEX) }, install.Users.Select(u => (u.UserName, u.Role)));
+            Assert.True(install.Modified);
         }
     }
 }
