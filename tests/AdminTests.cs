@@ -25,7 +25,7 @@ namespace beltatra.Tests
 {
     /// <summary>
     /// A workstation as the start leaves it for the Admin and MELNEMEX windows: the install of
-    /// CfgStgRoot (Ui.Install) with its configuration and operator file, the audit log, the storages from the shipped
+    /// CfgStgRoot (CommonToolsInstall) with its configuration and operator file, the audit log, the storages from the shipped
     /// storage.desc, and the user storage holding an administrator, a security officer and an
     /// operator, the current user being the one given.
     /// </summary>
@@ -36,9 +36,8 @@ namespace beltatra.Tests
 
         public static void Start(string userName)
         {
-            Ui.Install();
-            var root = CfgStgRoot.Ensure();
-            foreach (var dir in new[] { "Stg", "Bck", "Tmp" })
+            var root = CommonToolsInstall.Ensure();
+            foreach (var dir in new[] { "Stg", "Bck" })
                 if (Directory.Exists(Path.Combine(root, dir)))
                     Directory.Delete(Path.Combine(root, dir), true);
             Directory.CreateDirectory(Directories.Common.Tmp);
