@@ -4,8 +4,7 @@ using syvelio.Ufebs;
 using obveza.Ufebs;
 using obveza.Ufebs.Envelope;
 using obveza.Ufebs.Enums;
-using beltatra.Ufebs.Tasks.Output.Messages;
-using beltatra.Ufebs.Tasks.Utils;
+using beltatra.Stg;
 
 namespace beltatra.Gate.SAX
 {

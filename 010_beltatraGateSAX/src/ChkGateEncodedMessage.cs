@@ -2,11 +2,7 @@ using syvelio.Ufebs;
 using obveza.Logs;
 using obveza.Ufebs;
 using obveza.Ufebs.Enums;
-using beltatra.CertChecker.Consts;
-using beltatra.Ufebs;
-using beltatra.Ufebs.Tasks.Output.Messages;
-using beltatra.Ufebs.Tasks.Rcp;
-using beltatra.Ufebs.Tasks.Utils;
+using beltatra.Stg;
 
 namespace beltatra.Gate.SAX
 {

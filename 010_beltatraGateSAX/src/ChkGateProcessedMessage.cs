@@ -82,7 +82,8 @@ namespace beltatra.Gate.SAX
             
             docAttrs.NSI = DocType.IsNSI(Ed.edType);
             docAttrs.AcceptTime = System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
-            docAttrs.State = DocState.Decoded;
+            // GateMon picks up accepted documents in this state to mark the requests they answer.
+            docAttrs.State = DocState.INP_PROC_STARTED;
 
             // Only ED503 and ED514 record the referenced original document. When InitialED is
             // absent, those fields stay unset.

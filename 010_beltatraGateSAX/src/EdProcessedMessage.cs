@@ -3,11 +3,8 @@ using syvelio.Ufebs;
 using obveza.Ufebs.Enums;
 using obveza.Transport;
 using beltatra.Gate.SAX;
-using Custom;
 using beltatra.Gate.ProcessingData;
 using obveza.Logs;
-using beltatra.Gate.Environment;
-using beltatra.Gate.Settings;
 
 namespace beltatra.Gate.SAX {
 	/// <summary>

@@ -71,6 +71,33 @@ namespace beltatra.Gate.SAX
         private static readonly string _invalidFilenameChars = Regex.Escape(new string(Path.GetInvalidFileNameChars()));
         private const string _fileExtensionForEd514 = ".txt";
 
+        /// <summary>
+        /// RalneVan creates this gate through reflection with the unloader factory chosen for the
+        /// transport; the agent output exists only in agent work mode.
+        /// </summary>
+        public GateChkNext(IUnloaderFactory unloaderFactory)
+            : base(Properties.Resource.gateChkName, GateComponentType.Chk)
+        {
+            _incDir = Directories.Exchange.Rcv;
+            _isNeedValidation = beltatraCfg.Ufebs.Validate;
+            _messageProcessor = new ReceivedMessageProcessorNext(GateName);
+            _cancellationTokenSource = new CancellationTokenSource();
+
+            _unloaderFactory = unloaderFactory;
+            _unloaderFactory.Init(GateName);
+            if (beltatraCfg.IsAgentWorkMode())
+            {
+                _outputAgent = _unloaderFactory.CreateAgentUnloader();
+            }
+            _outputOwn = _unloaderFactory.CreateOwnUnloader();
+            _outputUfebs = _unloaderFactory.CreateUfebsUnloader();
+            _outputSwift = _unloaderFactory.CreateSwiftUnloader();
+            _outputSwiftMx = _unloaderFactory.CreateSwiftMxUnloader();
+
+            _unloaders = new ServiceOfficeUnloadersCache(_unloaderFactory.CreateServiceOfficeUnloader);
+            _notificationUnloaders = new ServiceOfficeUnloadersCache(_unloaderFactory.CreateServiceOfficeNotificationsUnloader);
+        }
+
         public bool IsStopped
         {
             get { return _cancellationTokenSource.IsCancellationRequested; }

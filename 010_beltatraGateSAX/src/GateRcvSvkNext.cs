@@ -18,7 +18,8 @@ using beltatra.Cfg.Constants;
 using beltatra.Transport;
 using syvelio.Ufebs;
 using beltatra.Stg;
-using static beltatra.Cfg.ConfigMappers;
+using beltatra.Cfg.ConfigMappers;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 
 namespace beltatra.Gate.SAX
 {

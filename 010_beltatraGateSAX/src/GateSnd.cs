@@ -9,6 +9,8 @@ using obveza.Tools.Extensions;
 using obveza.Tools.Package;
 using obveza.Sign;
 using beltatra.Cfg;
+using EnumTypes = beltatra.Cfg.EnumTypes;
+using obveza.Tools;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.SectionMappers;
 using beltatra.Cfg.Helpers;

@@ -1,6 +1,7 @@
 namespace beltatra.Gate.SAX
 {
 	using System;
+	using obveza.Logs;
 	using System.IO;
 	using obveza.Ufebs;
 	using obveza.Transport;

@@ -8,7 +8,6 @@ using obveza.Ufebs.Envelope;
 using obveza.Ufebs.Enums;
 using beltatra.Gate.ProcessingData;
 using beltatra.Stg;
-using beltatra.Ufebs.Tasks.Output.Messages;
 
 namespace beltatra.Gate.SAX
 {

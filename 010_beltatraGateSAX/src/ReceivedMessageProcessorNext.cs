@@ -14,6 +14,7 @@ using Directories = beltatra.Cfg.Helpers.Directories;
 using beltatra.Common;
 using beltatra.Stg;
 using beltatra.Cfg;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
 
 
 namespace beltatra.Gate.SAX;
@@ -202,6 +203,33 @@ public class ReceivedMessageProcessorNext
             File.Delete(strObjFileName);
             FileIoPatched.Move(strOutFileName, strObjFileName);
         }
+    }
+
+    /// <summary>
+    /// A transport ticket for a sent envelope: result code "0000" marks the sent record (and its
+    /// request in Input) delivered, any other code a delivery error, with the ticket as the
+    /// response.
+    /// </summary>
+    internal void processTicket(ChkGateTicketMessage ticket)
+    {
+        SoapEnvelope envelope = new SoapEnvelope();
+        envelope.SigEnvelopeBody = new SigEnvelope();
+        envelope.SigEnvelopeBody.Object = null;
+        envelope.Read(ticket.InputStream);
+        ticket.Envelope = envelope;
+
+        AcknowledgementInfo13 ack = envelope.AcknowledgementInfo13;
+        DocState state = ack.ResultCode == "0000" ? DocState.Delivered : DocState.DeliverError;
+        ResponseStr response = new ResponseStr
+        {
+            stgName = RespStgName.rsStgFile,
+            key = ticket.IdInStorage,
+            insTime = ticket.Attributes.ReceiveTime,
+            state = ack.ResultCode,
+            fileName = ticket.Filename
+        };
+
+        UpdateState(envelope.MessageInfo13?.AppMessageID, envelope.MessageInfo13?.CorrelationMessageID, state, response);
     }
 
     internal void UpdateState(string appMessageId, string refMessageId, DocState state)

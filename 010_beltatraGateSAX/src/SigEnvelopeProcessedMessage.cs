@@ -6,9 +6,7 @@ using System;
 using System.Security.Cryptography;
 using System.IO;
 using obveza.Ufebs;
-using Custom;
 using beltatra.Gate.ProcessingData;
-using beltatra.Gate.Settings;
 
 namespace beltatra.Gate.SAX {
     /// <summary>

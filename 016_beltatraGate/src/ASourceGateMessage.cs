@@ -44,7 +44,7 @@ namespace beltatra.Gate
         /// <summary>
         /// With throwException false, a failure while clearing is swallowed and reported as false.
         /// </summary>
-        public bool ClearSources(bool throwException)
+        public bool ClearSources(bool throwException = true)
         {
             try
             {

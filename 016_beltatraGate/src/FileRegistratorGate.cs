@@ -1,17 +1,13 @@
 using obveza.Logs;
-using obveza.Ufebs.Cnt;
 using obveza.Transport;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Constants;
 using beltatra.Cfg.SectionMappers;
-using beltatra.Common.Constants;
 using beltatra.Common.Tools;
 using beltatra.Gate.MessageRegistrar;
 using beltatra.Gate.ProcessingData;
-using beltatra.Gate.ProcessingData.StatesArea;
 using beltatra.Gate.Properties;
 using beltatra.Gate.QueueProcessing;
-using beltatra.Interfaces.SwitchCommon;
 using beltatra.Transport;
 using System;
 using System.Collections.Generic;
@@ -199,6 +195,11 @@ namespace beltatra.Gate
         {
             var resource = IsFileRegistrar ? _incDir : _gateParameters?.InAmqp;
             printLog(LogMsgTypes.Debug, Resource.InputResource + resource + (IsInEnabled ? Resource.Enabled : Resource.Disabled));
+        }
+
+        protected void PrintOutResourceParameters()
+        {
+            printLog(LogMsgTypes.Debug, string.Format(Resource.OutputResource, _outPath));
         }
 
         private void PrintInputSourceUnavailable()

@@ -38,7 +38,7 @@ namespace beltatra.Gate
             Idle = false;
         }
 
-        public virtual void leave(bool success)
+        public virtual void leave(bool success = true)
         {
             Idle = true;
 

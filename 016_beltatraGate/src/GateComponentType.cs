@@ -94,6 +94,34 @@ namespace beltatra.Gate
         /// <summary>
         /// Шлюз сообщений сервисного бюро (Own)
         /// </summary>
-        ServiceOfficeOwn = 16
+        ServiceOfficeOwn = 16,
+
+        /// <summary>
+        /// Демонстрационные шлюзы монитора (в этой редакции не создаются)
+        /// </summary>
+        DemoSrc = 17,
+        DemoDst = 18,
+
+        /// <summary>
+        /// Other spellings of the same gates used by the gates and the monitor window.
+        /// </summary>
+        COMPONENT_MONITOR = Mon,
+        GateRcvFile = RcvFile,
+        Rcv = RcvFile,
+        GateRcvSvk = RcvSVK,
+        GCT_SVK_RECV = RcvSVK,
+        RcvSvk = RcvSVK,
+        GateSnd = Snd,
+        Send = SndSVK,
+        SndSvk = SndSVK,
+        Ufebs = Val,
+        Valcon = Val,
+        Receiver = Own,
+        Swift543 = Own,
+        MT = SwiftMt,
+        Swift599 = SwiftMt,
+        Swift514 = SwiftMx,
+        GT_SERVICEOFFICE_SWFTMX506 = ServiceOfficeSwiftMxED506,
+        GT_SERVICEOFFICE_SWFTMX514 = ServiceOfficeSwiftMxED514
     }
 }

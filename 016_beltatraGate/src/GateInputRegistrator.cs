@@ -1,18 +1,13 @@
 using obveza.Logs;
 using obveza.Sign;
-using obveza.Ufebs.Cnt;
 using obveza.Transport;
-using beltatra.CasStg;
-using beltatra.Common.Constants;
 using beltatra.Common.Tools;
 using beltatra.Gate.ProcessingData;
-using beltatra.Gate.ProcessingData.StatesArea;
 using beltatra.Gate.QueueProcessing;
 using beltatra.Stg;
 using System.Collections.Concurrent;
 using System.Threading;
 using beltatra.Gate.MessageRegistrar;
-using beltatra.Gate.MessageRegistrar.MessageHandler;
 
 namespace beltatra.Gate
 {

@@ -1,9 +1,5 @@
-using obveza.Ufebs.Attrs;
 using obveza.Transport;
-using beltatra.Common.Constants;
 using beltatra.Common.Tools;
-using beltatra.Interfaces.SwitchCommon;
-using beltatra.Interfaces.UfebsFormatConverter;
 
 namespace beltatra.Gate
 {

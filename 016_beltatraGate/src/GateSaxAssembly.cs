@@ -4,6 +4,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+// Gate.SAX, loaded by name in Load(), derives from the gates here and uses their internal members.
+[assembly: InternalsVisibleTo("Gate.SAX")]
 
 namespace beltatra.Gate
 {

@@ -73,7 +73,7 @@ namespace beltatra.Gate
 
 		public event UpdateStatusEventHandler OnUpdateStatus;
 
-		public void UpdateStatus(UpdateStatusReason reason)
+		public void UpdateStatus(UpdateStatusReason reason = UpdateStatusReason.Activate)
 		{
 			OnUpdateStatus?.Invoke(this, reason);
 		}

@@ -64,7 +64,7 @@ namespace beltatra.Gate
 			UpdateStatus(UpdateStatusReason.Activate);
 		}
 
-		protected virtual void leave(ASourceGateMessage message, bool successfully)
+		protected virtual void leave(ASourceGateMessage message, bool successfully = true)
 		{
 			Status.leave(successfully);
 			UpdateStatus(UpdateStatusReason.Deactivate);

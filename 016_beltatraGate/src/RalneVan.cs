@@ -60,7 +60,7 @@ namespace beltatra.Gate
 			unloaderFactory.SwiftMxChannelParameters = Cfg.ConfigMappers.beltatraCfg.SwiftMx;
 			unloaderFactory.UfebsChannelParameters = Cfg.ConfigMappers.beltatraCfg.Ufebs;
 
-			var gateChkNext = gateSaxAssembly.CreateGate("GateChkNext", unloaderFactory);
+			var gateChkNext = gateSaxAssembly.CreateGate("GateChkNext", new object[] { unloaderFactory });
 			Gates.Add(gateChkNext);
 			Gates.Add(gateSaxAssembly.CreateSvkGate("GateRcvFileNext", gateChkNext));
 			Gates.Add(gateSaxAssembly.CreateSvkGate("GateRcvSvkNext", gateChkNext));

@@ -12,6 +12,17 @@ namespace beltatra.Gate
         Activate = 0,
         Deactivate = 1,
         Error = 2,
-        Pause = 3
+        Pause = 3,
+
+        /// <summary>
+        /// Other spellings of the same reasons used by the gates and the monitor window.
+        /// </summary>
+        UpdateStatusReasonProcessChange = Activate,
+        Initial = Activate,
+        Undefined = Activate,
+        UpdateStatusReasonStatusChange = Deactivate,
+        Processed = Deactivate,
+        SendToSVK = Error,
+        Clear_Error = Error
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using syvelio.Ufebs;
 using obveza.Logs;
+using obveza.Tools;
 using obveza.Ufebs;
 using beltatra.Common;
 using beltatra.Gate.ProcessingData;

@@ -6,6 +6,8 @@ using syvelio.Ufebs;
 using obveza.Logs;
 using beltatra.Cfg;
 using beltatra.Cfg.ConfigMappers;
+using ConfigMappers = beltatra.Cfg.ConfigMappers;
+using Helpers = beltatra.Cfg.Helpers;
 using beltatra.Cfg.EnumTypes;
 using beltatra.Common.Tools;
 using beltatra.Gate.MessageRegistrar;

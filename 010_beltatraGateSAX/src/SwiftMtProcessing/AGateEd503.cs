@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.IO;
 using System.Threading.Tasks;
-using Common.Tools.Helpers;
 using syvelio.Ufebs;
 using syvelio.Ufebs.SWIFT;
 using obveza.Ufebs.Enums;

@@ -1,6 +1,5 @@
 using beltatra.Common.Tools;
 using System.Collections.Generic;
-using Common.Tools.Helpers;
 using beltatra.Gate.Properties;
 
 namespace beltatra.Gate.SAX.SwiftMtProcessing

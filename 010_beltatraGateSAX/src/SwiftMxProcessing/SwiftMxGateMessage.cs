@@ -10,10 +10,16 @@ namespace beltatra.Gate.SAX.SwiftMxProcessing
         public bool IsLastFile { get; }
         public long FileLength { get; set; }
 
-        public SwiftMxGateMessage(string gateName, QueueFileInfo queueFileInfo, bool isLastFile = true) : 
+        /// <summary>
+        /// Set for service-office files, which carry the ISO 20022 application header (AppHdr).
+        /// </summary>
+        public bool HasIsoHeader { get; }
+
+        public SwiftMxGateMessage(string gateName, QueueFileInfo queueFileInfo, bool isLastFile = true, bool hasIsoHeader = false) : 
             base(gateName, queueFileInfo, true)
         {
             IsLastFile = isLastFile;
+            HasIsoHeader = hasIsoHeader;
         }
 
         public override void ReportEnter() => ObvezaLog.PrintFileName(

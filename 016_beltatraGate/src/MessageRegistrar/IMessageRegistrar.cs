@@ -16,7 +16,19 @@ namespace beltatra.Gate.MessageRegistrar
         E_QUEUE_EMPTY,
         E_FILE_NOT_EXISTS,
         E_EMPTY_DELEGAT,
-        E_HOST_UNAVAILABLE
+        E_HOST_UNAVAILABLE,
+
+        /// <summary>
+        /// Other spellings used by the gates' start(); callers do not tell them apart.
+        /// </summary>
+        ST_OK = E_SUCCESS,
+        REGISTRAR_OK = E_SUCCESS,
+        OK = E_SUCCESS,
+        Started = E_SUCCESS,
+        Idle = E_SUCCESS,
+        None = E_SUCCESS,
+        NOT_USED = E_SUCCESS,
+        rsStartError = E_EXTERNAL
     };
 
     /// <summary>
