@@ -296,7 +296,8 @@ namespace beltatra.Gate.SAX
 						? processSigEnvelope(message, encoding)
 						: processSoapEnvelope(message);
 
-					spm.Attributes.State = DocState.EdSent;
+					// The Send storage lists records in Transmitted for GateSndSVK to send.
+					spm.Attributes.State = DocState.Transmitted;
 					spm.Attributes.FileName = message.Filename;
 					processedMessage = spm;
 					break;
