@@ -623,7 +623,7 @@ namespace beltatra.Tests
 
         public GateHost(Action configure = null)
         {
-            foreach (var folder in new[] { "Stg", "Exg", "Tmp", "Log", "Xsd", "Spr" })
+            foreach (var folder in new[] { "Stg", "Exg", "Tmp", "Log" })
             {
                 if (Directory.Exists(Path.Combine(Root, folder)))
                     Directory.Delete(Path.Combine(Root, folder), true);
@@ -671,8 +671,10 @@ namespace beltatra.Tests
                          beltatraCfg.Agent.In, beltatraCfg.Agent.Out, beltatraCfg.Transport.In, beltatraCfg.Transport.Out, beltatraCfg.Transport.Info })
                 Directory.CreateDirectory(folder);
 
+            // The schemas as the install has them, with Bin/arms.hash made by the build's ArmsHash tool.
             CopyFolder(Path.Combine(Out, "..", "Xsd"), Directories.Common.Xsd);
-            File.Copy(Path.Combine(Out, "..", "Bin", "arms.hash"), Path.Combine(Root, "Bin", "arms.hash"), true);
+            using (var armsHash = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(Out, "..", "Tools", "ArmsHash.exe")}\" \"{Root}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+                armsHash.WaitForExit();
             XmlValidators.InitUfebsValidator();
             XmlValidators.InitIsoValidator();
             XmlValidators.InitTslcValidator();
