@@ -520,6 +520,7 @@ namespace beltatra.Tests
         private readonly bool _http;
         private readonly Process _server;
         private readonly int _port;
+        private readonly string _mq;
         private readonly GateParameters _bankSide;
         private static readonly string Repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
 
@@ -535,10 +536,10 @@ namespace beltatra.Tests
             }
             else
             {
-                var mq = Path.Combine(Path.GetTempPath(), "gate-mq-" + Guid.NewGuid().ToString("N"));
-                Environment.SetEnvironmentVariable("MQIC_ROOT", mq);
+                _mq = Path.Combine(Path.GetTempPath(), "gate-mq-" + Guid.NewGuid().ToString("N"));
+                Environment.SetEnvironmentVariable("MQIC_ROOT", _mq);
                 foreach (var queue in new[] { "SVK.OUT", "SVK.IN", "SVK.REPLY" })
-                    Directory.CreateDirectory(Path.Combine(mq, "127.0.0.1(1414)", "QM1", queue));
+                    Directory.CreateDirectory(Path.Combine(_mq, "127.0.0.1(1414)", "QM1", queue));
             }
             _bankSide = new GateParameters(svk, new NotificationConfig(), "SVK");
         }
@@ -591,6 +592,8 @@ namespace beltatra.Tests
         {
             if (_server != null && !_server.HasExited)
                 _server.Kill();
+            if (_mq != null)
+                Directory.Delete(_mq, true);
         }
     }
 
@@ -698,6 +701,8 @@ namespace beltatra.Tests
             BeltatraStg.Done(null);
             BankSigner.Done();
             ObvezaSign.Done();
+            foreach (var profile in new[] { ParticipantProfile, BankProfile })
+                Directory.Delete(Path.Combine(Validata, profile), true);
         }
 
         /// <summary>
@@ -885,23 +890,24 @@ namespace beltatra.Tests
         /// </summary>
         private static void WriteProfiles()
         {
-            var validata = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata");
             string participant = Cert("CN=Участник,OU=" + Participant, "11", "PART01", ParticipantOid, ParticipantKey);
             string bank = Cert("CN=Банк,OU=" + Bank, "22", "BANK01", BankOid, BankKey);
-            Write(validata, ParticipantProfile, "local.pse", participant);
-            Write(validata, ParticipantProfile, "local.gdbm", bank);
-            Write(validata, BankProfile, "local.pse", bank);
-            Write(validata, BankProfile, "local.gdbm", participant);
+            Write(ParticipantProfile, "local.pse", participant);
+            Write(ParticipantProfile, "local.gdbm", bank);
+            Write(BankProfile, "local.pse", bank);
+            Write(BankProfile, "local.gdbm", participant);
         }
 
         private static string Cert(string subject, string serial, string keyid, string eku, string key) =>
             $"subject={subject}\nissuer=CN=Тестовый УЦ\nserial={serial}\nkeyid={keyid}\nnotbefore=2020-01-01\nnotafter=2099-12-31\n" +
             $"notbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku={eku}\npolicy=1.3.6.1.4.1.3670.4.20.20\nkey={key}\n";
 
-        private static void Write(string validata, string profile, string file, string text)
+        private static readonly string Validata = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata");
+
+        private static void Write(string profile, string file, string text)
         {
-            Directory.CreateDirectory(Path.Combine(validata, profile));
-            File.WriteAllText(Path.Combine(validata, profile, file), text);
+            Directory.CreateDirectory(Path.Combine(Validata, profile));
+            File.WriteAllText(Path.Combine(Validata, profile, file), text);
         }
 
         /// <summary>A signer that opens its profile without the profile and PIN dialogs.</summary>
