@@ -31,25 +31,20 @@ namespace beltatra.Tests
         private static bool _installed;
 
         /// <summary>
-        /// The install that the screens read: Root (CfgStgRoot) with Tmp, the UFEBS schemas in Xsd
-        /// and 004's assembly in Bin, both listed in Bin\arms.hash as the ArmsHash tool writes it;
-        /// then the schemas load as the start loads them.
+        /// The install that the screens read: 003's test install (schemas, Tmp, Bin\arms.hash and
+        /// the validators loaded from it as the start loads them), with 004's assembly in Bin and
+        /// in arms.hash.
         /// </summary>
         public static void Install()
         {
             SignIn();
             if (_installed) return;
-            CfgStgRoot.Ensure();
-            Directory.CreateDirectory(Directories.Common.Tmp);
-            Directory.CreateDirectory(Directories.Common.Xsd);
+            CommonToolsInstall.Ensure();
             var hashes = new obveza.Tools.HashMap(Path.Combine(Directories.Common.Bin, "arms.hash"), "arms.hash", new SignaturaHashCalculator());
-            var xsd = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "003_beltatraCommonTools", "Xsd");
-            foreach (var file in Directory.GetFiles(xsd))
-                hashes["Xsd\\" + Path.GetFileName(file)] = HashProxy.HashFile(CopyTo(file, Directories.Common.Xsd));
+            hashes.Load();
             var module = typeof(DocBrowser).Assembly.Location;
             hashes["Bin\\" + Path.GetFileName(module)] = HashProxy.HashFile(CopyTo(module, Directories.Common.Bin));
             hashes.Save();
-            XmlValidators.InitUfebsValidator();
             _installed = true;
         }
 
