@@ -674,10 +674,14 @@ namespace beltatra.Tests
                          beltatraCfg.Agent.In, beltatraCfg.Agent.Out, beltatraCfg.Transport.In, beltatraCfg.Transport.Out, beltatraCfg.Transport.Info })
                 Directory.CreateDirectory(folder);
 
-            // The schemas as the install has them, with Bin/arms.hash made by the build's ArmsHash tool.
+            // The schemas as the install has them, listed in Bin/arms.hash by the build's ArmsHash tool
+            // unless the shared test install has it already.
             CopyFolder(Path.Combine(Out, "..", "Xsd"), Directories.Common.Xsd);
-            using (var armsHash = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(Out, "..", "Tools", "ArmsHash.exe")}\" \"{Root}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-                armsHash.WaitForExit();
+            if (!File.Exists(Path.Combine(Root, "Bin", "arms.hash")))
+            {
+                using (var armsHash = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(Out, "..", "Tools", "ArmsHash.exe")}\" \"{Root}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+                    armsHash.WaitForExit();
+            }
             XmlValidators.InitUfebsValidator();
             XmlValidators.InitIsoValidator();
             XmlValidators.InitTslcValidator();
