@@ -10,4 +10,7 @@ cp -a out/Bin/. "$root/Bin/"
 cp 006_beltatraStg/Cfg/storage.desc "$root/Cfg/"
 cp -a 019_obvezaPrint/Cfg/PrnPrm "$root/Cfg/"
 cp -a out/Xsd "$root/"
+# The exchange folders of the default configuration: the gates read and write them, and create none.
+mkdir -p "$root"/Exg/{snd,rcv,inc,out,info} "$root"/Exg/{ufebs,own,swift,swiftmx,agent}/{cli,chk} \
+  "$root"/Exg/{own,swift,swiftmx}/clisb "$root"/Exg/iso/cli
 echo "$root"

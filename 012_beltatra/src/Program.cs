@@ -7,6 +7,8 @@ using beltatra.Cfg.Constants;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools;
 using beltatra.Common.Tools.XmlValidation;
+using beltatra.Common.UI;
+using beltatra.Gate;
 using beltatra.Properties;
 using beltatra.Stg;
 using beltatra.Usr;
@@ -122,12 +124,27 @@ namespace beltatra
             BeltatraStg.InitErrorStg();
             Log(LogMsgTypes.Info, Resource.beltatraCoreDocStorageOpening, Resource.beltatraCoreLogMessStorageInitialized);
 
+            Log(LogMsgTypes.Info, Resource.beltatraCoreGateSubsystemStarting, Resource.beltatraCoreGateSubsystemStarting);
+            try
+            {
+                RalneVan.Init();
+                RalneVan.Start();
+                Log(LogMsgTypes.Info, Resource.beltatraCoreGateSubsystemStarting, Resource.beltatraCoreLogGateInitialized);
+            }
+            catch (GateSaxException ex)
+            {
+                // A gate the configuration enables but can't run is reported; the windows still
+                // open, so that the administrator can mend the configuration.
+                ErrorBox.Show(ex, Resource.beltatraCoreGateSubsystemStarting);
+            }
+
             Log(LogMsgTypes.Info, Resource.beltatraCoreActionLaunchApp, Resource.beltatraCoreApplicationInitializedSuccessfully);
         }
 
         private static void Stop()
         {
             Log(LogMsgTypes.Info, Resource.beltatraCoreApplicationClosing, Resource.beltatraCoreLogApplicationClosing);
+            Try(RalneVan.Done);
             Try(() => BeltatraStg.Done(null));
             Try(ObvezaSign.Done);
             Try(BeltatraUsr.Done);
