@@ -9,6 +9,8 @@ using obveza.Tools.Extensions;
 using obveza.Tools.Package;
 using obveza.Sign;
 using beltatra.Cfg;
+using EnumTypes = beltatra.Cfg.EnumTypes;
+using obveza.Tools;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.SectionMappers;
 using beltatra.Cfg.Helpers;
@@ -294,7 +296,8 @@ namespace beltatra.Gate.SAX
 						? processSigEnvelope(message, encoding)
 						: processSoapEnvelope(message);
 
-					spm.Attributes.State = DocState.EdSent;
+					// The Send storage lists records in Transmitted for GateSndSVK to send.
+					spm.Attributes.State = DocState.Transmitted;
 					spm.Attributes.FileName = message.Filename;
 					processedMessage = spm;
 					break;
