@@ -34,17 +34,31 @@ namespace beltatra.Tests
         private static readonly string DescDir =
             Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdminEnv).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
 
+        // The configuration files as the other tests left them, put back by Stop.
+        private static Dictionary<string, byte[]> _cfg;
+
         public static void Start(string userName)
         {
             var root = CommonToolsInstall.Ensure();
+            _cfg = Directory.GetFiles(Directories.Common.Cfg, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.ReadAllBytes);
             foreach (var dir in new[] { "Stg", "Bck" })
                 if (Directory.Exists(Path.Combine(root, dir)))
                     Directory.Delete(Path.Combine(root, dir), true);
             Directory.CreateDirectory(Directories.Common.Tmp);
+            // The first run's configuration, as the start writes it, with the envelope's sender
+            // set and no branches or client UIC: the state the screens are tested from.
+            File.Delete(Path.Combine(root, "Cfg", "arms.cfg"));
+            Assert.True(beltatraCfg.Init(out var reason), reason);
             beltatraCfg.Init();
-            if (!File.Exists(Path.Combine(root, "Cfg", "Operator", "operator.cfg")))
-                OperatorConfigMapper.CreateFile();
+            beltatraCfg.Envelope.From = "uic:452500000000";
+            beltatraCfg.Envelope.To = "";
+            beltatraCfg.ClientInfo.ClientList = new string[0];
+            beltatraCfg.BeltatraWorkMode = BeltatraWorkMode.Participant;
+            beltatraCfg.Save();
+            OperatorConfigMapper.CreateFile();
             OperatorConfigMapper.Instance.Init();
+            OperatorConfigMapper.ClientInfo.Uic = "";
+            OperatorConfigMapper.Instance.Save();
             BeltatraStg.Create(DescDir);
             BeltatraStg.CreateShadowStorages();
             BeltatraStg.InitDocumentStg();
@@ -63,6 +77,11 @@ namespace beltatra.Tests
             if ((ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory)?.FolderName == Directories.Common.Log)
                 return;
             Directory.CreateDirectory(Directories.Common.Log);
+            // The log tests close the one static logger, and its writer thread then stops at once
+            // on any later Init (018 InitLogger leaves the stop flag of Done set): cleared here so
+            // that the log opened for these tests writes.
+            var logger = typeof(ObvezaLog).GetField("_defaultLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            logger.GetType().GetField("bTerminate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(logger, false);
             var dir = new HashedMainLogsDirectory(Directories.Common.Log);
             ObvezaLog.initLogRecovery(dir);
             LogHash.IsMELNEMEXRecoveryState = false;
@@ -103,6 +122,11 @@ namespace beltatra.Tests
                 form.Dispose();
             BeltatraUsr.Done();
             BeltatraStg.Done(null);
+            foreach (var file in Directory.GetFiles(Directories.Common.Cfg, "*", SearchOption.AllDirectories).Except(_cfg.Keys))
+                File.Delete(file);
+            foreach (var saved in _cfg)
+                File.WriteAllBytes(saved.Key, saved.Value);
+            beltatraCfg.Init();
         }
 
         // A control as its window holds it: in a shown form.
@@ -281,11 +305,12 @@ namespace beltatra.Tests
             "ModeCfgPage", "SvkCfgPage", "TransportCfgPage", "CasTransportConfigurationPage", "LogCfgPage", "EdConfigurationPage"
         };
 
-        // Adds a branch through its dialog (answered by Branch), fills the SVK HTTP settings and
-        // presses Save.
-        private static void EditAndSave(Form config)
+        // Adds a branch through its dialog (answered by Branch), fills the envelope (the receiver
+        // as given) and the SVK HTTP settings and presses Save.
+        private static void EditAndSave(Form config, string receiver = "uic:4525000000")
         {
             Ui.Call(Ui.Field<ProcCfgPage>(config, "pageProc"), "bNew_Click", null, EventArgs.Empty);
+            Ui.Field<TextBox>(Ui.Field<SKCfgPage>(config, "pageSK"), "tbAddressTo").Text = receiver;
             var svk = Ui.Field<SvkCfgPage>(config, "pageSVK");
             foreach (var name in new[] { "tbHTTPAdrFrom", "tbHTTPAdrTo", "tbAppUser", "applicationPasswordTextBox" })
                 Ui.Field<TextBox>(svk, name).Text = "http://127.0.0.1:8080/";
@@ -302,29 +327,31 @@ namespace beltatra.Tests
             return null;
         }
 
-        // The configuration dialog with the pages of the participant's work mode: a branch and the
-        // SVK settings are entered; Save creates the missing backup folder on Yes and accepts the
-        // envelope's gaps on Yes; the file then holds the new values.
+        // The configuration dialog with the pages of the participant's work mode: a branch, the
+        // envelope and the SVK settings are entered; Save creates the missing backup folder on
+        // Yes; the file then holds the new values.
         [Fact]
         public void ConfigurationIsEditedCheckedAndSaved()
         {
-            var shown = Modal.Answer(() => Assert.Equal(DialogResult.OK, new ConfigView().ShowDialog()),
+            var result = DialogResult.None;
+            var shown = Modal.Answer(() => result = new ConfigView().ShowDialog(),
                 config =>
                 {
                     Assert.Equal(ParticipantPages, Pages(config));
                     Ui.Field<MaskedTextBox>(Ui.Field<CommonCfgPage>(config, "pageCommon"), "mtbUis").Text = "4525000002";
                     EditAndSave(config);
                     return null;
-                }, Branch, d => DialogResult.Yes, d => DialogResult.Yes);
-            Assert.Equal(4, shown.Count);
+                }, Branch, d => DialogResult.Yes);
+            Assert.True(result == DialogResult.OK && shown.Count == 3, AdminEnv.Describe(shown));
             beltatraCfg.Init();
             Assert.Equal("4525000002", beltatraCfg.Processing.EdReceiver);
             Assert.Equal(new[] { "4525000001#Филиал" }, beltatraCfg.ClientInfo.ClientList);
+            Assert.Equal("uic:4525000000", beltatraCfg.Envelope.To);
             Assert.True(Directory.Exists(Directories.Common.Bck));
         }
 
         // Save stops with the dialog open while the branch list is empty, and when the envelope's
-        // gaps are not accepted; Cancel then leaves the file as it was.
+        // missing receiver is not accepted (No); Cancel then leaves the file as it was.
         [Fact]
         public void ConfigurationSaveStopsOnEmptyBranchesOrRefusedGaps()
         {
@@ -335,7 +362,7 @@ namespace beltatra.Tests
                 {
                     Save(config);
                     Assert.Equal(DialogResult.None, config.DialogResult);
-                    EditAndSave(config);
+                    EditAndSave(config, receiver: "");
                     Assert.Equal(DialogResult.None, config.DialogResult);
                     return DialogResult.Cancel;
                 }, d => DialogResult.OK, Branch, d => DialogResult.Yes, d => DialogResult.No);
