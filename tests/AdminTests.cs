@@ -400,14 +400,17 @@ namespace beltatra.Tests
             var old = Path.Combine(beltatraCfg.Ufebs.In, "old.xml");
             File.WriteAllText(old, "<ED/>");
             var form = Open();
-            var shown = Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            // Yes to the missing backup folder, to each exchange folder holding files, and OK to
+            // the end.
+            var answers = new Func<Form, DialogResult?>[] { day =>
             {
                 Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
                 Ui.Field<TextBox>(day, "tbDocNumber").Text = "800000100";
                 Ui.Field<Button>(day, "btnOk").PerformClick();
                 return null;
-            }, Yes, Yes, Yes);
-            Assert.Equal(4, shown.Count);
+            } }.Concat(Enumerable.Repeat<Func<Form, DialogResult?>>(Yes, 30)).ToArray();
+            var shown = Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), answers);
+            Assert.True(shown.Skip(1).All(w => w.GetType() == typeof(beltatra.Common.UI.MsgBox)), AdminEnv.Describe(shown));
             Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
             Assert.Equal(800000100, beltatraCfg.Input.DocNumberSeed);
             Assert.True(File.Exists(Path.Combine(Directories.Common.Bck, "20250314", "inp.zip")));
