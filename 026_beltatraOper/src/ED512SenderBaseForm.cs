@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Linq;
 
-using obveza.Common.Service;
 using obveza.Tools;
-using obveza.Tools.Format;
 using obveza.Ufebs;
 using syvelio.Ufebs;
 using beltatra.Oper.Data;

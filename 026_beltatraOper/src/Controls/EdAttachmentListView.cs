@@ -29,6 +29,21 @@ namespace beltatra.Oper.Controls
 
     protected abstract bool AddFile(string filename);
 
+    /// <summary>
+    /// Lets the user pick files and adds them once their count with the listed ones is allowed.
+    /// </summary>
+    public void AddFilesFromFilesystem()
+    {
+      var openFileDialog = LocalizedOpenFileDialog.Create();
+      openFileDialog.Multiselect = true;
+      openFileDialog.Title = _errorTitle;
+      openFileDialog.Filter = Properties.Resources.operAllFilesFilter;
+      if (openFileDialog.ShowDialog() == DialogResult.OK && CheckAttachmentCount(openFileDialog))
+      {
+        AddFilesToListView(openFileDialog);
+      }
+    }
+
     private void AddFilesToListView(OpenFileDialog openFileDialog)
     {
       // Files are added in dialog order; the first AddFile returning false stops the rest.
