@@ -95,7 +95,7 @@ namespace beltatra.Oper
             if (!string.IsNullOrEmpty(regexFilter))
             {
                 var filter = new Regex(regexFilter);
-                items = items.Where(filter.IsMatch);
+                items = items.Where(item => filter.IsMatch(item));
             }
             return items.ToArray();
         }

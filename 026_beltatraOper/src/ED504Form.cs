@@ -242,7 +242,7 @@ namespace beltatra.Oper
         public Ed504ListView(ListView docsList)
             :
                 base(docsList, null, DocTypes.ED504, Resources.ed504AddingTSLCMessCaption,
-                    Cfg.ConfigMappers.beltatraCfg.Ufebs.Ed504MaxSize)
+                    Cfg.ConfigMappers.beltatraCfg.Ufebs.Ed504MaxSize, int.MaxValue)
         {
         }
         

@@ -15,6 +15,7 @@ using obveza.Ufebs.Envelope;
 using obveza.Logs;
 using obveza.Common.Ui.Forms;
 using obveza.Sign;
+using obveza.Tools;
 
 namespace beltatra.Oper.EdSending
 {

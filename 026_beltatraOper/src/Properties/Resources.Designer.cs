@@ -143,6 +143,15 @@ namespace beltatra.Oper.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Неверный формат сообщения SWIFT MT: {0} {1}.
+        /// </summary>
+        internal static string ed503WrongSwiftFormatException {
+            get {
+                return ResourceManager.GetString("ed503WrongSwiftFormatException", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Добавление документов TSLC.
         /// </summary>
         internal static string ed504AddingTSLCMessCaption {
@@ -265,6 +274,15 @@ namespace beltatra.Oper.Properties {
         internal static string ed514errWrongSenderBICInFile {
             get {
                 return ResourceManager.GetString("ed514errWrongSenderBICInFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Неверный формат сообщения SWIFT MX: {0} {1}.
+        /// </summary>
+        internal static string ed514WrongSwiftFormatException {
+            get {
+                return ResourceManager.GetString("ed514WrongSwiftFormatException", resourceCulture);
             }
         }
         
