@@ -236,7 +236,7 @@ namespace beltatra.Mon
         /// </summary>
         private string[] filterKeys(IStorageForGui storage)
         {
-            string[] retVal = storage.Find(null);
+            string[] retVal = storage.Find();
             if (retVal.Length == 0)
                 return retVal;
 
