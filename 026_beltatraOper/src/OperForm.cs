@@ -144,9 +144,13 @@ namespace beltatra.Oper
             return item;
         }
 
+        /// <summary>
+        /// Each list takes in the gates' changes as they come; a hidden one shows them when its tab
+        /// is opened.
+        /// </summary>
         private StgControl AddStorage(IStorageForGui storage)
         {
-            var control = new StgControl { Storage = storage, Dock = DockStyle.Fill, PrintEnabled = false };
+            var control = new StgControl { Storage = storage, Dock = DockStyle.Fill, PrintEnabled = false, IsActive = true };
             var page = new TabPage(storage.Name);
             page.Controls.Add(control);
             tabStorages.TabPages.Add(page);
