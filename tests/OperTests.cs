@@ -1,0 +1,685 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using beltatra.Cfg;
+using beltatra.Cfg.ConfigMappers;
+using beltatra.Cfg.Helpers;
+using beltatra.Common.Tools;
+using beltatra.Common.Tools.XmlValidation;
+using beltatra.Common.UI;
+using beltatra.Oper;
+using beltatra.Stg;
+using beltatra.Usr;
+using obveza.Sign;
+using obveza.Tools;
+using obveza.Tools.UserTools;
+using obveza.Ufebs.Enums;
+using syvelio.Ufebs;
+using syvelio.Ufebs.Serialization;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace beltatra.Tests
+{
+    /// <summary>
+    /// The operator's session as the start opens it: the install's configuration and operator
+    /// settings, the user's key (the stand-in profile chosen in its dialog), the schemas, the
+    /// storages, the current user with the Operator role, the day's counters. Closed again after
+    /// the tests of a class.
+    /// </summary>
+    public class OperatorSession : IDisposable
+    {
+        public const string Uic = "4525000000";
+        private static readonly string DescDir =
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
+        private static readonly string Out = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), ".."));
+        private readonly SignProfiles _profiles = new SignProfiles();
+
+        public OperatorSession()
+        {
+            var root = CfgStgRoot.Ensure();
+            foreach (var dir in new[] { Directories.Common.Tmp, Directories.Exchange.Snd, Directories.Common.EdSequence })
+                Directory.CreateDirectory(dir);
+            if (Directory.Exists(Directories.Common.Stg))
+                Directory.Delete(Directories.Common.Stg, true);
+            OperatorConfigMapper.CreateFile();
+            OperatorConfigMapper.Instance.Init();
+            OperatorConfigMapper.ClientInfo.Uic = Uic;
+            OperatorConfigMapper.Processing.ProcessingDate = new DateTime(2025, 3, 14);
+            OperatorConfigMapper.Instance.Save();
+
+            Ui.Answer(Ui.On<ChooseProfile>(form =>
+            {
+                form.Controls.OfType<ComboBox>().Single().SelectedItem = SignProfiles.User;
+                form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            }));
+            ObvezaSign.Init(true, false);
+
+            File.Copy(Path.Combine(Out, "Bin", "arms.hash"), Path.Combine(Directories.Common.Bin, "arms.hash"), true);
+            CopyFolder(Path.Combine(Out, "Xsd"), Directories.Common.Xsd);
+            XmlValidators.InitUfebsValidator();
+            XmlValidators.InitIsoValidator();
+            XmlValidators.InitTslcValidator();
+
+            BeltatraStg.Create(DescDir);
+            BeltatraStg.CreateShadowStorages();
+            BeltatraStg.InitDocumentStg();
+            BeltatraStg.InitMessageStg();
+            BeltatraStg.InitErrorStg();
+
+            BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
+            if (BeltatraUsr.GetUser(UserTools.CurrentUserName) == null)
+                BeltatraUsr.AddUser(new UserInfo { UserName = UserTools.CurrentUserName, FullName = "Операционист", Role = UserRole.Operator });
+            Assert.Equal(UserRole.Operator, BeltatraUsr.Role);
+            BeltatraSeq.Init(Uic);
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(to, file.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target, true);
+            }
+        }
+
+        public void Dispose()
+        {
+            BeltatraUsr.Done();
+            BeltatraStg.Done(null);
+            ObvezaSign.Done();
+            _profiles.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Driving forms: answering a modal dialog once it shows, pumping messages until a condition
+    /// holds, finding a control or a menu command.
+    /// </summary>
+    internal static class Ui
+    {
+        /// <summary>
+        /// Answers the dialogs in turn as each shows: a step acts on the next new visible form of
+        /// its type. Steps left after 30 s are given up and the dialogs then open are cancelled,
+        /// so a test fails instead of waiting; the steps not taken are returned.
+        /// </summary>
+        public static Queue<(Type type, Action<Form> act)> Answer(params (Type type, Action<Form> act)[] steps)
+        {
+            var queue = new Queue<(Type type, Action<Form> act)>(steps);
+            var handled = new HashSet<Form>();
+            var deadline = DateTime.Now.AddSeconds(30);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                if (DateTime.Now > deadline)
+                {
+                    timer.Stop();
+                    foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                        open.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                var (type, act) = queue.Peek();
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && type.IsInstanceOfType(f) && !handled.Contains(f));
+                if (form == null)
+                    return;
+                handled.Add(form);
+                queue.Dequeue();
+                if (queue.Count == 0)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+                act(form);
+            };
+            timer.Start();
+            return queue;
+        }
+
+        public static (Type, Action<Form>) On<T>(Action<T> act) where T : Form => (typeof(T), form => act((T)form));
+
+        /// <summary>
+        /// The message box's answer; its text goes to the list.
+        /// </summary>
+        public static (Type, Action<Form>) Reply(DialogResult result, List<string> texts = null) =>
+            (typeof(beltatra.Common.UI.MsgBox), form => { texts?.Add(Field<Label>(form, "msgBoxText").Text); form.DialogResult = result; });
+
+        public static (Type, Action<Form>) Close<T>(DialogResult result) where T : Form =>
+            (typeof(T), form => form.DialogResult = result);
+
+        public static void Pump(Func<bool> done, int timeoutMs = 20000)
+        {
+            var until = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        public static IEnumerable<T> Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T found)
+                    yield return found;
+                foreach (var inner in Find<T>(child))
+                    yield return inner;
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// The window's menu command whose text is the Oper resource of that name.
+        /// </summary>
+        public static void Command(Form form, string resourceName)
+        {
+            var text = new System.Resources.ResourceManager("beltatra.Oper.Properties.Resources", typeof(OperForm).Assembly).GetString(resourceName);
+            form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())
+                .Single(i => i.Text == text).PerformClick();
+        }
+
+        /// <summary>
+        /// Chooses the file in the open-file dialog (Mono's own dialog form) once it shows.
+        /// </summary>
+        public static Queue<(Type type, Action<Form> act)> PickFile(string path)
+        {
+            return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form =>
+            {
+                var dialog = Field<FileDialog>(form, "owner");
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Field<Button>(dialog, "openSaveButton").PerformClick();
+            }));
+        }
+
+        public static void SetField(object owner, string name, object value) =>
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
+
+        public static void Raise(object owner, string handler) =>
+            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
+
+        public static void Ok(GradientDialog dialog) => Field<Button>(dialog, "btnOk").PerformClick();
+    }
+
+    public class OperTests : IClassFixture<OperatorSession>
+    {
+        private const string Tslc = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document xmlns=\"urn:cbr-ru:tslc:v1.0\"><TslcReq><Id>S-17</Id><Body/></TslcReq></Document>";
+
+        private static string[] InputKeys() => BeltatraStg.Storages.Input.Find(null);
+
+        /// <summary>
+        /// The key of the one record the storage has taken in since; it is stored in the background.
+        /// </summary>
+        private static string NewInputKey(string[] before)
+        {
+            Ui.Pump(() => InputKeys().Length > before.Length);
+            return InputKeys().Except(before).Single();
+        }
+
+        private static StorageAttributes Attributes(string key)
+        {
+            BeltatraStg.Storages.Input.SelectAttributes(key, out var attrs);
+            return attrs;
+        }
+
+        private static string TslcFile(string text = Tslc)
+        {
+            var file = Path.Combine(Directories.Common.Tmp, Path.GetRandomFileName() + ".xml");
+            File.WriteAllText(file, text);
+            return file;
+        }
+
+        private static bool AddDocument(ED504Form form, string file)
+        {
+            var listView = Ui.Field<object>(form, "_listView");
+            return (bool)listView.GetType().GetMethod("AddFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listView, new object[] { file });
+        }
+
+        /// <summary>
+        /// The operator's window, the only one of the process as at a start: the day changers of
+        /// windows closed before no longer hear ED574.
+        /// </summary>
+        private static OperForm OpenWindow()
+        {
+            typeof(OpenDayUtils).GetField("ReceiveEd574ModeByReglament", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            var window = new OperForm();
+            window.Show();
+            Application.DoEvents();
+            return window;
+        }
+
+        private static StgControl StorageControl(OperForm window, IStorageForGui storage) =>
+            Ui.Find<TabPage>(window).Single(p => p.Text == storage.Name).Controls.OfType<StgControl>().Single();
+
+        // The window shows the operator's storages, each in its tab, and a record the gates put
+        // into the input storage appears in its list without a refresh by hand.
+        [Fact]
+        public void WindowShowsTheStoragesAndFollowsTheGates()
+        {
+            using (var window = OpenWindow())
+            {
+                var tabs = Ui.Find<TabPage>(window).Select(p => p.Text).ToArray();
+                Assert.Equal(new[] { BeltatraStg.Storages.Input.Name, BeltatraStg.Storages.Accept.Name, BeltatraStg.Storages.Send.Name, BeltatraStg.Storages.Receive.Name, BeltatraStg.Storages.Ticket.Name }, tabs);
+                var input = StorageControl(window, BeltatraStg.Storages.Input);
+                var before = InputKeys().Length;
+                Ui.Pump(() => input.RecordsCount == before);
+
+                var attrs = BeltatraStg.GateStorages.Input.CreateAttributes();
+                attrs.DocType = DocTypes.ED540;
+                attrs.EDNo = "17";
+                attrs.EDDate = "2025-03-14";
+                attrs.EDAuthor = OperatorSession.Uic;
+                attrs.State = DocState.Entered;
+                BeltatraStg.GateStorages.Input.Insert(Encoding.UTF8.GetBytes("<ED540/>"), attrs);
+
+                Ui.Pump(() => input.RecordsCount == before + 1);
+            }
+        }
+
+        // New ED504 from the window's menu: the receiver and a TSLC document from a file; OK puts
+        // the message, numbered for the operator's day, into the input storage for sending.
+        [Fact]
+        public void Ed504MadeInItsFormWaitsInTheInputStorage()
+        {
+            var before = InputKeys();
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.Answer(Ui.On<ED504Form>(form =>
+                {
+                    Ui.Field<TextBox>(form, "ActualReceiver").Text = "4525111111";
+                    AddDocument(form, TslcFile());
+                    Ui.Ok(form);
+                }));
+                Ui.Command(window, "operMenuNewEd504");
+                Assert.Empty(answers);
+            }
+
+            var key = NewInputKey(before);
+            var attrs = Attributes(key);
+            Assert.Equal(DocTypes.ED504, attrs.DocType);
+            Assert.Equal(OperatorSession.Uic, attrs.EDAuthor);
+            Assert.Equal("2025-03-14", attrs.EDDate);
+            Assert.Equal(DocState.Entered, attrs.State);
+            var ed = (ED504)new EDSerializer().Deserialize(BeltatraStg.Storages.Input.SelectData(key));
+            Assert.Equal("4525111111", ed.ActualReceiver);
+            Assert.Equal("1", ed.TSLCContainerQuantity);
+            Assert.Equal("S-17", ed.TSLCContainer[0].TerminalSessionNum);
+            Assert.Equal("TslcReq", ed.TSLCContainer[0].FormatType);
+            Assert.Equal(Tslc, Encoding.UTF8.GetString(Convert.FromBase64String(ed.TSLCContainer[0].TSLCDocument)));
+        }
+
+        // OK is refused, and the dialog stays, for a receiver that is not a 10-digit UIC and then
+        // for an empty document list; each refusal marks its own control.
+        [Fact]
+        public void Ed504WithAWrongReceiverOrNoDocumentsIsRefused()
+        {
+            using (var form = new ED504Form(null))
+            {
+                form.Show();
+                var receiver = Ui.Field<TextBox>(form, "ActualReceiver");
+                var error = Ui.Field<ErrorProvider>(form, "error");
+                receiver.Text = "452511";
+                Assert.True(AddDocument(form, TslcFile()));
+                Ui.Ok(form);
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.NotEmpty(error.GetError(receiver));
+
+                receiver.Text = "4525111111";
+                Ui.Field<ListView>(form, "listDocs").Items.Clear();
+                Ui.Ok(form);
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.Empty(error.GetError(receiver));
+                Assert.NotEmpty(error.GetError(Ui.Field<Label>(form, "labelListDoc")));
+            }
+        }
+
+        // A file that is not a TSLC document of a known format is not listed: the error is shown
+        // and the list stays empty.
+        [Fact]
+        public void Ed504RefusesAFileThatIsNotATslcDocument()
+        {
+            using (var form = new ED504Form(null))
+            {
+                form.Show();
+                var answers = Ui.Answer(Ui.On<ErrorBox>(box => box.Close()));
+                AddDocument(form, TslcFile(Tslc.Replace("urn:cbr-ru:tslc:v1.0", "urn:example:other")));
+                Assert.Empty(answers);
+                Assert.Empty(Ui.Field<ListView>(form, "listDocs").Items);
+            }
+        }
+
+        // New ED540 from the window's menu: direction, type, workplace and date go into the
+        // inquiry stored for sending.
+        [Fact]
+        public void Ed540MadeInItsFormWaitsInTheInputStorage()
+        {
+            var before = InputKeys();
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.Answer(Ui.On<ED540Form>(form =>
+                {
+                    Ui.Field<RadioButton>(form, "rBtn2").Checked = true;
+                    Ui.Field<ComboBox>(form, "EDTypeNo").SelectedValue = "0574";
+                    Ui.Field<TextBox>(form, "ArmNo").Text = "7";
+                    Ui.Field<AMS.TextBox.DateTextBox>(form, "Date").Value = new DateTime(2025, 3, 13);
+                    Ui.Ok(form);
+                }));
+                Ui.Command(window, "operMenuNewEd540");
+                Assert.Empty(answers);
+            }
+
+            var key = NewInputKey(before);
+            Assert.Equal(DocTypes.ED540, Attributes(key).DocType);
+            var ed = (ED540)new EDSerializer().Deserialize(BeltatraStg.Storages.Input.SelectData(key));
+            Assert.Equal("2", ed.ExchangeTypeCode);
+            Assert.Equal("0574", ed.EDTypeNo);
+            Assert.Equal("7", ed.ARMNo);
+            Assert.Equal("2025-03-13", ed.InquiryDate);
+        }
+
+        private static string DayShown(OperForm window) =>
+            window.Controls.OfType<StatusStrip>().Single().Items[0].Text;
+
+        private static void ProcessingDay(DateTime day)
+        {
+            OperatorConfigMapper.Processing.ProcessingDate = day;
+            OperatorConfigMapper.Instance.Save();
+        }
+
+        private static Form Viewer() => Application.OpenForms.Cast<Form>().SingleOrDefault(f => f.GetType().Name == "DocBrowserForm");
+
+        // View a file: a signature envelope picked in the dialog is unwrapped, and the viewer
+        // shows the message inside it.
+        [Fact]
+        public void FileViewUnwrapsASignatureEnvelope()
+        {
+            var ed = new ED540 { EDNo = "4711", EDDate = "2025-03-14", EDAuthor = OperatorSession.Uic, ExchangeTypeCode = "1", InquiryDate = "2025-03-13" };
+            var file = Path.Combine(Directories.Common.Tmp, "ed540.sig");
+            using (var stream = File.Create(file))
+                beltatra.Gate.Utils.MakeSigEnvelope(new EDSerializer().Serialize(ed).ToArray()).Save(stream);
+
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.PickFile(file);
+                Ui.Command(window, "operMenuViewFile");
+                Assert.Empty(answers);
+                Ui.Pump(() => Viewer() != null);
+                var viewer = Viewer();
+                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
+                viewer.Close();
+                Assert.Contains("4711", text);
+                Assert.DoesNotContain("SigValue", text);
+            }
+        }
+
+        // Change the processing date by hand: the dialog's date becomes the operator's day, which
+        // the window shows, and the day's numbering starts.
+        [Fact]
+        public void ProcessingDateChangedInItsDialog()
+        {
+            try
+            {
+                using (var window = OpenWindow())
+                {
+                    var answers = Ui.Answer(Ui.On<ProcDateDialog>(dialog =>
+                    {
+                        Assert.Equal("14.03.2025", Ui.Field<TextBox>(dialog, "CurrDate").Text);
+                        Ui.Field<DateTimePicker>(dialog, "dtpProcDate").Value = new DateTime(2025, 3, 17, 9, 30, 0);
+                        Ui.Ok(dialog);
+                    }));
+                    Ui.Command(window, "operMenuProcDate");
+                    Assert.Empty(answers);
+
+                    Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
+                    Assert.Contains("17.03.2025", DayShown(window));
+                    Assert.NotEmpty(Directory.GetFiles(Directories.Common.EdSequence, "250317*"));
+                }
+            }
+            finally
+            {
+                ProcessingDay(new DateTime(2025, 3, 14));
+            }
+        }
+
+        // ED574 received by the gates opens its day in the window; the same day again changes
+        // nothing.
+        [Fact]
+        public void NextDayOpensOnEd574()
+        {
+            try
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.Ed574;
+                using (var window = OpenWindow())
+                {
+                    Assert.False(Ui.Field<Timer>(Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter"), "_changeDayTimer").Enabled);
+                    Assert.Contains("14.03.2025", DayShown(window));
+                    OpenDayUtils.OnEd574Receive("2025-03-18");
+                    Ui.Pump(() => DayShown(window).Contains("18.03.2025"));
+                    Assert.Equal(new DateTime(2025, 3, 18), OperatorConfigMapper.Processing.ProcessingDate);
+
+                    var saved = Directory.GetFiles(Path.Combine(Directories.Common.Cfg, "Operator")).Select(File.GetLastWriteTimeUtc).ToArray();
+                    Thread.Sleep(1100);
+                    OpenDayUtils.OnEd574Receive("2025-03-18");
+                    Assert.Equal(saved, Directory.GetFiles(Path.Combine(Directories.Common.Cfg, "Operator")).Select(File.GetLastWriteTimeUtc));
+                }
+            }
+            finally
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.None;
+                ProcessingDay(new DateTime(2025, 3, 14));
+            }
+        }
+
+        // Timed opening: the window starts the day timer, and once the business zone's date is no
+        // longer the one it started on, a tick opens the zone's date.
+        [Fact]
+        public void NextDayOpensByTimer()
+        {
+            try
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.Config;
+                beltatraCfg.Processing.DaysShifting = 1;
+                using (var window = OpenWindow())
+                {
+                    var presenter = Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter");
+                    var timer = Ui.Field<Timer>(presenter, "_changeDayTimer");
+                    Assert.True(timer.Enabled);
+                    Assert.InRange(timer.Interval, 1, 3600000);
+
+                    Ui.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
+                    Ui.Raise(presenter, "ChangeDayTimerTick");
+
+                    var zoneToday = TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById(beltatraCfg.Processing.AutoDayOpeningTimeZone)).Date;
+                    Assert.Equal(zoneToday, OperatorConfigMapper.Processing.ProcessingDate);
+                    Assert.Contains(zoneToday.ToString("dd.MM.yyyy"), DayShown(window));
+                    Assert.True(timer.Enabled);
+                }
+            }
+            finally
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.None;
+                ProcessingDay(new DateTime(2025, 3, 14));
+            }
+        }
+
+        private static string Insert(IStorage storage, DocTypes type, string no, Action<StorageAttributes> set = null)
+        {
+            var attrs = storage.CreateAttributes();
+            attrs.DocType = type;
+            attrs.EDNo = no;
+            attrs.EDDate = "2025-03-14";
+            attrs.EDAuthor = OperatorSession.Uic;
+            attrs.FileName = "ed" + no + ".xml";
+            attrs.State = DocState.Entered;
+            set?.Invoke(attrs);
+            return storage.Insert(Encoding.UTF8.GetBytes("<ED/>"), attrs);
+        }
+
+        private static ListViewItem Row(ListView list, string no) =>
+            list.Items.Cast<ListViewItem>().SingleOrDefault(r => r.SubItems[4].Text == no);
+
+        // Watch messages: a sent message is listed with its ticket right under it, and a message
+        // received while the monitor is open is added at once.
+        [Fact]
+        public void MessageMonitorShowsTicketsUnderTheirMessages()
+        {
+            Insert(BeltatraStg.GateStorages.Send, DocTypes.ED540, "101", a => a.MessageId = "MSG-101");
+            Insert(BeltatraStg.GateStorages.Ticket, DocTypes.ED201, "102", a => a.RefMessageId = "MSG-101");
+            using (var window = OpenWindow())
+            {
+                Ui.Command(window, "operMenuMessages");
+                var monitor = Application.OpenForms.OfType<beltatra.Mon.MsgView>().Single();
+                var list = Ui.Field<ListView>(monitor, "listView");
+                Ui.Pump(() => Row(list, "101") != null && Row(list, "102") != null);
+                Assert.Equal(Row(list, "101").Index + 1, Row(list, "102").Index);
+                Assert.Equal(1, Row(list, "102").IndentCount);
+
+                Insert(BeltatraStg.GateStorages.Receive, DocTypes.ED574, "103");
+                Ui.Pump(() => Row(list, "103") != null);
+                Assert.Equal(0, Row(list, "103").IndentCount);
+
+                Ui.Command(window, "operMenuMessages");
+                Assert.False(beltatra.Mon.MsgView.IsInited);
+            }
+        }
+
+        private static string Resource(string name) =>
+            new System.Resources.ResourceManager("beltatra.Oper.Properties.Resources", typeof(OperForm).Assembly).GetString(name);
+
+        /// <summary>
+        /// An ED540 waiting in the input storage, as its form stores it.
+        /// </summary>
+        private static string WaitingEd540(string no, Action<StorageAttributes> set = null)
+        {
+            var ed = new ED540 { EDNo = no, EDDate = "2025-03-14", EDAuthor = OperatorSession.Uic, ExchangeTypeCode = "1", InquiryDate = "2025-03-13" };
+            var attrs = BeltatraStg.Storages.Input.CreateAttributes();
+            attrs.DocType = DocTypes.ED540;
+            attrs.EDNo = no;
+            attrs.EDDate = ed.EDDate;
+            attrs.EDAuthor = ed.EDAuthor;
+            attrs.State = DocState.Entered;
+            set?.Invoke(attrs);
+            var before = InputKeys();
+            BeltatraStg.Storages.Input.Insert(new EDSerializer().Serialize(ed).ToArray(), attrs);
+            return NewInputKey(before);
+        }
+
+        /// <summary>
+        /// Selects the documents in the window's input list and sends them from the menu.
+        /// </summary>
+        private static void Send(OperForm window, params string[] keys)
+        {
+            var input = StorageControl(window, BeltatraStg.Storages.Input);
+            Ui.Pump(() => keys.All(k => input.RecordsCount >= InputKeys().Length));
+            input.SelectedKeys = keys;
+            Ui.Command(window, "operMenuSend");
+        }
+
+        // Skip (No) passes a message by and Stop (Cancel) ends the run: nothing is signed or handed
+        // on, and the summary says so.
+        [Fact]
+        public void SendingSkipsAndStopsAsAnswered()
+        {
+            var first = WaitingEd540("201");
+            var second = WaitingEd540("202");
+            var third = WaitingEd540("203");
+            var texts = new List<string>();
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.Answer(Ui.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.No),
+                    Ui.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.Cancel),
+                    Ui.Reply(DialogResult.OK, texts));
+                Send(window, first, second, third);
+                Assert.Empty(answers);
+            }
+
+            Assert.Equal(new[] { Resource("ofMessNotSent") }, texts);
+            foreach (var key in new[] { first, second, third })
+            {
+                Assert.Equal(DocState.Entered, Attributes(key).State);
+                Assert.False(Attributes(key).Control);
+            }
+            Assert.Empty(Directory.GetFiles(Directories.Exchange.Snd));
+        }
+
+        // A blocked message is not offered for sending; a message sent before is offered only
+        // once the operator agrees to send it again.
+        [Fact]
+        public void BlockedAndAlreadySentMessagesAreHeldBack()
+        {
+            var blocked = WaitingEd540("211", a => a.State = DocState.Blocked);
+            var sent = WaitingEd540("212", a => a.Control = true);
+            var texts = new List<string>();
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.Answer(Ui.Reply(DialogResult.OK, texts), Ui.Reply(DialogResult.Yes, texts), Ui.Reply(DialogResult.No, texts), Ui.Reply(DialogResult.OK, texts));
+                Send(window, blocked, sent);
+                Assert.Empty(answers);
+            }
+
+            Assert.Equal(new[]
+            {
+                string.Format(Resource("ofMessProcessingDisabledText"), "211"),
+                Resource("ofMessSendingQuestion"),
+                string.Format(Resource("ofMessReProcessingQuestion"), "212"),
+                Resource("ofMessNotSent"),
+            }, texts);
+            Assert.Equal(DocState.Blocked, Attributes(blocked).State);
+            Assert.Equal(DocState.Entered, Attributes(sent).State);
+        }
+
+        // The check report is read to its last page before the message can be signed; signing
+        // writes the signature envelope and shows its report, and the answer is Yes.
+        [Fact]
+        public void ControlReportSignsOnlyAfterItsLastPage()
+        {
+            var report = new ListedReport();
+            var writer = new ListedReportWriter(report);
+            foreach (var page in new[] { "1", "2", "3" })
+            {
+                writer.StartFragment(page);
+                writer.WriteLine("page " + page);
+                writer.EndFragment();
+            }
+            var envelope = Path.Combine(Directories.Common.Tmp, "control.sig");
+            var producer = new beltatra.Oper.EdSending.SigEnvelopeProducer(new MemoryStream(Encoding.UTF8.GetBytes("<ED/>")), "301", "ed301.xml", envelope);
+            using (var form = new beltatra.Oper.EdSending.EdSendingControlForm(new beltatra.Oper.EdSending.EdSendingViewModel(report, producer)))
+            {
+                form.Show();
+                Application.DoEvents();
+                var buttons = Ui.Find<Button>(form).ToList();
+                var send = buttons.Single(b => b.Text == Resource("ofSignAndSendButton"));
+                Assert.False(send.Enabled);
+                buttons.Single(b => b.Text == ">").PerformClick();
+                Assert.False(send.Enabled);
+                buttons.Single(b => b.Text == ">>").PerformClick();
+                Assert.True(send.Enabled);
+                buttons.Single(b => b.Text == "<<").PerformClick();
+                Assert.True(send.Enabled);
+
+                var answers = Ui.Answer(Ui.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK));
+                send.PerformClick();
+                Assert.Empty(answers);
+                Assert.Equal(DialogResult.Yes, form.DialogResult);
+                Assert.True(File.Exists(envelope));
+                Assert.Equal("<ED/>", Encoding.UTF8.GetString(producer.MessageEnvelope.byteObject));
+            }
+        }
+    }
+}
