@@ -38,7 +38,13 @@ namespace beltatra.Tests
         private static readonly string DescDir =
             Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
         private static readonly string Out = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), ".."));
-        private readonly SignProfiles _profiles = new SignProfiles();
+        /// <summary>
+        /// The operator's key profile of the spki1 stand-in, its own so that other tests' profiles
+        /// come and go without it.
+        /// </summary>
+        private const string Profile = "beltatra-test-oper";
+        public const string KeyOid = "1.2.643.6.3.1.1";
+        private static readonly string ProfileDir = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata", Profile);
 
         public OperatorSession()
         {
@@ -53,12 +59,18 @@ namespace beltatra.Tests
             OperatorConfigMapper.Processing.ProcessingDate = new DateTime(2025, 3, 14);
             OperatorConfigMapper.Instance.Save();
 
-            Ui.Answer(Ui.On<ChooseProfile>(form =>
+            Directory.CreateDirectory(ProfileDir);
+            File.WriteAllText(Path.Combine(ProfileDir, "local.pse"), "subject=CN=Сидоров Олег,SN=Сидоров,OU=" + Uic + "\nissuer=CN=Тестовый УЦ\nserial=0D\nkeyid=6A7B8C9D\n" +
+                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + KeyOid +
+                "\npolicy=1.3.6.1.4.1.3670.4.20.20\nkey=a0a1a2a3a4a5a6a7a8a9aaabacadaeafb0b1b2b3b4b5b6b7b8b9babbbcbdbebf\n");
+            File.WriteAllText(Path.Combine(ProfileDir, "local.gdbm"), "");
+            var answers = Ui.Answer(Ui.On<ChooseProfile>(form =>
             {
-                form.Controls.OfType<ComboBox>().Single().SelectedItem = SignProfiles.User;
+                form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
                 form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
             }));
             ObvezaSign.Init(true, false);
+            answers.Dispose();
 
             File.Copy(Path.Combine(Out, "Bin", "arms.hash"), Path.Combine(Directories.Common.Bin, "arms.hash"), true);
             CopyFolder(Path.Combine(Out, "Xsd"), Directories.Common.Xsd);
@@ -94,7 +106,7 @@ namespace beltatra.Tests
             BeltatraUsr.Done();
             BeltatraStg.Done(null);
             ObvezaSign.Done();
-            _profiles.Dispose();
+            Directory.Delete(ProfileDir, true);
         }
     }
 
@@ -107,38 +119,34 @@ namespace beltatra.Tests
         /// <summary>
         /// Answers the dialogs in turn as each shows: a step acts on the next new visible form of
         /// its type. Steps left after 30 s are given up and the dialogs then open are cancelled,
-        /// so a test fails instead of waiting; the steps not taken are returned.
+        /// so a test fails instead of waiting.
         /// </summary>
-        public static Queue<(Type type, Action<Form> act)> Answer(params (Type type, Action<Form> act)[] steps)
+        public static Answers Answer(params (Type type, Action<Form> act)[] steps)
         {
-            var queue = new Queue<(Type type, Action<Form> act)>(steps);
+            var answers = new Answers(steps);
             var handled = new HashSet<Form>();
             var deadline = DateTime.Now.AddSeconds(30);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            answers.Timer.Tick += (s, e) =>
             {
                 if (DateTime.Now > deadline)
                 {
-                    timer.Stop();
+                    answers.Dispose();
                     foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                         open.DialogResult = DialogResult.Cancel;
                     return;
                 }
-                var (type, act) = queue.Peek();
+                var (type, act) = answers.Steps.Peek();
                 var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && type.IsInstanceOfType(f) && !handled.Contains(f));
                 if (form == null)
                     return;
                 handled.Add(form);
-                queue.Dequeue();
-                if (queue.Count == 0)
-                {
-                    timer.Stop();
-                    timer.Dispose();
-                }
+                answers.Steps.Dequeue();
+                if (answers.Pending == 0)
+                    answers.Dispose();
                 act(form);
             };
-            timer.Start();
-            return queue;
+            answers.Timer.Start();
+            return answers;
         }
 
         public static (Type, Action<Form>) On<T>(Action<T> act) where T : Form => (typeof(T), form => act((T)form));
@@ -198,7 +206,7 @@ namespace beltatra.Tests
         /// <summary>
         /// Chooses the file in the open-file dialog (Mono's own dialog form) once it shows.
         /// </summary>
-        public static Queue<(Type type, Action<Form> act)> PickFile(string path)
+        public static Answers PickFile(string path)
         {
             return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form =>
             {
@@ -215,6 +223,21 @@ namespace beltatra.Tests
             owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
 
         public static void Ok(GradientDialog dialog) => Field<Button>(dialog, "btnOk").PerformClick();
+    }
+
+    /// <summary>
+    /// Dialog answers in waiting; Dispose gives up the rest.
+    /// </summary>
+    internal sealed class Answers : IDisposable
+    {
+        public readonly Queue<(Type type, Action<Form> act)> Steps;
+        public readonly Timer Timer = new Timer { Interval = 50 };
+
+        public Answers((Type type, Action<Form> act)[] steps) => Steps = new Queue<(Type type, Action<Form> act)>(steps);
+
+        public int Pending => Steps.Count;
+
+        public void Dispose() => Timer.Stop();
     }
 
     public class OperTests : IClassFixture<OperatorSession>
@@ -307,7 +330,7 @@ namespace beltatra.Tests
                     Ui.Ok(form);
                 }));
                 Ui.Command(window, "operMenuNewEd504");
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
             }
 
             var key = NewInputKey(before);
@@ -359,7 +382,7 @@ namespace beltatra.Tests
                 form.Show();
                 var answers = Ui.Answer(Ui.On<ErrorBox>(box => box.Close()));
                 AddDocument(form, TslcFile(Tslc.Replace("urn:cbr-ru:tslc:v1.0", "urn:example:other")));
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
                 Assert.Empty(Ui.Field<ListView>(form, "listDocs").Items);
             }
         }
@@ -381,7 +404,7 @@ namespace beltatra.Tests
                     Ui.Ok(form);
                 }));
                 Ui.Command(window, "operMenuNewEd540");
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
             }
 
             var key = NewInputKey(before);
@@ -418,13 +441,44 @@ namespace beltatra.Tests
             {
                 var answers = Ui.PickFile(file);
                 Ui.Command(window, "operMenuViewFile");
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
                 Ui.Pump(() => Viewer() != null);
                 var viewer = Viewer();
                 var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
                 viewer.Close();
                 Assert.Contains("4711", text);
                 Assert.DoesNotContain("SigValue", text);
+            }
+        }
+
+        // A gateway file (SOAP envelope) is unwrapped further: the object of its signed body is
+        // decrypted, then unpacked, and the viewer shows the message.
+        [Fact]
+        public void FileViewDecryptsAndUnpacksAGatewayFile()
+        {
+            var ed = new ED540 { EDNo = "4712", EDDate = "2025-03-14", EDAuthor = OperatorSession.Uic, ExchangeTypeCode = "2", InquiryDate = "2025-03-13" };
+            var body = new obveza.Ufebs.Envelope.SigEnvelope
+            {
+                byteObject = ObvezaSign.Sign.Encode(obveza.Tools.Package.Packman.PackMemory(new EDSerializer().Serialize(ed).ToArray()), OperatorSession.KeyOid),
+                KA = new byte[] { 1, 2, 3 },
+            };
+            var info = new obveza.Ufebs.Envelope.MessageInfo13 { From = "uic:4583001999", MessageID = "guid-4712", MessageType = "1", Priority = "5" };
+            info.To_fromString("uic:" + OperatorSession.Uic);
+            var doc = new obveza.Ufebs.Envelope.DocInfo13 { DocFormat = "1", DocType = "ED540", DocNo = "4712", DocDate = "2025-03-14", DocAuthor = "4583001999" };
+            var file = Path.Combine(Directories.Common.Tmp, "ed540.gtw");
+            using (var stream = File.Create(file))
+                new obveza.Ufebs.Envelope.SoapEnvelope(info, doc, body).Save(stream);
+
+            using (var window = OpenWindow())
+            {
+                var answers = Ui.PickFile(file);
+                Ui.Command(window, "operMenuViewFile");
+                Assert.Equal(0, answers.Pending);
+                Ui.Pump(() => Viewer() != null);
+                var viewer = Viewer();
+                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
+                viewer.Close();
+                Assert.Contains("4712", text);
             }
         }
 
@@ -444,7 +498,7 @@ namespace beltatra.Tests
                         Ui.Ok(dialog);
                     }));
                     Ui.Command(window, "operMenuProcDate");
-                    Assert.Empty(answers);
+                    Assert.Equal(0, answers.Pending);
 
                     Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
                     Assert.Contains("17.03.2025", DayShown(window));
@@ -606,7 +660,7 @@ namespace beltatra.Tests
                     Ui.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.Cancel),
                     Ui.Reply(DialogResult.OK, texts));
                 Send(window, first, second, third);
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
             }
 
             Assert.Equal(new[] { Resource("ofMessNotSent") }, texts);
@@ -630,7 +684,7 @@ namespace beltatra.Tests
             {
                 var answers = Ui.Answer(Ui.Reply(DialogResult.OK, texts), Ui.Reply(DialogResult.Yes, texts), Ui.Reply(DialogResult.No, texts), Ui.Reply(DialogResult.OK, texts));
                 Send(window, blocked, sent);
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
             }
 
             Assert.Equal(new[]
@@ -675,7 +729,7 @@ namespace beltatra.Tests
 
                 var answers = Ui.Answer(Ui.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK));
                 send.PerformClick();
-                Assert.Empty(answers);
+                Assert.Equal(0, answers.Pending);
                 Assert.Equal(DialogResult.Yes, form.DialogResult);
                 Assert.True(File.Exists(envelope));
                 Assert.Equal("<ED/>", Encoding.UTF8.GetString(producer.MessageEnvelope.byteObject));
