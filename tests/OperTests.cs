@@ -12,6 +12,7 @@ using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools;
 using beltatra.Common.Tools.XmlValidation;
 using beltatra.Common.UI;
+using beltatra.Gate;
 using beltatra.Oper;
 using beltatra.Stg;
 using beltatra.Usr;
@@ -27,17 +28,16 @@ using Timer = System.Windows.Forms.Timer;
 namespace beltatra.Tests
 {
     /// <summary>
-    /// The operator's session as the start opens it: the install's configuration and operator
-    /// settings, the user's key (the stand-in profile chosen in its dialog), the schemas, the
-    /// storages, the current user with the Operator role, the day's counters. Closed again after
-    /// the tests of a class.
+    /// The operator's session as the start opens it: the install (003's test install: schemas and
+    /// arms.hash), the configuration and operator settings, the user's key (the stand-in profile
+    /// chosen in its dialog), the storages, the current user with the Operator role, the day's
+    /// counters, the gates. Closed again after the tests of a class.
     /// </summary>
     public class OperatorSession : IDisposable
     {
         public const string Uic = "4525000000";
         private static readonly string DescDir =
             Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
-        private static readonly string Out = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), ".."));
         /// <summary>
         /// The operator's key profile of the spki1 stand-in, its own so that other tests' profiles
         /// come and go without it.
@@ -48,8 +48,8 @@ namespace beltatra.Tests
 
         public OperatorSession()
         {
-            var root = CfgStgRoot.Ensure();
-            foreach (var dir in new[] { Directories.Common.Tmp, Directories.Exchange.Snd, Directories.Common.EdSequence })
+            CommonToolsInstall.Ensure();
+            foreach (var dir in new[] { Directories.Exchange.Snd, Directories.Common.EdSequence })
                 Directory.CreateDirectory(dir);
             if (Directory.Exists(Directories.Common.Stg))
                 Directory.Delete(Directories.Common.Stg, true);
@@ -63,20 +63,16 @@ namespace beltatra.Tests
             File.WriteAllText(Path.Combine(ProfileDir, "local.pse"), "subject=CN=Сидоров Олег,SN=Сидоров,OU=" + Uic + "\nissuer=CN=Тестовый УЦ\nserial=0D\nkeyid=6A7B8C9D\n" +
                 "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + KeyOid +
                 "\npolicy=1.3.6.1.4.1.3670.4.20.20\nkey=a0a1a2a3a4a5a6a7a8a9aaabacadaeafb0b1b2b3b4b5b6b7b8b9babbbcbdbebf\n");
-            File.WriteAllText(Path.Combine(ProfileDir, "local.gdbm"), "");
-            var answers = Ui.Answer(Ui.On<ChooseProfile>(form =>
+            File.WriteAllText(Path.Combine(ProfileDir, "local.gdbm"), "subject=CN=Банк,OU=4583001999\nissuer=CN=Тестовый УЦ\nserial=0E\nkeyid=BANK02\n" +
+                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + beltatraCfg.Signature.CryptOid +
+                "\nkey=b0b1b2b3b4b5b6b7b8b9babbbcbdbebfc0c1c2c3c4c5c6c7c8c9cacbcccdcecf\n");
+            var answers = OperUi.Answer(OperUi.On<ChooseProfile>(form =>
             {
                 form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
                 form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
             }));
             ObvezaSign.Init(true, false);
             answers.Dispose();
-
-            File.Copy(Path.Combine(Out, "Bin", "arms.hash"), Path.Combine(Directories.Common.Bin, "arms.hash"), true);
-            CopyFolder(Path.Combine(Out, "Xsd"), Directories.Common.Xsd);
-            XmlValidators.InitUfebsValidator();
-            XmlValidators.InitIsoValidator();
-            XmlValidators.InitTslcValidator();
 
             BeltatraStg.Create(DescDir);
             BeltatraStg.CreateShadowStorages();
@@ -89,32 +85,31 @@ namespace beltatra.Tests
                 BeltatraUsr.AddUser(new UserInfo { UserName = UserTools.CurrentUserName, FullName = "Операционист", Role = UserRole.Operator });
             Assert.Equal(UserRole.Operator, BeltatraUsr.Role);
             BeltatraSeq.Init(Uic);
-        }
 
-        private static void CopyFolder(string from, string to)
-        {
-            foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(to, file.Substring(from.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target, true);
-            }
+            // The gates, with the addresses and the outgoing folder an install's administrator sets.
+            Directory.CreateDirectory(beltatraCfg.Transport.Out);
+            beltatraCfg.Envelope.From = "uic:" + Uic;
+            beltatraCfg.Envelope.To = "uic:4583001999";
+            RalneVan.Init();
+            RalneVan.Start();
         }
 
         public void Dispose()
         {
+            RalneVan.Done();
             BeltatraUsr.Done();
             BeltatraStg.Done(null);
             ObvezaSign.Done();
             Directory.Delete(ProfileDir, true);
+            beltatraCfg.Init();
         }
     }
 
     /// <summary>
-    /// Driving forms: answering a modal dialog once it shows, pumping messages until a condition
-    /// holds, finding a control or a menu command.
+    /// Driving the operator's screens, besides CommonUiTests' Ui: dialogs answered in turn,
+    /// pumping until a condition holds, the window's menu commands, a dialog's OK.
     /// </summary>
-    internal static class Ui
+    internal static class OperUi
     {
         /// <summary>
         /// Answers the dialogs in turn as each shows: a step acts on the next new visible form of
@@ -143,7 +138,8 @@ namespace beltatra.Tests
                 answers.Steps.Dequeue();
                 if (answers.Pending == 0)
                     answers.Dispose();
-                act(form);
+                // Posted, so that a dialog the answer opens has this timer's next steps.
+                form.BeginInvoke(new Action(() => act(form)));
             };
             answers.Timer.Start();
             return answers;
@@ -155,7 +151,7 @@ namespace beltatra.Tests
         /// The message box's answer; its text goes to the list.
         /// </summary>
         public static (Type, Action<Form>) Reply(DialogResult result, List<string> texts = null) =>
-            (typeof(beltatra.Common.UI.MsgBox), form => { texts?.Add(Field<Label>(form, "msgBoxText").Text); form.DialogResult = result; });
+            (typeof(beltatra.Common.UI.MsgBox), form => { texts?.Add(Ui.Field<Label>(form, "msgBoxText").Text); form.DialogResult = result; });
 
         public static (Type, Action<Form>) Close<T>(DialogResult result) where T : Form =>
             (typeof(T), form => form.DialogResult = result);
@@ -169,28 +165,6 @@ namespace beltatra.Tests
                 Thread.Sleep(20);
             }
             Assert.True(done());
-        }
-
-        public static IEnumerable<T> Find<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T found)
-                    yield return found;
-                foreach (var inner in Find<T>(child))
-                    yield return inner;
-            }
-        }
-
-        public static T Field<T>(object owner, string name)
-        {
-            for (var type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         /// <summary>
@@ -210,9 +184,9 @@ namespace beltatra.Tests
         {
             return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form =>
             {
-                var dialog = Field<FileDialog>(form, "owner");
-                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Field<Button>(dialog, "openSaveButton").PerformClick();
+                var dialog = Ui.Field<FileDialog>(form, "owner");
+                Ui.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Ui.Field<Button>(dialog, "openSaveButton").PerformClick();
             }));
         }
 
@@ -222,7 +196,7 @@ namespace beltatra.Tests
         public static void Raise(object owner, string handler) =>
             owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
 
-        public static void Ok(GradientDialog dialog) => Field<Button>(dialog, "btnOk").PerformClick();
+        public static void Ok(GradientDialog dialog) => Ui.Field<Button>(dialog, "btnOk").PerformClick();
     }
 
     /// <summary>
@@ -251,7 +225,7 @@ namespace beltatra.Tests
         /// </summary>
         private static string NewInputKey(string[] before)
         {
-            Ui.Pump(() => InputKeys().Length > before.Length);
+            OperUi.Pump(() => InputKeys().Length > before.Length);
             return InputKeys().Except(before).Single();
         }
 
@@ -288,7 +262,7 @@ namespace beltatra.Tests
         }
 
         private static StgControl StorageControl(OperForm window, IStorageForGui storage) =>
-            Ui.Find<TabPage>(window).Single(p => p.Text == storage.Name).Controls.OfType<StgControl>().Single();
+            Ui.All(window).OfType<TabPage>().Single(p => p.Text == storage.Name).Controls.OfType<StgControl>().Single();
 
         // The window shows the operator's storages, each in its tab, and a record the gates put
         // into the input storage appears in its list without a refresh by hand.
@@ -297,11 +271,11 @@ namespace beltatra.Tests
         {
             using (var window = OpenWindow())
             {
-                var tabs = Ui.Find<TabPage>(window).Select(p => p.Text).ToArray();
+                var tabs = Ui.All(window).OfType<TabPage>().Select(p => p.Text).ToArray();
                 Assert.Equal(new[] { BeltatraStg.Storages.Input.Name, BeltatraStg.Storages.Accept.Name, BeltatraStg.Storages.Send.Name, BeltatraStg.Storages.Receive.Name, BeltatraStg.Storages.Ticket.Name }, tabs);
                 var input = StorageControl(window, BeltatraStg.Storages.Input);
                 var before = InputKeys().Length;
-                Ui.Pump(() => input.RecordsCount == before);
+                OperUi.Pump(() => input.RecordsCount == before);
 
                 var attrs = BeltatraStg.GateStorages.Input.CreateAttributes();
                 attrs.DocType = DocTypes.ED540;
@@ -311,7 +285,7 @@ namespace beltatra.Tests
                 attrs.State = DocState.Entered;
                 BeltatraStg.GateStorages.Input.Insert(Encoding.UTF8.GetBytes("<ED540/>"), attrs);
 
-                Ui.Pump(() => input.RecordsCount == before + 1);
+                OperUi.Pump(() => input.RecordsCount == before + 1);
             }
         }
 
@@ -323,13 +297,13 @@ namespace beltatra.Tests
             var before = InputKeys();
             using (var window = OpenWindow())
             {
-                var answers = Ui.Answer(Ui.On<ED504Form>(form =>
+                var answers = OperUi.Answer(OperUi.On<ED504Form>(form =>
                 {
                     Ui.Field<TextBox>(form, "ActualReceiver").Text = "4525111111";
                     AddDocument(form, TslcFile());
-                    Ui.Ok(form);
+                    OperUi.Ok(form);
                 }));
-                Ui.Command(window, "operMenuNewEd504");
+                OperUi.Command(window, "operMenuNewEd504");
                 Assert.Equal(0, answers.Pending);
             }
 
@@ -359,13 +333,13 @@ namespace beltatra.Tests
                 var error = Ui.Field<ErrorProvider>(form, "error");
                 receiver.Text = "452511";
                 Assert.True(AddDocument(form, TslcFile()));
-                Ui.Ok(form);
+                OperUi.Ok(form);
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.NotEmpty(error.GetError(receiver));
 
                 receiver.Text = "4525111111";
                 Ui.Field<ListView>(form, "listDocs").Items.Clear();
-                Ui.Ok(form);
+                OperUi.Ok(form);
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.Empty(error.GetError(receiver));
                 Assert.NotEmpty(error.GetError(Ui.Field<Label>(form, "labelListDoc")));
@@ -380,7 +354,7 @@ namespace beltatra.Tests
             using (var form = new ED504Form(null))
             {
                 form.Show();
-                var answers = Ui.Answer(Ui.On<ErrorBox>(box => box.Close()));
+                var answers = OperUi.Answer(OperUi.On<ErrorBox>(box => box.Close()));
                 AddDocument(form, TslcFile(Tslc.Replace("urn:cbr-ru:tslc:v1.0", "urn:example:other")));
                 Assert.Equal(0, answers.Pending);
                 Assert.Empty(Ui.Field<ListView>(form, "listDocs").Items);
@@ -395,15 +369,15 @@ namespace beltatra.Tests
             var before = InputKeys();
             using (var window = OpenWindow())
             {
-                var answers = Ui.Answer(Ui.On<ED540Form>(form =>
+                var answers = OperUi.Answer(OperUi.On<ED540Form>(form =>
                 {
                     Ui.Field<RadioButton>(form, "rBtn2").Checked = true;
                     Ui.Field<ComboBox>(form, "EDTypeNo").SelectedValue = "0574";
                     Ui.Field<TextBox>(form, "ArmNo").Text = "7";
                     Ui.Field<AMS.TextBox.DateTextBox>(form, "Date").Value = new DateTime(2025, 3, 13);
-                    Ui.Ok(form);
+                    OperUi.Ok(form);
                 }));
-                Ui.Command(window, "operMenuNewEd540");
+                OperUi.Command(window, "operMenuNewEd540");
                 Assert.Equal(0, answers.Pending);
             }
 
@@ -439,10 +413,10 @@ namespace beltatra.Tests
 
             using (var window = OpenWindow())
             {
-                var answers = Ui.PickFile(file);
-                Ui.Command(window, "operMenuViewFile");
+                var answers = OperUi.PickFile(file);
+                OperUi.Command(window, "operMenuViewFile");
                 Assert.Equal(0, answers.Pending);
-                Ui.Pump(() => Viewer() != null);
+                OperUi.Pump(() => Viewer() != null);
                 var viewer = Viewer();
                 var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
                 viewer.Close();
@@ -471,10 +445,10 @@ namespace beltatra.Tests
 
             using (var window = OpenWindow())
             {
-                var answers = Ui.PickFile(file);
-                Ui.Command(window, "operMenuViewFile");
+                var answers = OperUi.PickFile(file);
+                OperUi.Command(window, "operMenuViewFile");
                 Assert.Equal(0, answers.Pending);
-                Ui.Pump(() => Viewer() != null);
+                OperUi.Pump(() => Viewer() != null);
                 var viewer = Viewer();
                 var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
                 viewer.Close();
@@ -491,13 +465,13 @@ namespace beltatra.Tests
             {
                 using (var window = OpenWindow())
                 {
-                    var answers = Ui.Answer(Ui.On<ProcDateDialog>(dialog =>
+                    var answers = OperUi.Answer(OperUi.On<ProcDateDialog>(dialog =>
                     {
                         Assert.Equal("14.03.2025", Ui.Field<TextBox>(dialog, "CurrDate").Text);
                         Ui.Field<DateTimePicker>(dialog, "dtpProcDate").Value = new DateTime(2025, 3, 17, 9, 30, 0);
-                        Ui.Ok(dialog);
+                        OperUi.Ok(dialog);
                     }));
-                    Ui.Command(window, "operMenuProcDate");
+                    OperUi.Command(window, "operMenuProcDate");
                     Assert.Equal(0, answers.Pending);
 
                     Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
@@ -524,7 +498,7 @@ namespace beltatra.Tests
                     Assert.False(Ui.Field<Timer>(Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter"), "_changeDayTimer").Enabled);
                     Assert.Contains("14.03.2025", DayShown(window));
                     OpenDayUtils.OnEd574Receive("2025-03-18");
-                    Ui.Pump(() => DayShown(window).Contains("18.03.2025"));
+                    OperUi.Pump(() => DayShown(window).Contains("18.03.2025"));
                     Assert.Equal(new DateTime(2025, 3, 18), OperatorConfigMapper.Processing.ProcessingDate);
 
                     var saved = Directory.GetFiles(Path.Combine(Directories.Common.Cfg, "Operator")).Select(File.GetLastWriteTimeUtc).ToArray();
@@ -556,8 +530,8 @@ namespace beltatra.Tests
                     Assert.True(timer.Enabled);
                     Assert.InRange(timer.Interval, 1, 3600000);
 
-                    Ui.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
-                    Ui.Raise(presenter, "ChangeDayTimerTick");
+                    OperUi.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
+                    OperUi.Raise(presenter, "ChangeDayTimerTick");
 
                     var zoneToday = TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById(beltatraCfg.Processing.AutoDayOpeningTimeZone)).Date;
                     Assert.Equal(zoneToday, OperatorConfigMapper.Processing.ProcessingDate);
@@ -597,18 +571,18 @@ namespace beltatra.Tests
             Insert(BeltatraStg.GateStorages.Ticket, DocTypes.ED201, "102", a => a.RefMessageId = "MSG-101");
             using (var window = OpenWindow())
             {
-                Ui.Command(window, "operMenuMessages");
+                OperUi.Command(window, "operMenuMessages");
                 var monitor = Application.OpenForms.OfType<beltatra.Mon.MsgView>().Single();
                 var list = Ui.Field<ListView>(monitor, "listView");
-                Ui.Pump(() => Row(list, "101") != null && Row(list, "102") != null);
+                OperUi.Pump(() => Row(list, "101") != null && Row(list, "102") != null);
                 Assert.Equal(Row(list, "101").Index + 1, Row(list, "102").Index);
                 Assert.Equal(1, Row(list, "102").IndentCount);
 
                 Insert(BeltatraStg.GateStorages.Receive, DocTypes.ED574, "103");
-                Ui.Pump(() => Row(list, "103") != null);
+                OperUi.Pump(() => Row(list, "103") != null);
                 Assert.Equal(0, Row(list, "103").IndentCount);
 
-                Ui.Command(window, "operMenuMessages");
+                OperUi.Command(window, "operMenuMessages");
                 Assert.False(beltatra.Mon.MsgView.IsInited);
             }
         }
@@ -640,9 +614,86 @@ namespace beltatra.Tests
         private static void Send(OperForm window, params string[] keys)
         {
             var input = StorageControl(window, BeltatraStg.Storages.Input);
-            Ui.Pump(() => keys.All(k => input.RecordsCount >= InputKeys().Length));
+            OperUi.Pump(() => keys.All(k => input.RecordsCount >= InputKeys().Length));
             input.SelectedKeys = keys;
-            Ui.Command(window, "operMenuSend");
+            OperUi.Command(window, "operMenuSend");
+        }
+
+        private static StorageAttributes SentRecord(string no)
+        {
+            foreach (var key in BeltatraStg.Storages.Send.Find(null))
+            {
+                BeltatraStg.Storages.Send.SelectAttributes(key, out var attrs);
+                if (attrs.EDNo == no)
+                    return attrs;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The control report read to its last page and signed.
+        /// </summary>
+        private static (Type, Action<Form>) SignAfterReading() =>
+            OperUi.On<beltatra.Oper.EdSending.EdSendingControlForm>(form =>
+            {
+                var buttons = Ui.All(form).OfType<Button>().ToList();
+                buttons.Single(b => b.Text == ">>").PerformClick();
+                buttons.Single(b => b.Text == Resource("ofSignAndSendButton")).PerformClick();
+            });
+
+        // Send the selected document: its check report is read to the end and signed, the
+        // signature envelope is written, the document is handed to the send gate, which sends it
+        // on, and the summary names it; sending it again asks first.
+        [Fact]
+        public void SelectedDocumentIsSignedAndHandedToTheSendGate()
+        {
+            var key = WaitingEd540("221");
+            var texts = new List<string>();
+            using (var window = OpenWindow())
+            {
+                var answers = OperUi.Answer(SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
+                Send(window, key);
+                Assert.Equal(0, answers.Pending);
+
+                var attrs = Attributes(key);
+                Assert.True(attrs.Control);
+                Assert.Equal(OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", "221"), attrs.FileName);
+                Assert.True(File.Exists(Path.Combine(Directories.Exchange.Snd, attrs.FileName)));
+                OperUi.Pump(() => SentRecord("221") != null);
+
+                answers = OperUi.Answer(OperUi.Reply(DialogResult.Yes, texts), SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
+                Send(window, key);
+                Assert.Equal(0, answers.Pending);
+            }
+            Assert.Equal(new[]
+            {
+                string.Format(Resource("ofMessageSentReport"), "221"),
+                string.Format(Resource("ofMessReProcessingQuestion"), "221"),
+                string.Format(Resource("ofMessageReSentReport"), "221"),
+            }, texts);
+        }
+
+        // Watch the gates: the monitor has a tile for each gate, lit for those that are up, and
+        // "active only" leaves the others out.
+        [Fact]
+        public void GateMonitorShowsEachGate()
+        {
+            using (var window = OpenWindow())
+            {
+                OperUi.Command(window, "operMenuGates");
+                var monitor = Application.OpenForms.OfType<beltatra.Gate.UI.GateMonitorForm>().Single();
+                var tiles = Ui.Field<List<beltatra.Gate.UI.GateComponentCtrl>>(monitor, "_gateComponents");
+                Assert.Equal(RalneVan.Gates.Count, tiles.Count);
+                var up = RalneVan.Gates.Count(g => g.Status.Inited);
+                Assert.InRange(up, 1, tiles.Count - 1);
+                Assert.Equal(up, tiles.Count(t => t.GateInited));
+
+                Ui.Call(monitor, "procActiveOnly");
+                Assert.Equal(up, tiles.Count(t => t.Visible));
+
+                OperUi.Command(window, "operMenuGates");
+                Assert.False(beltatra.Gate.UI.GateMonitorForm.IsInited);
+            }
         }
 
         // Skip (No) passes a message by and Stop (Cancel) ends the run: nothing is signed or handed
@@ -656,20 +707,20 @@ namespace beltatra.Tests
             var texts = new List<string>();
             using (var window = OpenWindow())
             {
-                var answers = Ui.Answer(Ui.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.No),
-                    Ui.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.Cancel),
-                    Ui.Reply(DialogResult.OK, texts));
+                var answers = OperUi.Answer(OperUi.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.No),
+                    OperUi.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.Cancel),
+                    OperUi.Reply(DialogResult.OK, texts));
                 Send(window, first, second, third);
                 Assert.Equal(0, answers.Pending);
             }
 
             Assert.Equal(new[] { Resource("ofMessNotSent") }, texts);
-            foreach (var key in new[] { first, second, third })
+            foreach (var (key, no) in new[] { (first, "201"), (second, "202"), (third, "203") })
             {
                 Assert.Equal(DocState.Entered, Attributes(key).State);
                 Assert.False(Attributes(key).Control);
+                Assert.False(File.Exists(Path.Combine(Directories.Exchange.Snd, OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", no))));
             }
-            Assert.Empty(Directory.GetFiles(Directories.Exchange.Snd));
         }
 
         // A blocked message is not offered for sending; a message sent before is offered only
@@ -682,7 +733,7 @@ namespace beltatra.Tests
             var texts = new List<string>();
             using (var window = OpenWindow())
             {
-                var answers = Ui.Answer(Ui.Reply(DialogResult.OK, texts), Ui.Reply(DialogResult.Yes, texts), Ui.Reply(DialogResult.No, texts), Ui.Reply(DialogResult.OK, texts));
+                var answers = OperUi.Answer(OperUi.Reply(DialogResult.OK, texts), OperUi.Reply(DialogResult.Yes, texts), OperUi.Reply(DialogResult.No, texts), OperUi.Reply(DialogResult.OK, texts));
                 Send(window, blocked, sent);
                 Assert.Equal(0, answers.Pending);
             }
@@ -717,7 +768,7 @@ namespace beltatra.Tests
             {
                 form.Show();
                 Application.DoEvents();
-                var buttons = Ui.Find<Button>(form).ToList();
+                var buttons = Ui.All(form).OfType<Button>().ToList();
                 var send = buttons.Single(b => b.Text == Resource("ofSignAndSendButton"));
                 Assert.False(send.Enabled);
                 buttons.Single(b => b.Text == ">").PerformClick();
@@ -727,7 +778,7 @@ namespace beltatra.Tests
                 buttons.Single(b => b.Text == "<<").PerformClick();
                 Assert.True(send.Enabled);
 
-                var answers = Ui.Answer(Ui.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK));
+                var answers = OperUi.Answer(OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK));
                 send.PerformClick();
                 Assert.Equal(0, answers.Pending);
                 Assert.Equal(DialogResult.Yes, form.DialogResult);
