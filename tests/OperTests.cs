@@ -39,10 +39,10 @@ namespace beltatra.Tests
         private static readonly string DescDir =
             Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
         /// <summary>
-        /// The operator's key profile of the spki1 stand-in, its own so that other tests' profiles
-        /// come and go without it.
+        /// The operator's key profile of the spki1 stand-in, its own (by process) so that other
+        /// tests' profiles come and go without it.
         /// </summary>
-        private const string Profile = "beltatra-test-oper";
+        private static readonly string Profile = "beltatra-test-oper-" + System.Diagnostics.Process.GetCurrentProcess().Id;
         public const string KeyOid = "1.2.643.6.3.1.1";
         private static readonly string ProfileDir = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata", Profile);
 
