@@ -106,8 +106,8 @@ namespace beltatra.Tests
     }
 
     /// <summary>
-    /// Driving the operator's screens, besides CommonUiTests' Ui: dialogs answered in turn,
-    /// pumping until a condition holds, the window's menu commands, a dialog's OK.
+    /// Driving the operator's screens, besides CommonUiTests' Ui: dialogs answered in turn, the
+    /// window's menu commands, a dialog's OK.
     /// </summary>
     internal static class OperUi
     {
@@ -156,17 +156,6 @@ namespace beltatra.Tests
         public static (Type, Action<Form>) Close<T>(DialogResult result) where T : Form =>
             (typeof(T), form => form.DialogResult = result);
 
-        public static void Pump(Func<bool> done, int timeoutMs = 20000)
-        {
-            var until = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (!done() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
         /// <summary>
         /// The window's menu command whose text is the Oper resource of that name.
         /// </summary>
@@ -192,9 +181,6 @@ namespace beltatra.Tests
 
         public static void SetField(object owner, string name, object value) =>
             owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
-
-        public static void Raise(object owner, string handler) =>
-            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
 
         public static void Ok(GradientDialog dialog) => Ui.Field<Button>(dialog, "btnOk").PerformClick();
     }
@@ -225,7 +211,7 @@ namespace beltatra.Tests
         /// </summary>
         private static string NewInputKey(string[] before)
         {
-            OperUi.Pump(() => InputKeys().Length > before.Length);
+            Assert.True(Ui.Pump(() => InputKeys().Length > before.Length));
             return InputKeys().Except(before).Single();
         }
 
@@ -275,7 +261,7 @@ namespace beltatra.Tests
                 Assert.Equal(new[] { BeltatraStg.Storages.Input.Name, BeltatraStg.Storages.Accept.Name, BeltatraStg.Storages.Send.Name, BeltatraStg.Storages.Receive.Name, BeltatraStg.Storages.Ticket.Name }, tabs);
                 var input = StorageControl(window, BeltatraStg.Storages.Input);
                 var before = InputKeys().Length;
-                OperUi.Pump(() => input.RecordsCount == before);
+                Assert.True(Ui.Pump(() => input.RecordsCount == before));
 
                 var attrs = BeltatraStg.GateStorages.Input.CreateAttributes();
                 attrs.DocType = DocTypes.ED540;
@@ -285,7 +271,7 @@ namespace beltatra.Tests
                 attrs.State = DocState.Entered;
                 BeltatraStg.GateStorages.Input.Insert(Encoding.UTF8.GetBytes("<ED540/>"), attrs);
 
-                OperUi.Pump(() => input.RecordsCount == before + 1);
+                Assert.True(Ui.Pump(() => input.RecordsCount == before + 1));
             }
         }
 
@@ -416,7 +402,7 @@ namespace beltatra.Tests
                 var answers = OperUi.PickFile(file);
                 OperUi.Command(window, "operMenuViewFile");
                 Assert.Equal(0, answers.Pending);
-                OperUi.Pump(() => Viewer() != null);
+                Assert.True(Ui.Pump(() => Viewer() != null));
                 var viewer = Viewer();
                 var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
                 viewer.Close();
@@ -448,7 +434,7 @@ namespace beltatra.Tests
                 var answers = OperUi.PickFile(file);
                 OperUi.Command(window, "operMenuViewFile");
                 Assert.Equal(0, answers.Pending);
-                OperUi.Pump(() => Viewer() != null);
+                Assert.True(Ui.Pump(() => Viewer() != null));
                 var viewer = Viewer();
                 var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
                 viewer.Close();
@@ -498,7 +484,7 @@ namespace beltatra.Tests
                     Assert.False(Ui.Field<Timer>(Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter"), "_changeDayTimer").Enabled);
                     Assert.Contains("14.03.2025", DayShown(window));
                     OpenDayUtils.OnEd574Receive("2025-03-18");
-                    OperUi.Pump(() => DayShown(window).Contains("18.03.2025"));
+                    Assert.True(Ui.Pump(() => DayShown(window).Contains("18.03.2025")));
                     Assert.Equal(new DateTime(2025, 3, 18), OperatorConfigMapper.Processing.ProcessingDate);
 
                     var saved = Directory.GetFiles(Path.Combine(Directories.Common.Cfg, "Operator")).Select(File.GetLastWriteTimeUtc).ToArray();
@@ -531,7 +517,7 @@ namespace beltatra.Tests
                     Assert.InRange(timer.Interval, 1, 3600000);
 
                     OperUi.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
-                    OperUi.Raise(presenter, "ChangeDayTimerTick");
+                    Ui.Call(presenter, "ChangeDayTimerTick", null, EventArgs.Empty);
 
                     var zoneToday = TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById(beltatraCfg.Processing.AutoDayOpeningTimeZone)).Date;
                     Assert.Equal(zoneToday, OperatorConfigMapper.Processing.ProcessingDate);
@@ -574,12 +560,12 @@ namespace beltatra.Tests
                 OperUi.Command(window, "operMenuMessages");
                 var monitor = Application.OpenForms.OfType<beltatra.Mon.MsgView>().Single();
                 var list = Ui.Field<ListView>(monitor, "listView");
-                OperUi.Pump(() => Row(list, "101") != null && Row(list, "102") != null);
+                Assert.True(Ui.Pump(() => Row(list, "101") != null && Row(list, "102") != null));
                 Assert.Equal(Row(list, "101").Index + 1, Row(list, "102").Index);
                 Assert.Equal(1, Row(list, "102").IndentCount);
 
                 Insert(BeltatraStg.GateStorages.Receive, DocTypes.ED574, "103");
-                OperUi.Pump(() => Row(list, "103") != null);
+                Assert.True(Ui.Pump(() => Row(list, "103") != null));
                 Assert.Equal(0, Row(list, "103").IndentCount);
 
                 OperUi.Command(window, "operMenuMessages");
@@ -614,7 +600,7 @@ namespace beltatra.Tests
         private static void Send(OperForm window, params string[] keys)
         {
             var input = StorageControl(window, BeltatraStg.Storages.Input);
-            OperUi.Pump(() => keys.All(k => input.RecordsCount >= InputKeys().Length));
+            Assert.True(Ui.Pump(() => input.RecordsCount >= InputKeys().Length));
             input.SelectedKeys = keys;
             OperUi.Command(window, "operMenuSend");
         }
@@ -659,7 +645,7 @@ namespace beltatra.Tests
                 Assert.True(attrs.Control);
                 Assert.Equal(OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", "221"), attrs.FileName);
                 Assert.True(File.Exists(Path.Combine(Directories.Exchange.Snd, attrs.FileName)));
-                OperUi.Pump(() => SentRecord("221") != null);
+                Assert.True(Ui.Pump(() => SentRecord("221") != null));
 
                 answers = OperUi.Answer(OperUi.Reply(DialogResult.Yes, texts), SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
                 Send(window, key);
