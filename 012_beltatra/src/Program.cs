@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
+using beltatra.Cfg;
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Constants;
 using beltatra.Cfg.Helpers;
@@ -9,6 +11,8 @@ using beltatra.Common.Tools;
 using beltatra.Common.Tools.XmlValidation;
 using beltatra.Common.UI;
 using beltatra.Gate;
+using beltatra.MELNEMEX;
+using beltatra.Oper;
 using beltatra.Properties;
 using beltatra.Stg;
 using beltatra.Usr;
@@ -123,6 +127,9 @@ namespace beltatra
             BeltatraStg.InitMessageStg();
             BeltatraStg.InitErrorStg();
             Log(LogMsgTypes.Info, Resource.beltatraCoreDocStorageOpening, Resource.beltatraCoreLogMessStorageInitialized);
+            BeltatraSeq.Init(OperatorConfigMapper.ClientInfo.Uic);
+
+            var role = DefineUserRole();
 
             Log(LogMsgTypes.Info, Resource.beltatraCoreGateSubsystemStarting, Resource.beltatraCoreGateSubsystemStarting);
             try
@@ -139,6 +146,54 @@ namespace beltatra
             }
 
             Log(LogMsgTypes.Info, Resource.beltatraCoreActionLaunchApp, Resource.beltatraCoreApplicationInitializedSuccessfully);
+            Log(LogMsgTypes.Info, Resource.beltatraCoreActionLaunchApp, Resource.beltatraCoreUserInterfaceCreating);
+            switch (role)
+            {
+                case UserRole.Admin:
+                    AdminForm.Run();
+                    break;
+                case UserRole.MELNEMEX:
+                    MELNEMEXForm.Run();
+                    break;
+                default:
+                    OperForm.Run();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The role comes from the user list; the OS user must be in that role's Linux group and in
+        /// no other role's. With no user list yet (the first run) the install dialog registers the
+        /// Administrator and the Security officer first.
+        /// </summary>
+        private static UserRole DefineUserRole()
+        {
+            Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreLogReadUserListFromStorage);
+            if (!BeltatraUsr.GetUsers().Any())
+            {
+                Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, string.Format(Resource.beltatraCoreLogInstallingUnderUser, BeltatraUsr.UserName));
+                using (var install = new InstallDialog { Users = new UserInfo[0] })
+                {
+                    Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreLogLaunchInstallDialog);
+                    if (install.ShowDialog() != DialogResult.OK)
+                        throw new ObvezaApplicationException(Resource.beltatraCoreLogInstallationAbandoned);
+                    Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreLogSaveUserListIntoStorage);
+                    foreach (var user in install.Users)
+                        BeltatraUsr.AddUser(user);
+                }
+                Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreLogFinishInstallDialog);
+            }
+            if (BeltatraUsr.GetUser(BeltatraUsr.UserName) == null)
+                throw new ObvezaApplicationException(string.Format(Resource.beltatraCoreLogUserUnregisteredException, BeltatraUsr.UserName));
+            var role = BeltatraUsr.Role;
+            if (role == UserRole.Unknown)
+                throw new ObvezaApplicationException(string.Format(Resource.beltatraCoreUserRoleNotDefinedException, BeltatraUsr.UserName));
+
+            Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, Resource.beltatraCoreUserGroupCheck);
+            if (!LinuxUserTools.IsUserMemberOfOnlyOneGroup() || !LinuxUserTools.IsUserMemberOf(LinuxUserTools.GetRoleGroup(role)))
+                throw new ObvezaApplicationException(string.Format(Resource.beltatraCoreUserIsMemberOfWrongGroup, BeltatraUsr.UserName));
+            Log(LogMsgTypes.Info, Resource.beltatraCoreDefiningUserProfile, string.Format(Resource.beltatraCoreLogUserProfileDefined, BeltatraUsr.UserName, role));
+            return role;
         }
 
         private static void Stop()
