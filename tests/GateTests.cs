@@ -476,13 +476,20 @@ namespace beltatra.Tests
     /// </summary>
     internal static class Isolated
     {
-        public static void Run(string method, params object[] arguments)
+        public static void Run(string method, params object[] arguments) => Run(typeof(GateTests), method, arguments);
+
+        /// <summary>
+        /// Runs the static method of the type in a new domain whose entry assembly is the test
+        /// Root's, so that the program's statics start afresh there.
+        /// </summary>
+        public static void Run(Type type, string method, params object[] arguments)
         {
             var root = CfgStgRoot.Ensure();
             var domain = AppDomain.CreateDomain(method, null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
             try
             {
                 domain.ExecuteAssembly(Path.Combine(root, "Bin", "TestHost.exe"));
+                domain.SetData("type", type.AssemblyQualifiedName);
                 domain.SetData("method", method);
                 domain.SetData("arguments", arguments);
                 domain.DoCallBack(RunInDomain);
@@ -500,7 +507,7 @@ namespace beltatra.Tests
             var method = (string)AppDomain.CurrentDomain.GetData("method");
             try
             {
-                typeof(GateTests).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static)
+                Type.GetType((string)AppDomain.CurrentDomain.GetData("type")).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static)
                     .Invoke(null, (object[])AppDomain.CurrentDomain.GetData("arguments"));
             }
             catch (TargetInvocationException e)

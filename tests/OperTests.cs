@@ -42,9 +42,9 @@ namespace beltatra.Tests
         /// The operator's key profile of the spki1 stand-in, its own (by process) so that other
         /// tests' profiles come and go without it.
         /// </summary>
-        private static readonly string Profile = "beltatra-test-oper-" + System.Diagnostics.Process.GetCurrentProcess().Id;
+        internal static readonly string Profile = "beltatra-test-oper-" + System.Diagnostics.Process.GetCurrentProcess().Id;
         public const string KeyOid = "1.2.643.6.3.1.1";
-        private static readonly string ProfileDir = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata", Profile);
+        internal static readonly string ProfileDir = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata", Profile);
 
         public OperatorSession()
         {
@@ -59,13 +59,7 @@ namespace beltatra.Tests
             OperatorConfigMapper.Processing.ProcessingDate = new DateTime(2025, 3, 14);
             OperatorConfigMapper.Instance.Save();
 
-            Directory.CreateDirectory(ProfileDir);
-            File.WriteAllText(Path.Combine(ProfileDir, "local.pse"), "subject=CN=Сидоров Олег,SN=Сидоров,OU=" + Uic + "\nissuer=CN=Тестовый УЦ\nserial=0D\nkeyid=6A7B8C9D\n" +
-                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + KeyOid +
-                "\npolicy=1.3.6.1.4.1.3670.4.20.20\nkey=a0a1a2a3a4a5a6a7a8a9aaabacadaeafb0b1b2b3b4b5b6b7b8b9babbbcbdbebf\n");
-            File.WriteAllText(Path.Combine(ProfileDir, "local.gdbm"), "subject=CN=Банк,OU=4583001999\nissuer=CN=Тестовый УЦ\nserial=0E\nkeyid=BANK02\n" +
-                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + beltatraCfg.Signature.CryptOid +
-                "\nkey=b0b1b2b3b4b5b6b7b8b9babbbcbdbebfc0c1c2c3c4c5c6c7c8c9cacbcccdcecf\n");
+            WriteProfile();
             var answers = OperUi.Answer(OperUi.On<ChooseProfile>(form =>
             {
                 form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
@@ -92,6 +86,20 @@ namespace beltatra.Tests
             beltatraCfg.Envelope.To = "uic:4583001999";
             RalneVan.Init();
             RalneVan.Start();
+        }
+
+        /// <summary>
+        /// The operator's key profile: the operator's certificate and key, and the bank's certificate.
+        /// </summary>
+        internal static void WriteProfile()
+        {
+            Directory.CreateDirectory(ProfileDir);
+            File.WriteAllText(Path.Combine(ProfileDir, "local.pse"), "subject=CN=Сидоров Олег,SN=Сидоров,OU=" + Uic + "\nissuer=CN=Тестовый УЦ\nserial=0D\nkeyid=6A7B8C9D\n" +
+                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + KeyOid +
+                "\npolicy=1.3.6.1.4.1.3670.4.20.20\nkey=a0a1a2a3a4a5a6a7a8a9aaabacadaeafb0b1b2b3b4b5b6b7b8b9babbbcbdbebf\n");
+            File.WriteAllText(Path.Combine(ProfileDir, "local.gdbm"), "subject=CN=Банк,OU=4583001999\nissuer=CN=Тестовый УЦ\nserial=0E\nkeyid=BANK02\n" +
+                "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + beltatraCfg.Signature.CryptOid +
+                "\nkey=b0b1b2b3b4b5b6b7b8b9babbbcbdbebfc0c1c2c3c4c5c6c7c8c9cacbcccdcecf\n");
         }
 
         public void Dispose()

@@ -152,7 +152,9 @@ namespace beltatra.Tests
         public void CurrentUserAndRoleGroupComeFromTheOs()
         {
             Assert.Equal(Id("-un"), UserTools.CurrentUserName);
-            var groups = Id("-Gn").Split(' ');
+            // The user's groups in the group database, which getgrouplist reads (a running
+            // process keeps the groups it started with).
+            var groups = Id("-Gn " + UserTools.CurrentUserName).Split(' ');
             Assert.True(LinuxUserTools.IsUserMemberOf(Id("-gn")));
             Assert.False(LinuxUserTools.IsUserMemberOf("no-such-group"));
             var roles = new[] { UserRole.Admin, UserRole.MELNEMEX, UserRole.Operator };

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+using beltatra.Cfg.ConfigMappers;
+using beltatra.Cfg.Helpers;
+using beltatra.Oper;
+using beltatra.Usr;
+using obveza.Logs;
+using obveza.Sign;
+using obveza.Tools;
+using obveza.Tools.UserTools;
+using Xunit;
+
+namespace beltatra.Tests
+{
+    public class StartTests
+    {
+        // The start as the program runs it, for an Operator (.ci/run puts the user who runs the
+        // tests into the operator's Linux group): Main opens the log, checks the installed files,
+        // loads the configuration, the schemas, the user's record, the crypto (the profile chosen
+        // in its dialog), the storages and the gates, and opens the operator's window; closing the
+        // window closes them all, and Main returns 0.
+        [Fact]
+        public void MainOpensTheOperatorsWindowAndClosesEverythingAfterIt()
+        {
+            CommonToolsInstall.Ensure();
+            Isolated.Run(typeof(StartTests), nameof(StartAsOperator));
+        }
+
+        private static void StartAsOperator()
+        {
+            foreach (var folder in new[] { Directories.Common.Stg, Directories.Common.Log })
+            {
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
+            // The log's hash list, as the install's first start ("loginit") makes it.
+            Directory.CreateDirectory(Directories.Common.Log);
+            ObvezaLog.initLogRecovery(new HashedMainLogsDirectory(Directories.Common.Log));
+            LogHash.IsMELNEMEXRecoveryState = false;
+
+            // The addresses and folders an install's administrator sets, so that the gates start.
+            beltatraCfg.Init();
+            beltatraCfg.Envelope.From = "uic:" + OperatorSession.Uic;
+            beltatraCfg.Envelope.To = "uic:4583001999";
+            foreach (var folder in new[] { beltatraCfg.Ufebs.In, beltatraCfg.Ufebs.Out, beltatraCfg.Own.In, beltatraCfg.Own.Out,
+                         beltatraCfg.Swift.In, beltatraCfg.Swift.Out, beltatraCfg.Transport.In, beltatraCfg.Transport.Out, Directories.Exchange.Snd })
+                Directory.CreateDirectory(folder);
+            beltatraCfg.Done();
+
+            // The storages' description, as install.sh puts it into Cfg.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "006_beltatraStg", "Cfg", "storage.desc"),
+                Path.Combine(Directories.Common.Cfg, "storage.desc"), true);
+            BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
+            BeltatraUsr.AddUser(new UserInfo { UserName = UserTools.CurrentUserName, FullName = "Операционист", Role = UserRole.Operator });
+            BeltatraUsr.Done();
+            OperatorSession.WriteProfile();
+            try
+            {
+                using (OperUi.Answer(OperUi.On<ChooseProfile>(form =>
+                {
+                    form.Controls.OfType<ComboBox>().Single().SelectedItem = OperatorSession.Profile;
+                    form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+                })))
+                using (var window = OperUi.Answer(OperUi.On<OperForm>(form => form.Close())))
+                {
+                    Assert.Equal(0, Program.Main(new string[0]));
+                    Assert.Equal(0, window.Pending);
+                }
+            }
+            finally
+            {
+                Directory.Delete(OperatorSession.ProfileDir, true);
+            }
+
+            var log = Directory.GetFiles(Directories.Common.Log, "*.log", SearchOption.AllDirectories).OrderBy(f => f).Last();
+            var texts = LogWriter.ReadLog(log, 0, true).Select(r => r.Text.Trim()).ToList();
+            Assert.Contains("Подсистема шлюзов инициализирована", texts);
+            Assert.Contains("Приложение успешно инициализировано", texts);
+            Assert.Equal("Протокол закрыт", texts.Last());
+            Assert.True(File.Exists(Path.Combine(Directories.Common.Cfg, "Operator", "operator.cfg")));
+        }
+    }
+}
