@@ -25,8 +25,9 @@ using obveza.Tools.UserTools;
 namespace beltatra
 {
     /// <summary>
-    /// The start program: checks the install, opens the configuration, logs, crypto and storages,
-    /// and closes them in reverse order on exit.
+    /// The start program: checks the install, opens the log, configuration, crypto, storages and
+    /// gates, finds the user's role and opens its window, and closes them all in reverse order when
+    /// the window closes.
     /// </summary>
     public static class Program
     {
