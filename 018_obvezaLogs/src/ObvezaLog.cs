@@ -105,6 +105,7 @@ namespace obveza.Logs {
         internal Exception InitLogger(MainLogsDirectory directory, string product_name, string logevent_sourcename) {
             MainLogsDirectory = directory;
             ProductName = product_name;
+            bTerminate = false;
             try {
                 strLogFileName = directory.CreateLogFile();
                 logWriter.Open(strLogFileName);
