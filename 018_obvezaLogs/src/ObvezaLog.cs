@@ -235,6 +235,7 @@ namespace obveza.Logs {
                 if (_syslog != null) {
                     _syslog.Stop( );
                     _syslog.WaitUntilNotStoped(10000);
+                    _syslog = null;
                 }
             }
 
