@@ -15,7 +15,7 @@ namespace beltatra.Tests
     public class LogsTests
     {
         // The start's joins: Init on the log folder, initSystemLogs with the config's syslog, Print*, Done.
-        // ObvezaLog is one static logger, so its whole life is this one test.
+        // ObvezaLog is one static logger, so its whole life, and a second one after Done, is this one test.
         [Fact]
         public void AuditLogIsWrittenSentToSyslogReadBackAndAChangedByteFound()
         {
@@ -63,6 +63,16 @@ namespace beltatra.Tests
             Assert.Throws<FileLogException>(() => dir.CheckHashAllLogs());
             File.Delete(written);
             Assert.Throws<FileLogException>(() => dir.CheckHashAllLogs());
+
+            // Opened again after Done (its syslog sender stopped), the log keeps writing and closes again.
+            var again = new HashedMainLogsDirectory(ToolsTests.NewFolder());
+            ObvezaLog.initLogRecovery(again);
+            LogHash.IsMELNEMEXRecoveryState = false;
+            Assert.Null(ObvezaLog.Init(again, "Core", "beltatra"));
+            System.Threading.Thread.Sleep(1000);   // the writer has written what Init queued
+            ObvezaLog.Print(LogMsgTypes.Info, "Gate", "снова");
+            ObvezaLog.Done();
+            Assert.Contains(LogWriter.ReadLog(ObvezaLog.LogFileName, 0, true), r => r.Text == "снова");
         }
 
         [Fact]
