@@ -198,8 +198,9 @@ namespace obveza.Tools
         public static string ReplaceInvalidFileNameCharacters( this string fileName, string replacement = "_" )
         {
             var result = new System.Text.StringBuilder( fileName.Length );
+            var invalid = Path.GetInvalidFileNameChars();
             foreach (char c in fileName) {
-                if (Array.IndexOf( Path.GetInvalidFileNameChars(), c ) >= 0 || "\\/:*?\"<>|".IndexOf( c ) >= 0)
+                if (Array.IndexOf( invalid, c ) >= 0 || "\\/:*?\"<>|".IndexOf( c ) >= 0)
                     result.Append( replacement );
                 else
                     result.Append( c );
