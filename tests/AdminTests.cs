@@ -77,11 +77,6 @@ namespace beltatra.Tests
             if ((ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory)?.FolderName == Directories.Common.Log)
                 return;
             Directory.CreateDirectory(Directories.Common.Log);
-            // The log tests close the one static logger, and its writer thread then stops at once
-            // on any later Init (018 InitLogger leaves the stop flag of Done set): cleared here so
-            // that the log opened for these tests writes.
-            var logger = typeof(ObvezaLog).GetField("_defaultLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-            logger.GetType().GetField("bTerminate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(logger, false);
             var dir = new HashedMainLogsDirectory(Directories.Common.Log);
             ObvezaLog.initLogRecovery(dir);
             LogHash.IsMELNEMEXRecoveryState = false;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using beltatra.Log.UI;
 using beltatra.Usr;
@@ -11,14 +10,10 @@ namespace beltatra.Tests
 {
     public class LogUiTests
     {
-        // ObvezaLog is one static logger of the process: a logger that an earlier test stopped
-        // (writer terminated, syslog stopped) is made startable again, and is left so.
+        // ObvezaLog is one static logger of the process: opened on a folder of its own for the
+        // test, and closed after it.
         private static void WithLog(Action run)
         {
-            var logger = typeof(ObvezaLog).GetField("_defaultLogger", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            var terminate = logger.GetType().GetField("bTerminate", BindingFlags.Instance | BindingFlags.NonPublic);
-            terminate.SetValue(logger, false);
-            logger.GetType().GetField("_syslog", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(logger, null);
             var dir = new HashedMainLogsDirectory(ToolsTests.NewFolder());
             ObvezaLog.initLogRecovery(dir);
             LogHash.IsMELNEMEXRecoveryState = false;
@@ -28,7 +23,6 @@ namespace beltatra.Tests
             {
                 LogFormRev3.Stop();
                 ObvezaLog.Done();
-                terminate.SetValue(logger, false);
             }
         }
 
