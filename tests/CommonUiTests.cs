@@ -229,19 +229,20 @@ namespace beltatra.Tests
         [Fact]
         public void WaitBoxShowsProgressUntilClosed()
         {
-            var instance = typeof(WaitBox).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
             WaitBox.Show("Архивирование", 4);
             WaitBox.Step();
             WaitBox.Step("Каталог Snd");
-            var box = (WaitBox)instance.GetValue(null);
+            var box = Application.OpenForms.OfType<WaitBox>().Single();
             Assert.True(box.Visible);
             Assert.Equal((2, "Каталог Snd"), (Ui.Field<ProgressBar>(box, "pbWait").Value, Ui.Field<Label>(box, "lbWait").Text));
             WaitBox.Set("Каталог Rcv", 4);
             Assert.Equal(4, Ui.Field<ProgressBar>(box, "pbWait").Value);
             WaitBox.Close();
-            Assert.Null(instance.GetValue(null));
             Assert.True(box.IsDisposed);
             WaitBox.Step("после закрытия");
+            WaitBox.Show("Архивирование", 1);
+            Assert.NotSame(box, Application.OpenForms.OfType<WaitBox>().Single());
+            WaitBox.Close();
         }
 
         // The About box lists the installed modules from arms.hash with their versions, and its
