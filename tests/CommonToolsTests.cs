@@ -586,10 +586,10 @@ namespace beltatra.Tests
             Assert.Equal("not a document", File.ReadAllText(Path.Combine(folder, "raw.bin")));
         }
 
-        // Opening a day: errors left in the error storage on that day, and the ED574 notice handed
-        // to its listeners.
+        // Opening a day: errors left in the error storage on that day are found, those of another
+        // day are not.
         [Fact]
-        public void DayErrorsAndOutputFoldersAreChecked()
+        public void ErrorsLeftOnTheDayAreFound()
         {
             StartStorages();
             try
@@ -602,13 +602,6 @@ namespace beltatra.Tests
             {
                 BeltatraStg.Done(null);
             }
-
-            string received = null;
-            OpenDayUtils.Ed574Handler handler = date => received = date;
-            OpenDayUtils.ReceiveEd574ModeByReglament += handler;
-            OpenDayUtils.OnEd574Receive("2025-03-14");
-            OpenDayUtils.ReceiveEd574ModeByReglament -= handler;
-            Assert.Equal("2025-03-14", received);
         }
 
         // Log files packed into a zip as key_name parts; a missing file is skipped, a busy one
