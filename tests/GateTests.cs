@@ -618,7 +618,8 @@ namespace beltatra.Tests
         public const string Isolated = "4525777777", IsolatedAddress = "uic:" + Isolated;
         public const string Client = "4525888888";
         public const string ParticipantOid = "1.2.643.6.3.9.1", BankOid = "1.2.643.6.3.9.2";
-        private const string ParticipantProfile = "beltatra-gate", BankProfile = "beltatra-gate-bank";
+        // Named per process, so that two test runs on one machine do not share ~/.Validata profiles.
+        private static readonly string ParticipantProfile = "beltatra-gate-" + Process.GetCurrentProcess().Id, BankProfile = ParticipantProfile + "-bank";
         private const string ParticipantKey = "1111111111111111111111111111111111111111111111111111111111111111";
         private const string BankKey = "2222222222222222222222222222222222222222222222222222222222222222";
 
