@@ -335,9 +335,9 @@ namespace beltatra.Tests
 
         private static readonly Type ViewerType = typeof(DocBrowser).Assembly.GetType("beltatra.Common.UI.DocBrowserForm");
 
-        private static Form Viewer() => (Form)ViewerType.GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        internal static Form Viewer() => (Form)ViewerType.GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
-        private static string[] Shown() => (string[])ViewerType.GetField("arrStr").GetValue(Viewer());
+        internal static string[] Shown() => (string[])ViewerType.GetField("arrStr").GetValue(Viewer());
 
         // The report id of the last transform: table view ends in "_T".
         private static string ReportId()
@@ -563,9 +563,8 @@ namespace beltatra.Tests
             Load(1);
             _control.SelectedKeys = new[] { id };
             _control.procLookDoc1();
-            var viewer = (Form)typeof(DocBrowser).Assembly.GetType("beltatra.Common.UI.DocBrowserForm").GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Assert.Contains(Ui.Field<string[]>(viewer, "arrStr"), l => l.Contains("ED number: 511"));
-            viewer.Close();
+            Assert.Contains(CommonUiTests.Shown(), l => l.Contains("ED number: 511"));
+            CommonUiTests.Viewer().Close();
 
             string printed = null;
             _control.PrintRecord += (storage, key) => printed = key;
