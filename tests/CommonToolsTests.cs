@@ -38,6 +38,19 @@ namespace beltatra.Tests
             if (_root != null)
                 return _root;
             var root = CfgStgRoot.Ensure();
+            Directory.CreateDirectory(Path.Combine(root, "Tmp"));
+            Directory.CreateDirectory(Path.Combine(root, "Spr"));
+            Schemas(root);
+            return _root = root;
+        }
+
+        /// <summary>
+        /// The built schemas copied into Root/Xsd, Bin/arms.hash written by the build's ArmsHash
+        /// tool unless Root has it already, and the validators loaded from them (also in the gate
+        /// tests' own domains).
+        /// </summary>
+        public static void Schemas(string root)
+        {
             var outDir = Path.GetDirectoryName(Path.GetDirectoryName(typeof(CommonToolsInstall).Assembly.Location));
             var xsd = Path.Combine(outDir, "Xsd");
             foreach (var file in Directory.GetFiles(xsd, "*.xsd", SearchOption.AllDirectories))
@@ -46,17 +59,17 @@ namespace beltatra.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target, true);
             }
-            Directory.CreateDirectory(Path.Combine(root, "Tmp"));
-            Directory.CreateDirectory(Path.Combine(root, "Spr"));
-            using (var armsHash = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "Tools", "ArmsHash.exe") + "\" \"" + root + "\"") { UseShellExecute = false }))
+            if (!File.Exists(Path.Combine(root, "Bin", "arms.hash")))
             {
-                armsHash.WaitForExit();
-                Assert.Equal(0, armsHash.ExitCode);
+                using (var armsHash = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "Tools", "ArmsHash.exe") + "\" \"" + root + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    armsHash.WaitForExit();
+                    Assert.Equal(0, armsHash.ExitCode);
+                }
             }
             XmlValidators.InitUfebsValidator();
             XmlValidators.InitIsoValidator();
             XmlValidators.InitTslcValidator();
-            return _root = root;
         }
 
         public static string Data(string name) =>

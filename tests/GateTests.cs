@@ -13,7 +13,6 @@ using beltatra.Cfg.Constants;
 using beltatra.Cfg.EnumTypes;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools;
-using beltatra.Common.Tools.XmlValidation;
 using beltatra.Gate;
 using beltatra.Stg;
 using obveza.Crypto;
@@ -682,17 +681,7 @@ namespace beltatra.Tests
                          beltatraCfg.Agent.In, beltatraCfg.Agent.Out, beltatraCfg.Transport.In, beltatraCfg.Transport.Out, beltatraCfg.Transport.Info })
                 Directory.CreateDirectory(folder);
 
-            // The schemas as the install has them, listed in Bin/arms.hash by the build's ArmsHash tool
-            // unless the shared test install has it already.
-            CopyFolder(Path.Combine(Out, "..", "Xsd"), Directories.Common.Xsd);
-            if (!File.Exists(Path.Combine(Root, "Bin", "arms.hash")))
-            {
-                using (var armsHash = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(Out, "..", "Tools", "ArmsHash.exe")}\" \"{Root}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-                    armsHash.WaitForExit();
-            }
-            XmlValidators.InitUfebsValidator();
-            XmlValidators.InitIsoValidator();
-            XmlValidators.InitTslcValidator();
+            CommonToolsInstall.Schemas(Root);
 
             SwiftBic.Instance.ProcessEd574(Dictionary(Participant, "AAAARUMMXXX", Bank, "BBBBRUMMXXX", Client, "CCCCRUMMXXX"));
             ServiceOfficeSwiftBic.Instance.ProcessEd574(Dictionary(Bank, "BBBBRUMMXXX"));
@@ -883,15 +872,6 @@ namespace beltatra.Tests
                 met = condition();
             }
             Assert.True(met, "waited for " + what);
-        }
-
-        private static void CopyFolder(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
-            foreach (var dir in Directory.GetDirectories(from))
-                CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
         // ---- keys ----
