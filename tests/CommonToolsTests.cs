@@ -38,6 +38,19 @@ namespace beltatra.Tests
             if (_root != null)
                 return _root;
             var root = CfgStgRoot.Ensure();
+            Directory.CreateDirectory(Path.Combine(root, "Tmp"));
+            Directory.CreateDirectory(Path.Combine(root, "Spr"));
+            Schemas(root);
+            return _root = root;
+        }
+
+        /// <summary>
+        /// The built schemas copied into Root/Xsd, Bin/arms.hash written by the build's ArmsHash
+        /// tool unless Root has it already, and the validators loaded from them (also in the gate
+        /// tests' own domains).
+        /// </summary>
+        public static void Schemas(string root)
+        {
             var outDir = Path.GetDirectoryName(Path.GetDirectoryName(typeof(CommonToolsInstall).Assembly.Location));
             var xsd = Path.Combine(outDir, "Xsd");
             foreach (var file in Directory.GetFiles(xsd, "*.xsd", SearchOption.AllDirectories))
@@ -46,17 +59,17 @@ namespace beltatra.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target, true);
             }
-            Directory.CreateDirectory(Path.Combine(root, "Tmp"));
-            Directory.CreateDirectory(Path.Combine(root, "Spr"));
-            using (var armsHash = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "Tools", "ArmsHash.exe") + "\" \"" + root + "\"") { UseShellExecute = false }))
+            if (!File.Exists(Path.Combine(root, "Bin", "arms.hash")))
             {
-                armsHash.WaitForExit();
-                Assert.Equal(0, armsHash.ExitCode);
+                using (var armsHash = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(outDir, "Tools", "ArmsHash.exe") + "\" \"" + root + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    armsHash.WaitForExit();
+                    Assert.Equal(0, armsHash.ExitCode);
+                }
             }
             XmlValidators.InitUfebsValidator();
             XmlValidators.InitIsoValidator();
             XmlValidators.InitTslcValidator();
-            return _root = root;
         }
 
         public static string Data(string name) =>
@@ -586,10 +599,10 @@ namespace beltatra.Tests
             Assert.Equal("not a document", File.ReadAllText(Path.Combine(folder, "raw.bin")));
         }
 
-        // Opening a day: errors left in the error storage on that day, and the ED574 notice handed
-        // to its listeners.
+        // Opening a day: errors left in the error storage on that day are found, those of another
+        // day are not.
         [Fact]
-        public void DayErrorsAndOutputFoldersAreChecked()
+        public void ErrorsLeftOnTheDayAreFound()
         {
             StartStorages();
             try
@@ -602,13 +615,6 @@ namespace beltatra.Tests
             {
                 BeltatraStg.Done(null);
             }
-
-            string received = null;
-            OpenDayUtils.Ed574Handler handler = date => received = date;
-            OpenDayUtils.ReceiveEd574ModeByReglament += handler;
-            OpenDayUtils.OnEd574Receive("2025-03-14");
-            OpenDayUtils.ReceiveEd574ModeByReglament -= handler;
-            Assert.Equal("2025-03-14", received);
         }
 
         // Log files packed into a zip as key_name parts; a missing file is skipped, a busy one

@@ -229,19 +229,20 @@ namespace beltatra.Tests
         [Fact]
         public void WaitBoxShowsProgressUntilClosed()
         {
-            var instance = typeof(WaitBox).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
             WaitBox.Show("Архивирование", 4);
             WaitBox.Step();
             WaitBox.Step("Каталог Snd");
-            var box = (WaitBox)instance.GetValue(null);
+            var box = Application.OpenForms.OfType<WaitBox>().Single();
             Assert.True(box.Visible);
             Assert.Equal((2, "Каталог Snd"), (Ui.Field<ProgressBar>(box, "pbWait").Value, Ui.Field<Label>(box, "lbWait").Text));
             WaitBox.Set("Каталог Rcv", 4);
             Assert.Equal(4, Ui.Field<ProgressBar>(box, "pbWait").Value);
             WaitBox.Close();
-            Assert.Null(instance.GetValue(null));
             Assert.True(box.IsDisposed);
             WaitBox.Step("после закрытия");
+            WaitBox.Show("Архивирование", 1);
+            Assert.NotSame(box, Application.OpenForms.OfType<WaitBox>().Single());
+            WaitBox.Close();
         }
 
         // The About box lists the installed modules from arms.hash with their versions, and its
@@ -334,9 +335,9 @@ namespace beltatra.Tests
 
         private static readonly Type ViewerType = typeof(DocBrowser).Assembly.GetType("beltatra.Common.UI.DocBrowserForm");
 
-        private static Form Viewer() => (Form)ViewerType.GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        internal static Form Viewer() => (Form)ViewerType.GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
-        private static string[] Shown() => (string[])ViewerType.GetField("arrStr").GetValue(Viewer());
+        internal static string[] Shown() => (string[])ViewerType.GetField("arrStr").GetValue(Viewer());
 
         // The report id of the last transform: table view ends in "_T".
         private static string ReportId()
@@ -562,9 +563,8 @@ namespace beltatra.Tests
             Load(1);
             _control.SelectedKeys = new[] { id };
             _control.procLookDoc1();
-            var viewer = (Form)typeof(DocBrowser).Assembly.GetType("beltatra.Common.UI.DocBrowserForm").GetProperty("Viewer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Assert.Contains(Ui.Field<string[]>(viewer, "arrStr"), l => l.Contains("ED number: 511"));
-            viewer.Close();
+            Assert.Contains(CommonUiTests.Shown(), l => l.Contains("ED number: 511"));
+            CommonUiTests.Viewer().Close();
 
             string printed = null;
             _control.PrintRecord += (storage, key) => printed = key;

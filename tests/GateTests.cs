@@ -13,7 +13,6 @@ using beltatra.Cfg.Constants;
 using beltatra.Cfg.EnumTypes;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools;
-using beltatra.Common.Tools.XmlValidation;
 using beltatra.Gate;
 using beltatra.Stg;
 using obveza.Crypto;
@@ -618,7 +617,8 @@ namespace beltatra.Tests
         public const string Isolated = "4525777777", IsolatedAddress = "uic:" + Isolated;
         public const string Client = "4525888888";
         public const string ParticipantOid = "1.2.643.6.3.9.1", BankOid = "1.2.643.6.3.9.2";
-        private const string ParticipantProfile = "beltatra-gate", BankProfile = "beltatra-gate-bank";
+        // Named per process, so that two test runs on one machine do not share ~/.Validata profiles.
+        private static readonly string ParticipantProfile = "beltatra-gate-" + Process.GetCurrentProcess().Id, BankProfile = ParticipantProfile + "-bank";
         private const string ParticipantKey = "1111111111111111111111111111111111111111111111111111111111111111";
         private const string BankKey = "2222222222222222222222222222222222222222222222222222222222222222";
 
@@ -681,17 +681,7 @@ namespace beltatra.Tests
                          beltatraCfg.Agent.In, beltatraCfg.Agent.Out, beltatraCfg.Transport.In, beltatraCfg.Transport.Out, beltatraCfg.Transport.Info })
                 Directory.CreateDirectory(folder);
 
-            // The schemas as the install has them, listed in Bin/arms.hash by the build's ArmsHash tool
-            // unless the shared test install has it already.
-            CopyFolder(Path.Combine(Out, "..", "Xsd"), Directories.Common.Xsd);
-            if (!File.Exists(Path.Combine(Root, "Bin", "arms.hash")))
-            {
-                using (var armsHash = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(Out, "..", "Tools", "ArmsHash.exe")}\" \"{Root}\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-                    armsHash.WaitForExit();
-            }
-            XmlValidators.InitUfebsValidator();
-            XmlValidators.InitIsoValidator();
-            XmlValidators.InitTslcValidator();
+            CommonToolsInstall.Schemas(Root);
 
             SwiftBic.Instance.ProcessEd574(Dictionary(Participant, "AAAARUMMXXX", Bank, "BBBBRUMMXXX", Client, "CCCCRUMMXXX"));
             ServiceOfficeSwiftBic.Instance.ProcessEd574(Dictionary(Bank, "BBBBRUMMXXX"));
@@ -882,15 +872,6 @@ namespace beltatra.Tests
                 met = condition();
             }
             Assert.True(met, "waited for " + what);
-        }
-
-        private static void CopyFolder(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
-            foreach (var dir in Directory.GetDirectories(from))
-                CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
         }
 
         // ---- keys ----
