@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using obveza.Logs;
 using obveza.Tools;
@@ -33,10 +34,7 @@ namespace beltatra.Oper
         private ToolStripMenuItem miMessages;
         private ToolStripMenuItem miGates;
         private StgControl ctrInp;
-        private StgControl ctrAcp;
-        private StgControl ctrSnd;
-        private StgControl ctrRcv;
-        private StgControl ctrTck;
+        private StgControl[] storageControls;
 
         public event EventHandler OperFormLoad;
 
@@ -107,11 +105,9 @@ namespace beltatra.Oper
             miMessages = AddItem(miView, toolBar, Resources.operMenuMessages, (s, e) => procMessages());
             miGates = AddItem(miView, toolBar, Resources.operMenuGates, (s, e) => procGates());
 
-            ctrInp = AddStorage(BeltatraStg.Storages.Input);
-            ctrAcp = AddStorage(BeltatraStg.Storages.Accept);
-            ctrSnd = AddStorage(BeltatraStg.Storages.Send);
-            ctrRcv = AddStorage(BeltatraStg.Storages.Receive);
-            ctrTck = AddStorage(BeltatraStg.Storages.Ticket);
+            storageControls = new[] { BeltatraStg.Storages.Input, BeltatraStg.Storages.Accept, BeltatraStg.Storages.Send,
+                BeltatraStg.Storages.Receive, BeltatraStg.Storages.Ticket }.Select(AddStorage).ToArray();
+            ctrInp = storageControls[0];
             tabStorages.Dock = DockStyle.Fill;
 
             var statusBar = new StatusStrip();
@@ -157,18 +153,14 @@ namespace beltatra.Oper
             return control;
         }
 
-        private StgControl[] StorageControls => new[] { ctrInp, ctrAcp, ctrSnd, ctrRcv, ctrTck };
-
-        private static readonly string[] StorageOptionNames = { "Inp", "Acp", "Snd", "Rcv", "Tck" };
-
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             var position = UserOptions.ParseParamString(BeltatraUsr.Options.Get(SectionName, "FormPosition", "100,100,900,600"));
             if (position.Length == 4)
                 SetBounds(position[0], position[1], position[2], position[3]);
-            for (var i = 0; i < StorageControls.Length; i++)
-                StorageControls[i].ApplyOptionsControl(SectionName, StorageOptionNames[i]);
+            foreach (var control in storageControls)
+                control.ApplyOptionsControl(SectionName, control.Storage.NickName);
 
             OperFormLoad?.Invoke(this, EventArgs.Empty);
         }
@@ -176,7 +168,7 @@ namespace beltatra.Oper
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            foreach (var control in StorageControls)
+            foreach (var control in storageControls)
                 control.LoadData();
         }
 
@@ -184,8 +176,8 @@ namespace beltatra.Oper
         {
             if (WindowState == FormWindowState.Normal)
                 BeltatraUsr.Options.Set(SectionName, "FormPosition", UserOptions.MergeParamString(new[] { Left, Top, Width, Height }));
-            for (var i = 0; i < StorageControls.Length; i++)
-                StorageControls[i].StoreOptionsControl(SectionName, StorageOptionNames[i]);
+            foreach (var control in storageControls)
+                control.StoreOptionsControl(SectionName, control.Storage.NickName);
             MsgView.Done();
             GateMonitorForm.Done();
         }
