@@ -14,8 +14,6 @@ namespace beltatra.Oper
     /// </summary>
     internal abstract class AED512GridConnector
     {
-        protected readonly DataGridView Grid;
-
         protected readonly Dictionary<string, AED512GridConnectorElement> SelectedUICIndex = new Dictionary<string, AED512GridConnectorElement>();
         protected readonly BindingList<AED512GridConnectorElement> SelectedUICCollection = new BindingList<AED512GridConnectorElement>();
         protected readonly Dictionary<string, AED512GridConnectorElement> UnselectedUICIndex = new Dictionary<string, AED512GridConnectorElement>();
@@ -23,9 +21,8 @@ namespace beltatra.Oper
 
         protected AED512GridConnector(DataGridView grid, AED512GridConnectorElementMaker maker)
         {
-            Grid = grid;
             ElementMaker = maker;
-            Grid.DataSource = SelectedUICCollection;
+            grid.DataSource = SelectedUICCollection;
         }
 
         public AED512GridConnectorElementMaker ElementMaker { get; }
