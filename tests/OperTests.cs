@@ -179,12 +179,7 @@ namespace beltatra.Tests
         /// </summary>
         public static Answers PickFile(string path)
         {
-            return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form =>
-            {
-                var dialog = Ui.Field<FileDialog>(form, "owner");
-                Ui.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Ui.Field<Button>(dialog, "openSaveButton").PerformClick();
-            }));
+            return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form => AdminEnv.FileName(form, path)));
         }
 
         public static void SetField(object owner, string name, object value) =>
@@ -236,10 +231,18 @@ namespace beltatra.Tests
             return file;
         }
 
-        private static bool AddDocument(ED504Form form, string file)
+        /// <summary>
+        /// The form's Add button, with the file chosen in its dialog (Mono's ToolStripButton.PerformClick
+        /// does not raise the tool strip's ItemClicked, so its handler is called as a click does).
+        /// </summary>
+        private static void AddDocument(ED504Form form, string file)
         {
-            var listView = Ui.Field<object>(form, "_listView");
-            return (bool)listView.GetType().GetMethod("AddFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listView, new object[] { file });
+            using (var answers = OperUi.PickFile(file))
+            {
+                var add = Ui.Field<ToolStripButton>(form, "toolStripButtonAdd");
+                Ui.Call(form, "toolStrip1_ItemClicked", null, new ToolStripItemClickedEventArgs(add));
+                Assert.Equal(0, answers.Pending);
+            }
         }
 
         /// <summary>
@@ -326,7 +329,8 @@ namespace beltatra.Tests
                 var receiver = Ui.Field<TextBox>(form, "ActualReceiver");
                 var error = Ui.Field<ErrorProvider>(form, "error");
                 receiver.Text = "452511";
-                Assert.True(AddDocument(form, TslcFile()));
+                AddDocument(form, TslcFile());
+                Assert.Single(Ui.Field<ListView>(form, "listDocs").Items);
                 OperUi.Ok(form);
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.NotEmpty(error.GetError(receiver));
@@ -395,6 +399,24 @@ namespace beltatra.Tests
 
         private static Form Viewer() => Application.OpenForms.Cast<Form>().SingleOrDefault(f => f.GetType().Name == "DocBrowserForm");
 
+        /// <summary>
+        /// The text the viewer shows for the file picked after the window's View file command.
+        /// </summary>
+        private static string ViewedText(string file)
+        {
+            using (var window = OpenWindow())
+            {
+                var answers = OperUi.PickFile(file);
+                OperUi.Command(window, "operMenuViewFile");
+                Assert.Equal(0, answers.Pending);
+                Assert.True(Ui.Pump(() => Viewer() != null));
+                var viewer = Viewer();
+                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
+                viewer.Close();
+                return text;
+            }
+        }
+
         // View a file: a signature envelope picked in the dialog is unwrapped, and the viewer
         // shows the message inside it.
         [Fact]
@@ -405,18 +427,9 @@ namespace beltatra.Tests
             using (var stream = File.Create(file))
                 beltatra.Gate.Utils.MakeSigEnvelope(new EDSerializer().Serialize(ed).ToArray()).Save(stream);
 
-            using (var window = OpenWindow())
-            {
-                var answers = OperUi.PickFile(file);
-                OperUi.Command(window, "operMenuViewFile");
-                Assert.Equal(0, answers.Pending);
-                Assert.True(Ui.Pump(() => Viewer() != null));
-                var viewer = Viewer();
-                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
-                viewer.Close();
-                Assert.Contains("4711", text);
-                Assert.DoesNotContain("SigValue", text);
-            }
+            var text = ViewedText(file);
+            Assert.Contains("4711", text);
+            Assert.DoesNotContain("SigValue", text);
         }
 
         // A gateway file (SOAP envelope) is unwrapped further: the object of its signed body is
@@ -437,17 +450,7 @@ namespace beltatra.Tests
             using (var stream = File.Create(file))
                 new obveza.Ufebs.Envelope.SoapEnvelope(info, doc, body).Save(stream);
 
-            using (var window = OpenWindow())
-            {
-                var answers = OperUi.PickFile(file);
-                OperUi.Command(window, "operMenuViewFile");
-                Assert.Equal(0, answers.Pending);
-                Assert.True(Ui.Pump(() => Viewer() != null));
-                var viewer = Viewer();
-                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
-                viewer.Close();
-                Assert.Contains("4712", text);
-            }
+            Assert.Contains("4712", ViewedText(file));
         }
 
         // Change the processing date by hand: the dialog's date becomes the operator's day, which
