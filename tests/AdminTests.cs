@@ -129,6 +129,15 @@ namespace beltatra.Tests
             beltatraCfg.Init();
         }
 
+        // A main window as the start shows it.
+        public static T Open<T>() where T : Form, new()
+        {
+            var form = new T();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
         // A control as its window holds it: in a shown form.
         public static T Shown<T>(T control) where T : Control
         {
@@ -222,13 +231,7 @@ namespace beltatra.Tests
 
         public void Dispose() => AdminEnv.Stop();
 
-        private static AdminForm Open()
-        {
-            var form = new AdminForm();
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
+        private static AdminForm Open() => AdminEnv.Open<AdminForm>();
 
         private static DialogResult? User(Form dialog, string name, string fullName)
         {

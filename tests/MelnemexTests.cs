@@ -21,19 +21,12 @@ namespace beltatra.Tests
 
         public void Dispose() => AdminEnv.Stop();
 
-        private static MELNEMEXForm Open()
-        {
-            var form = new MELNEMEXForm();
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
+        private static MELNEMEXForm Open() => AdminEnv.Open<MELNEMEXForm>();
 
         // Opens the window on its log page once the check of the log files has ended.
-        private static LogCfgPageMelnemex OpenLogs(out MELNEMEXForm form)
+        private static LogCfgPageMelnemex OpenLogs()
         {
-            form = Open();
-            var page = Ui.Field<LogCfgPageMelnemex>(form, "logView");
+            var page = Ui.Field<LogCfgPageMelnemex>(Open(), "logView");
             AdminEnv.WaitFor(() => !Ui.Field<System.ComponentModel.BackgroundWorker>(page, "bckGrnd").IsBusy);
             Application.DoEvents();
             return page;
@@ -59,7 +52,7 @@ namespace beltatra.Tests
             var needle = "needle-" + Guid.NewGuid();
             ObvezaLog.Print(LogMsgTypes.Warning, "Test", needle);
             AdminEnv.WaitFor(() => File.ReadAllText(ObvezaLog.LogFileName, System.Text.Encoding.GetEncoding(1251)).Contains(needle));
-            var page = OpenLogs(out _);
+            var page = OpenLogs();
             var log = LogNode(page, ObvezaLog.LogFileName);
             Assert.Equal(5, log.ImageIndex);
             Ui.Field<TreeView>(page, "treeViewProtocols").SelectedNode = log;
@@ -86,7 +79,7 @@ namespace beltatra.Tests
             File.WriteAllBytes(closed, bytes);
             try
             {
-                var page = OpenLogs(out _);
+                var page = OpenLogs();
                 Assert.Equal(8, LogNode(page, closed).ImageIndex);
                 Assert.Equal(5, LogNode(page, ObvezaLog.LogFileName).ImageIndex);
             }
@@ -102,8 +95,8 @@ namespace beltatra.Tests
         [Fact]
         public void LogsAreArchivedAndPrinted()
         {
-            var page = OpenLogs(out _);
-            var folder = Path.Combine(AdminEnv.TempFile("logs"));
+            var page = OpenLogs();
+            var folder = AdminEnv.TempFile("logs");
             Directory.CreateDirectory(folder);
             var shown = Modal.Answer(() => Ui.Field<Button>(page, "bSave").PerformClick(), d =>
             {
@@ -117,7 +110,7 @@ namespace beltatra.Tests
             Assert.NotEmpty(Directory.GetFiles(folder, "*.zip"));
             Assert.True(File.Exists(ObvezaLog.LogFileName));
 
-            page = OpenLogs(out _);
+            page = OpenLogs();
             Ui.Field<TreeView>(page, "treeViewProtocols").SelectedNode = LogNode(page, ObvezaLog.LogFileName);
             shown = Modal.Answer(() => Ui.Field<Button>(page, "bPrint").PerformClick(), d => DialogResult.Cancel);
             Assert.Equal("Preview", shown.Single().Name);
