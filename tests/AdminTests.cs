@@ -31,7 +31,8 @@ namespace beltatra.Tests
     /// </summary>
     internal static class AdminEnv
     {
-        private static readonly string DescDir =
+        // The shipped storage.desc's folder.
+        internal static readonly string DescDir =
             Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdminEnv).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
 
         // The configuration files as the other tests left them, put back by Stop.
@@ -59,16 +60,22 @@ namespace beltatra.Tests
             OperatorConfigMapper.Instance.Init();
             OperatorConfigMapper.ClientInfo.Uic = "";
             OperatorConfigMapper.Instance.Save();
-            BeltatraStg.Create(DescDir);
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
+            OpenStorages();
             StartLog();
             BeltatraUsr.Init(Directories.Common.Stg, userName);
             AddUser("admin", UserRole.Admin);
             AddUser("secoff", UserRole.MELNEMEX);
             AddUser("oper", UserRole.Operator);
+        }
+
+        // The storages from the shipped storage.desc, as the start opens them.
+        internal static void OpenStorages()
+        {
+            BeltatraStg.Create(DescDir);
+            BeltatraStg.CreateShadowStorages();
+            BeltatraStg.InitDocumentStg();
+            BeltatraStg.InitMessageStg();
+            BeltatraStg.InitErrorStg();
         }
 
         // The audit log on Root\Log, opened once for the run as the start opens it.

@@ -36,8 +36,6 @@ namespace beltatra.Tests
     public class OperatorSession : IDisposable
     {
         public const string Uic = "4525000000";
-        private static readonly string DescDir =
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
         /// <summary>
         /// The operator's key profile of the spki1 stand-in, its own (by process) so that other
         /// tests' profiles come and go without it.
@@ -60,19 +58,11 @@ namespace beltatra.Tests
             OperatorConfigMapper.Instance.Save();
 
             WriteProfile();
-            var answers = OperUi.Answer(OperUi.On<ChooseProfile>(form =>
-            {
-                form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
-                form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
-            }));
+            var answers = OperUi.Answer(ProfileChosen());
             ObvezaSign.Init(true, false);
             answers.Dispose();
 
-            BeltatraStg.Create(DescDir);
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
+            AdminEnv.OpenStorages();
 
             BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
             if (BeltatraUsr.GetUser(UserTools.CurrentUserName) == null)
@@ -101,6 +91,15 @@ namespace beltatra.Tests
                 "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + beltatraCfg.Signature.CryptOid +
                 "\nkey=b0b1b2b3b4b5b6b7b8b9babbbcbdbebfc0c1c2c3c4c5c6c7c8c9cacbcccdcecf\n");
         }
+
+        /// <summary>
+        /// The answer to the key's dialog: the operator's profile, OK.
+        /// </summary>
+        internal static (Type, Action<Form>) ProfileChosen() => OperUi.On<ChooseProfile>(form =>
+        {
+            form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
+            form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+        });
 
         public void Dispose()
         {
@@ -274,13 +273,7 @@ namespace beltatra.Tests
                 var before = InputKeys().Length;
                 Assert.True(Ui.Pump(() => input.RecordsCount == before));
 
-                var attrs = BeltatraStg.GateStorages.Input.CreateAttributes();
-                attrs.DocType = DocTypes.ED540;
-                attrs.EDNo = "17";
-                attrs.EDDate = "2025-03-14";
-                attrs.EDAuthor = OperatorSession.Uic;
-                attrs.State = DocState.Entered;
-                BeltatraStg.GateStorages.Input.Insert(Encoding.UTF8.GetBytes("<ED540/>"), attrs);
+                Insert(BeltatraStg.GateStorages.Input, DocTypes.ED540, "17");
 
                 Assert.True(Ui.Pump(() => input.RecordsCount == before + 1));
             }

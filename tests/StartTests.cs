@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 
 using beltatra.Cfg.ConfigMappers;
 using beltatra.Cfg.Helpers;
 using beltatra.Oper;
 using beltatra.Usr;
 using obveza.Logs;
-using obveza.Sign;
 using obveza.Tools;
 using obveza.Tools.UserTools;
 using Xunit;
@@ -51,19 +49,14 @@ namespace beltatra.Tests
             beltatraCfg.Done();
 
             // The storages' description, as install.sh puts it into Cfg.
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "006_beltatraStg", "Cfg", "storage.desc"),
-                Path.Combine(Directories.Common.Cfg, "storage.desc"), true);
+            File.Copy(Path.Combine(AdminEnv.DescDir, "storage.desc"), Path.Combine(Directories.Common.Cfg, "storage.desc"), true);
             BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
             BeltatraUsr.AddUser(new UserInfo { UserName = UserTools.CurrentUserName, FullName = "Операционист", Role = UserRole.Operator });
             BeltatraUsr.Done();
             OperatorSession.WriteProfile();
             try
             {
-                using (OperUi.Answer(OperUi.On<ChooseProfile>(form =>
-                {
-                    form.Controls.OfType<ComboBox>().Single().SelectedItem = OperatorSession.Profile;
-                    form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
-                })))
+                using (OperUi.Answer(OperatorSession.ProfileChosen()))
                 using (var window = OperUi.Answer(OperUi.On<OperForm>(form => form.Close())))
                 {
                     Assert.Equal(0, Program.Main(new string[0]));
