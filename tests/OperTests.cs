@@ -678,7 +678,8 @@ namespace beltatra.Tests
                 Assert.InRange(up, 1, tiles.Count - 1);
                 Assert.Equal(up, tiles.Count(t => t.GateInited));
 
-                Ui.Call(monitor, "procActiveOnly");
+                // The toolbar's "active only" button, as its click reaches the form (Mono's PerformClick does not).
+                Ui.Call(monitor, "toolBar_ButtonClick", null, new ToolStripItemClickedEventArgs(Ui.Field<ToolStrip>(monitor, "toolBar").Items[3]));
                 Assert.Equal(up, tiles.Count(t => t.Visible));
 
                 OperUi.Command(window, "operMenuGates");
