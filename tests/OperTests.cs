@@ -36,8 +36,6 @@ namespace beltatra.Tests
     public class OperatorSession : IDisposable
     {
         public const string Uic = "4525000000";
-        private static readonly string DescDir =
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OperatorSession).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
         /// <summary>
         /// The operator's key profile of the spki1 stand-in, its own (by process) so that other
         /// tests' profiles come and go without it.
@@ -60,19 +58,11 @@ namespace beltatra.Tests
             OperatorConfigMapper.Instance.Save();
 
             WriteProfile();
-            var answers = OperUi.Answer(OperUi.On<ChooseProfile>(form =>
-            {
-                form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
-                form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
-            }));
+            var answers = OperUi.Answer(ProfileChosen());
             ObvezaSign.Init(true, false);
             answers.Dispose();
 
-            BeltatraStg.Create(DescDir);
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
+            AdminEnv.OpenStorages();
 
             BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
             if (BeltatraUsr.GetUser(UserTools.CurrentUserName) == null)
@@ -101,6 +91,15 @@ namespace beltatra.Tests
                 "notbefore=2020-01-01\nnotafter=2099-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2098-12-31\nkeyusage=3\neku=" + beltatraCfg.Signature.CryptOid +
                 "\nkey=b0b1b2b3b4b5b6b7b8b9babbbcbdbebfc0c1c2c3c4c5c6c7c8c9cacbcccdcecf\n");
         }
+
+        /// <summary>
+        /// The answer to the key's dialog: the operator's profile, OK.
+        /// </summary>
+        internal static (Type, Action<Form>) ProfileChosen() => OperUi.On<ChooseProfile>(form =>
+        {
+            form.Controls.OfType<ComboBox>().Single().SelectedItem = Profile;
+            form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+        });
 
         public void Dispose()
         {
@@ -179,12 +178,7 @@ namespace beltatra.Tests
         /// </summary>
         public static Answers PickFile(string path)
         {
-            return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form =>
-            {
-                var dialog = Ui.Field<FileDialog>(form, "owner");
-                Ui.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Ui.Field<Button>(dialog, "openSaveButton").PerformClick();
-            }));
+            return Answer((typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), form => AdminEnv.FileName(form, path)));
         }
 
         public static void SetField(object owner, string name, object value) =>
@@ -236,10 +230,18 @@ namespace beltatra.Tests
             return file;
         }
 
-        private static bool AddDocument(ED504Form form, string file)
+        /// <summary>
+        /// The form's Add button, with the file chosen in its dialog (Mono's ToolStripButton.PerformClick
+        /// does not raise the tool strip's ItemClicked, so its handler is called as a click does).
+        /// </summary>
+        private static void AddDocument(ED504Form form, string file)
         {
-            var listView = Ui.Field<object>(form, "_listView");
-            return (bool)listView.GetType().GetMethod("AddFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listView, new object[] { file });
+            using (var answers = OperUi.PickFile(file))
+            {
+                var add = Ui.Field<ToolStripButton>(form, "toolStripButtonAdd");
+                Ui.Call(form, "toolStrip1_ItemClicked", null, new ToolStripItemClickedEventArgs(add));
+                Assert.Equal(0, answers.Pending);
+            }
         }
 
         /// <summary>
@@ -271,13 +273,7 @@ namespace beltatra.Tests
                 var before = InputKeys().Length;
                 Assert.True(Ui.Pump(() => input.RecordsCount == before));
 
-                var attrs = BeltatraStg.GateStorages.Input.CreateAttributes();
-                attrs.DocType = DocTypes.ED540;
-                attrs.EDNo = "17";
-                attrs.EDDate = "2025-03-14";
-                attrs.EDAuthor = OperatorSession.Uic;
-                attrs.State = DocState.Entered;
-                BeltatraStg.GateStorages.Input.Insert(Encoding.UTF8.GetBytes("<ED540/>"), attrs);
+                Insert(BeltatraStg.GateStorages.Input, DocTypes.ED540, "17");
 
                 Assert.True(Ui.Pump(() => input.RecordsCount == before + 1));
             }
@@ -326,7 +322,8 @@ namespace beltatra.Tests
                 var receiver = Ui.Field<TextBox>(form, "ActualReceiver");
                 var error = Ui.Field<ErrorProvider>(form, "error");
                 receiver.Text = "452511";
-                Assert.True(AddDocument(form, TslcFile()));
+                AddDocument(form, TslcFile());
+                Assert.Single(Ui.Field<ListView>(form, "listDocs").Items);
                 OperUi.Ok(form);
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.NotEmpty(error.GetError(receiver));
@@ -395,6 +392,24 @@ namespace beltatra.Tests
 
         private static Form Viewer() => Application.OpenForms.Cast<Form>().SingleOrDefault(f => f.GetType().Name == "DocBrowserForm");
 
+        /// <summary>
+        /// The text the viewer shows for the file picked after the window's View file command.
+        /// </summary>
+        private static string ViewedText(string file)
+        {
+            using (var window = OpenWindow())
+            {
+                var answers = OperUi.PickFile(file);
+                OperUi.Command(window, "operMenuViewFile");
+                Assert.Equal(0, answers.Pending);
+                Assert.True(Ui.Pump(() => Viewer() != null));
+                var viewer = Viewer();
+                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
+                viewer.Close();
+                return text;
+            }
+        }
+
         // View a file: a signature envelope picked in the dialog is unwrapped, and the viewer
         // shows the message inside it.
         [Fact]
@@ -405,18 +420,9 @@ namespace beltatra.Tests
             using (var stream = File.Create(file))
                 beltatra.Gate.Utils.MakeSigEnvelope(new EDSerializer().Serialize(ed).ToArray()).Save(stream);
 
-            using (var window = OpenWindow())
-            {
-                var answers = OperUi.PickFile(file);
-                OperUi.Command(window, "operMenuViewFile");
-                Assert.Equal(0, answers.Pending);
-                Assert.True(Ui.Pump(() => Viewer() != null));
-                var viewer = Viewer();
-                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
-                viewer.Close();
-                Assert.Contains("4711", text);
-                Assert.DoesNotContain("SigValue", text);
-            }
+            var text = ViewedText(file);
+            Assert.Contains("4711", text);
+            Assert.DoesNotContain("SigValue", text);
         }
 
         // A gateway file (SOAP envelope) is unwrapped further: the object of its signed body is
@@ -437,17 +443,7 @@ namespace beltatra.Tests
             using (var stream = File.Create(file))
                 new obveza.Ufebs.Envelope.SoapEnvelope(info, doc, body).Save(stream);
 
-            using (var window = OpenWindow())
-            {
-                var answers = OperUi.PickFile(file);
-                OperUi.Command(window, "operMenuViewFile");
-                Assert.Equal(0, answers.Pending);
-                Assert.True(Ui.Pump(() => Viewer() != null));
-                var viewer = Viewer();
-                var text = string.Join("\n", Ui.Field<string[]>(viewer, "arrStr"));
-                viewer.Close();
-                Assert.Contains("4712", text);
-            }
+            Assert.Contains("4712", ViewedText(file));
         }
 
         // Change the processing date by hand: the dialog's date becomes the operator's day, which
@@ -682,7 +678,8 @@ namespace beltatra.Tests
                 Assert.InRange(up, 1, tiles.Count - 1);
                 Assert.Equal(up, tiles.Count(t => t.GateInited));
 
-                Ui.Call(monitor, "procActiveOnly");
+                // The toolbar's "active only" button, as its click reaches the form (Mono's PerformClick does not).
+                Ui.Call(monitor, "toolBar_ButtonClick", null, new ToolStripItemClickedEventArgs(Ui.Field<ToolStrip>(monitor, "toolBar").Items[3]));
                 Assert.Equal(up, tiles.Count(t => t.Visible));
 
                 OperUi.Command(window, "operMenuGates");
