@@ -39,7 +39,9 @@ namespace beltatra.Tests
             ObvezaLog.initLogRecovery(new HashedMainLogsDirectory(Directories.Common.Log));
             LogHash.IsMELNEMEXRecoveryState = false;
 
-            // The addresses and folders an install's administrator sets, so that the gates start.
+            // The addresses and folders an install's administrator sets, so that the gates start;
+            // the configuration files of the shared test Root are given back afterwards.
+            var cfg = Directory.GetFiles(Directories.Common.Cfg, "*.cfg", SearchOption.AllDirectories).ToDictionary(f => f, File.ReadAllBytes);
             beltatraCfg.Init();
             beltatraCfg.Envelope.From = "uic:" + OperatorSession.Uic;
             beltatraCfg.Envelope.To = "uic:4583001999";
@@ -66,6 +68,8 @@ namespace beltatra.Tests
             finally
             {
                 Directory.Delete(OperatorSession.ProfileDir, true);
+                foreach (var saved in cfg)
+                    File.WriteAllBytes(saved.Key, saved.Value);
             }
 
             var log = Directory.GetFiles(Directories.Common.Log, "*.log", SearchOption.AllDirectories).OrderBy(f => f).Last();
