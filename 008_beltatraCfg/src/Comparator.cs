@@ -106,7 +106,7 @@ namespace beltatra.Cfg
 			return false;
 		}
 
-		public static bool CompareString(string[] whereFind, string key)
+		public static bool CompareString(this string[] whereFind, string key)
 		{
 			return FindAny(new[] { key }, whereFind);
 		}
