@@ -28,16 +28,15 @@ namespace beltatra.Tests
             var root = CfgStgRoot.Ensure();
             if (Directory.Exists(Path.Combine(root, "Stg")))
                 Directory.Delete(Path.Combine(root, "Stg"), true);
-            Start(shadowed: true);
+            Start();
         }
 
         public void Dispose() => BeltatraStg.Done(null);
 
-        private static void Start(bool shadowed)
+        private static void Start()
         {
             BeltatraStg.Create(DescDir);
-            if (shadowed)
-                BeltatraStg.CreateShadowStorages();
+            BeltatraStg.CreateShadowStorages();
             BeltatraStg.InitDocumentStg();
             BeltatraStg.InitMessageStg();
             BeltatraStg.InitErrorStg();
@@ -46,7 +45,7 @@ namespace beltatra.Tests
         private static void Restart()
         {
             BeltatraStg.Done(null);
-            Start(shadowed: true);
+            Start();
         }
 
         private static void WaitFor(Func<bool> condition)

@@ -9,7 +9,7 @@ namespace obveza.Transport.Http
 {
     /// <summary>
     /// Tries the SVK HTTP server on the main address and each reserve host in turn, with the
-    /// login, and writes a text report for each to the alert sink (as MqConnectionChecker).
+    /// login, and writes a text report for each to the check window (as MqConnectionChecker).
     /// </summary>
     public class HttpConnectionChecker
     {
@@ -24,7 +24,7 @@ namespace obveza.Transport.Http
         public void CheckConnection(string reservedHosts, CancellationToken cancellationToken)
         {
             _cancellationToken = cancellationToken;
-            showAlertWindow(Resources.SvkHTTPConnCheckingCaption, "");
+            _alert.ShowWindow(Resources.SvkHTTPConnCheckingCaption, "");
 
             var hosts = new HttpUrlReserveList(_connectionParameters.Host, reservedHosts);
             for (var hostsCounter = 0; hostsCounter < hosts.Length && !cancellationToken.IsCancellationRequested; hostsCounter++)
@@ -71,33 +71,11 @@ namespace obveza.Transport.Http
             addAlertText("\r\n");
         }
 
-        private void showAlertWindow(string caption, string message)
-        {
-            if (_alert == null)
-            {
-                Alert.Show(caption, message);
-            }
-            else
-            {
-                _alert.ShowWindow(caption, message);
-            }
-        }
-
         private void addAlertText(string message)
         {
             // After cancellation nothing is written, because the window may already be closing.
-            if (_cancellationToken.IsCancellationRequested)
-            {
-                return;
-            }
-            if (_alert == null)
-            {
-                Alert.AddText(message);
-            }
-            else
-            {
+            if (!_cancellationToken.IsCancellationRequested)
                 _alert.AddMessageText(message);
-            }
         }
 
         private readonly IAlert _alert;
