@@ -412,23 +412,10 @@ namespace beltatra.Tests
         }
 
         [Fact]
-        public void MailSenderMailsTheConnectionState()
-        {
-            var maildir = StartSmtp(out var port);
-            MailSender.ApplicationName = "beltatra";
-            var ntf = new NotificationConfig { host = $"127.0.0.1:{port}", from = "gate@bank.test" };
-            new MailSender(ntf, "SVK").SendConnectionState("admin@bank.test", false, "MQ 2538");
-
-            var mail = Assert.Single(Mails(maildir, 1));
-            Assert.Contains("Subject: beltatra: Connection lost", mail);
-            Assert.Contains("To: admin@bank.test", mail);
-            Assert.Contains("MQ 2538", mail);
-        }
-
-        [Fact]
         public void SvkSourceMailsOnceWhenTheConnectionIsLostAndOnceWhenItIsBack()
         {
             var maildir = StartSmtp(out var port);
+            MailSender.ApplicationName = "beltatra";
             var ntf = new NotificationConfig { bMsgOnMail = true, host = $"127.0.0.1:{port}", from = "gate@bank.test", addrConnectionTo = "admin@bank.test" };
             const string uri = "svk-mq://127.0.0.1:1414/CHAN/QM1/SVK.OUT";
             var gate = Gate(ntf: ntf);
@@ -437,7 +424,8 @@ namespace beltatra.Tests
             Assert.False(output.Put(message).Processed);
             Assert.False(output.Put(message).Processed);
             var lost = Assert.Single(Mails(maildir, 1));
-            Assert.Contains("Connection lost", lost);
+            Assert.Contains("Subject: beltatra: Connection lost", lost);
+            Assert.Contains("To: admin@bank.test", lost);
             Assert.Contains("2538", lost);
 
             Queue("127.0.0.1(1414)", "QM1", "SVK.OUT");
