@@ -174,6 +174,19 @@ namespace beltatra.Tests
 
         public static string TempFile(string name) => Path.Combine(Directories.Common.Tmp, name);
 
+        // The main window's log window opens and closes from the View menu; the About handler
+        // opens the program's card.
+        public static void LogWindowToggleAndAbout(Form form, string aboutHandler)
+        {
+            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Assert.True(beltatra.Log.UI.LogFormRev3.IsInited);
+            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
+            Assert.False(beltatra.Log.UI.LogFormRev3.IsInited);
+            var about = Modal.Answer(() => Ui.Call(form, aboutHandler, null, EventArgs.Empty), d => DialogResult.OK);
+            Assert.True(about.Count == 1, Describe(about));
+            Assert.IsType<AboutBox>(about[0]);
+        }
+
         // The windows' types and texts, for a failure's message.
         public static string Describe(IEnumerable<Control> windows) =>
             string.Join("; ", windows.Select(w => w.GetType().Name + ": " + Texts(w)));
@@ -529,14 +542,7 @@ namespace beltatra.Tests
         [Fact]
         public void LogWindowToggleAndAbout()
         {
-            var form = Open();
-            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
-            Assert.True(beltatra.Log.UI.LogFormRev3.IsInited);
-            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
-            Assert.False(beltatra.Log.UI.LogFormRev3.IsInited);
-            var about = Modal.Answer(() => Ui.Call(form, "menuItemHelpAbout_Click", null, EventArgs.Empty), d => DialogResult.OK);
-            Assert.True(about.Count == 1, AdminEnv.Describe(about));
-            Assert.IsType<AboutBox>(about[0]);
+            AdminEnv.LogWindowToggleAndAbout(Open(), "menuItemHelpAbout_Click");
         }
 
         // On opening, documents older than the administrator's days are offered for deletion;

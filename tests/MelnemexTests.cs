@@ -233,13 +233,7 @@ namespace beltatra.Tests
         [Fact]
         public void LogWindowToggleAndAbout()
         {
-            var form = Open();
-            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
-            Assert.True(beltatra.Log.UI.LogFormRev3.IsInited);
-            Ui.Call(form, "menuItemLog_Click", null, EventArgs.Empty);
-            Assert.False(beltatra.Log.UI.LogFormRev3.IsInited);
-            var about = Modal.Answer(() => Ui.Call(form, "menuItemAbout_Click", null, EventArgs.Empty), d => DialogResult.OK);
-            Assert.IsType<AboutBox>(about.Single());
+            AdminEnv.LogWindowToggleAndAbout(Open(), "menuItemAbout_Click");
         }
     }
 }
