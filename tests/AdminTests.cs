@@ -105,15 +105,7 @@ namespace beltatra.Tests
             return id;
         }
 
-        public static void WaitFor(Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !condition(); i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            Assert.True(condition());
-        }
+        public static void WaitFor(Func<bool> condition) => Assert.True(Ui.Pump(condition));
 
         public static void AddUser(string name, UserRole role) =>
             BeltatraUsr.AddUser(new UserInfo { UserName = name, FullName = name + " full", Role = role });
