@@ -609,17 +609,6 @@ namespace beltatra.Tests
             OperUi.Command(window, "operMenuSend");
         }
 
-        private static StorageAttributes SentRecord(string no)
-        {
-            foreach (var key in BeltatraStg.Storages.Send.Find(null))
-            {
-                BeltatraStg.Storages.Send.SelectAttributes(key, out var attrs);
-                if (attrs.EDNo == no)
-                    return attrs;
-            }
-            return null;
-        }
-
         /// <summary>
         /// The control report read to its last page and signed.
         /// </summary>
@@ -649,7 +638,7 @@ namespace beltatra.Tests
                 Assert.True(attrs.Control);
                 Assert.Equal(OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", "221"), attrs.FileName);
                 Assert.True(File.Exists(Path.Combine(Directories.Exchange.Snd, attrs.FileName)));
-                Assert.True(Ui.Pump(() => SentRecord("221") != null));
+                Assert.True(Ui.Pump(() => GateHost.Records(BeltatraStg.Storages.Send).Any(a => a.EDNo == "221")));
 
                 answers = OperUi.Answer(OperUi.Reply(DialogResult.Yes, texts), SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
                 Send(window, key);
