@@ -20,32 +20,20 @@ namespace beltatra.Tests
     /// </summary>
     public class StgTests : IDisposable
     {
-        private static readonly string DescDir =
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(StgTests).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
-
         public StgTests()
         {
             var root = CfgStgRoot.Ensure();
             if (Directory.Exists(Path.Combine(root, "Stg")))
                 Directory.Delete(Path.Combine(root, "Stg"), true);
-            Start();
+            AdminEnv.OpenStorages();
         }
 
         public void Dispose() => BeltatraStg.Done(null);
 
-        private static void Start()
-        {
-            BeltatraStg.Create(DescDir);
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
-        }
-
         private static void Restart()
         {
             BeltatraStg.Done(null);
-            Start();
+            AdminEnv.OpenStorages();
         }
 
         private static void WaitFor(Func<bool> condition)
