@@ -419,11 +419,7 @@ namespace beltatra.Tests
             var root = CommonToolsInstall.Ensure();
             if (Directory.Exists(Path.Combine(root, "Stg")))
                 Directory.Delete(Path.Combine(root, "Stg"), true);
-            BeltatraStg.Create(Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(CommonToolsTests).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg")));
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
+            AdminEnv.OpenStorages();
         }
 
         private static string Insert(IStorageForGui storage, string no, string date, string data) =>

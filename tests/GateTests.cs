@@ -622,8 +622,6 @@ namespace beltatra.Tests
         private const string ParticipantKey = "1111111111111111111111111111111111111111111111111111111111111111";
         private const string BankKey = "2222222222222222222222222222222222222222222222222222222222222222";
 
-        private static readonly string Out = Path.GetDirectoryName(typeof(GateHost).Assembly.Location);
-
         public static string Root => Directories.Root;
         public readonly DateTime Day = DateTime.Today;
         public string Date => Day.ToString("yyyy-MM-dd");
@@ -686,11 +684,7 @@ namespace beltatra.Tests
             SwiftBic.Instance.ProcessEd574(Dictionary(Participant, "AAAARUMMXXX", Bank, "BBBBRUMMXXX", Client, "CCCCRUMMXXX"));
             ServiceOfficeSwiftBic.Instance.ProcessEd574(Dictionary(Bank, "BBBBRUMMXXX"));
 
-            BeltatraStg.Create(Path.GetFullPath(Path.Combine(Out, "..", "..", "006_beltatraStg", "Cfg")));
-            BeltatraStg.CreateShadowStorages();
-            BeltatraStg.InitDocumentStg();
-            BeltatraStg.InitMessageStg();
-            BeltatraStg.InitErrorStg();
+            AdminEnv.OpenStorages();
 
             RalneVan.Init();
             RalneVan.Start();
