@@ -437,6 +437,18 @@ namespace beltatra.Tests
         }
 
         [Fact]
+        public void MailSenderDeliversTwoErrorNoticesSentAtTheSameMoment()
+        {
+            var maildir = StartSmtp(out var port);
+            var sender = new MailSender(new NotificationConfig { host = $"127.0.0.1:{port}", from = "gate@bank.test" }, "gate");
+            sender.SendErrorMessage("admin@bank.test", "first error", "one");
+            sender.SendErrorMessage("admin@bank.test", "second error", "two");
+            var mails = Mails(maildir, 2);
+            Assert.Contains(mails, mail => mail.Contains("Subject: first error"));
+            Assert.Contains(mails, mail => mail.Contains("Subject: second error"));
+        }
+
+        [Fact]
         public void FileIoPatchedMovesASymlinkAsALinkToTheSameFile()
         {
             var from = Directory.CreateDirectory(Path.Combine(root, "from")).FullName;

@@ -8,7 +8,7 @@ using obveza.Transport.Properties;
 namespace obveza.Transport
 {
     /// <summary>
-    /// This wrapper puts the framework SMTP client behind ISmtpClient.
+    /// This wrapper puts the framework SMTP client behind ISmtpClient; Send disposes it, so a wrapper sends one message.
     /// </summary>
     public class SmtpClient : ISmtpClient
     {
@@ -21,7 +21,8 @@ namespace obveza.Transport
         
 		public async Task Send(string from, string recipients, string subject, string body)
 		{
-			await SystemMailClient.SendMailAsync(from, recipients, subject, body);
+			using (SystemMailClient)
+				await SystemMailClient.SendMailAsync(from, recipients, subject, body);
 		}
 	}
 
@@ -111,12 +112,6 @@ namespace obveza.Transport
 
 		private ISmtpClient GetSmtpClient()
 		{
-			// The client is built once and cached, so later changes to the config have no effect
-			// on it.
-			if(_mailClient != null)
-			{
-				return _mailClient;
-			}
 			var hostParts = _notificationConfig.host.Split(":".ToCharArray());
 			var host = hostParts[0];
 			// When no ":port" is given, port 25 is used; for example "mail:587" gives host "mail"
