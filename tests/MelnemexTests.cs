@@ -44,12 +44,15 @@ namespace beltatra.Tests
             Ui.Field<ListView>(page, "listViewProtocols").Items.Cast<ListViewItem>().ToArray();
 
         // The log page: today's log file is listed under its date and computer and passes the
-        // check; opened, it shows its records; Find selects the next record with the text; the
-        // filter hides the warnings.
+        // check; opened, it shows its records; Find selects the first record with the text, the
+        // top one included, and again the next; the filter hides the warnings.
         [Fact]
         public void LogsAreBrowsedCheckedSearchedAndFiltered()
         {
-            var needle = "needle-" + Guid.NewGuid();
+            // A new log's top record names the closed log, as the warning does.
+            var closed = ObvezaLog.LogFileName;
+            ObvezaLog.startNewLog();
+            var needle = closed + " needle-" + Guid.NewGuid();
             ObvezaLog.Print(LogMsgTypes.Warning, "Test", needle);
             AdminEnv.WaitFor(() => File.ReadAllText(ObvezaLog.LogFileName, System.Text.Encoding.GetEncoding(1251)).Contains(needle));
             var page = OpenLogs();
@@ -58,7 +61,9 @@ namespace beltatra.Tests
             Ui.Field<TreeView>(page, "treeViewProtocols").SelectedNode = log;
             Assert.Contains(Rows(page), r => r.SubItems[5].Text == needle);
 
-            Ui.Field<TextBox>(page, "tbTextToFind").Text = needle;
+            Ui.Field<TextBox>(page, "tbTextToFind").Text = closed;
+            Ui.Field<Button>(page, "bFind").PerformClick();
+            Assert.Equal(0, Ui.Field<ListView>(page, "listViewProtocols").SelectedItems[0].Index);
             Ui.Field<Button>(page, "bFind").PerformClick();
             Assert.Equal(needle, Ui.Field<ListView>(page, "listViewProtocols").SelectedItems[0].SubItems[5].Text);
             Ui.Field<ToolStripMenuItem>(page, "tsmiWarning").Checked = false;

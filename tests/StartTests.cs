@@ -18,8 +18,9 @@ namespace beltatra.Tests
         // The start as the program runs it, for an Operator (.ci/run puts the user who runs the
         // tests into the operator's Linux group): Main opens the log, checks the installed files,
         // loads the configuration, the schemas, the user's record, the crypto (the profile chosen
-        // in its dialog), the storages and the gates, and opens the operator's window; closing the
-        // window closes them all, and Main returns 0.
+        // in its dialog), the storages and the gates, records the user's last access (leaving the
+        // record's last change) and opens the operator's window; closing the window closes them
+        // all, and Main returns 0.
         [Fact]
         public void MainOpensTheOperatorsWindowAndClosesEverythingAfterIt()
         {
@@ -54,7 +55,9 @@ namespace beltatra.Tests
             File.Copy(Path.Combine(AdminEnv.DescDir, "storage.desc"), Path.Combine(Directories.Common.Cfg, "storage.desc"), true);
             BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
             BeltatraUsr.AddUser(new UserInfo { UserName = UserTools.CurrentUserName, FullName = "Операционист", Role = UserRole.Operator });
+            var changed = BeltatraUsr.GetUser(UserTools.CurrentUserName).LastChange;
             BeltatraUsr.Done();
+            var started = DateTime.Now.AddSeconds(-1);
             OperatorSession.WriteProfile();
             try
             {
@@ -78,6 +81,10 @@ namespace beltatra.Tests
             Assert.Contains("Приложение успешно инициализировано", texts);
             Assert.Equal("Протокол закрыт", texts.Last());
             Assert.True(File.Exists(Path.Combine(Directories.Common.Cfg, "Operator", "operator.cfg")));
+            BeltatraUsr.Init(Directories.Common.Stg, UserTools.CurrentUserName);
+            var user = BeltatraUsr.GetUsersWithOptions().Single();
+            Assert.InRange(user.LastAccess, started, DateTime.Now);
+            Assert.Equal(changed, user.LastChange);
         }
     }
 }

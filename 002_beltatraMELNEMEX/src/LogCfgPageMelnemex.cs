@@ -1011,15 +1011,12 @@ namespace beltatra.MELNEMEX
             listViewProtocols.Select();
             // The search continues after the last match. Reaching the end sets itemFind to null,
             // so the next search starts again from the top.
-            if (itemFind == null)
-            {
-                itemFind = listViewProtocols.Items[0];
-            }
+            int iNext = itemFind == null ? 0 : itemFind.Index + 1;
             do
             {
-                if (itemFind.Index + 1 < listViewProtocols.Items.Count)
+                if (iNext < listViewProtocols.Items.Count)
                 {
-                    itemFind = listViewProtocols.Items[itemFind.Index + 1];
+                    itemFind = listViewProtocols.Items[iNext++];
                 }
                 else
                 {

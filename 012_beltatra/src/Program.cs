@@ -131,6 +131,9 @@ namespace beltatra
             BeltatraSeq.Init(OperatorConfigMapper.ClientInfo.Uic);
 
             var role = DefineUserRole();
+            // The last access is kept in the user's options, written at once for the user lists.
+            new UserInfo { Options = BeltatraUsr.Options }.LastAccess = DateTime.Now;
+            BeltatraUsr.Done();
 
             Log(LogMsgTypes.Info, Resource.beltatraCoreGateSubsystemStarting, Resource.beltatraCoreGateSubsystemStarting);
             try
