@@ -94,7 +94,7 @@ namespace beltatra.Tests
 
         // SWIFT MT files in Swift.In are put into one ED503 per sender and receiver pair (BICs of
         // blocks 1 and 2 through the SWIFT dictionary), numbered, signed and, in DiskInOut mode,
-        // sent.
+        // sent; a bad last file of the batch goes to Error and the batch is sent without it.
         [Fact]
         public void SwiftMtFilesAreSentInOneEd503() => Isolated.Run(nameof(SwiftMtFilesAreSentInOneEd503In));
 
@@ -104,6 +104,7 @@ namespace beltatra.Tests
             {
                 host.Drop(beltatraCfg.Swift.In, "mt1.txt", GateHost.Mt103("0000000001", "PAY-1"));
                 host.Drop(beltatraCfg.Swift.In, "mt2.txt", GateHost.Mt103("0000000002", "PAY-2"));
+                host.Drop(beltatraCfg.Swift.In, "mt3.txt", Encoding.ASCII.GetBytes("not a SWIFT message"));
 
                 host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] ed, out _);
                 var ed503 = (ED503)new EDSerializer().Deserialize(new MemoryStream(ed));
@@ -117,7 +118,8 @@ namespace beltatra.Tests
         }
 
         // SWIFT MX files (ISO 20022 with the application header) in SwiftMx.In go base64 into one
-        // ED514 per sender and receiver pair and, in FullExchange mode, are signed and sent.
+        // ED514 per sender and receiver pair and, in FullExchange mode, are signed and sent; a bad
+        // last file of the batch goes to Error and the batch is sent without it.
         [Fact]
         public void SwiftMxFilesAreSentInOneEd514() => Isolated.Run(nameof(SwiftMxFilesAreSentInOneEd514In));
 
@@ -126,6 +128,7 @@ namespace beltatra.Tests
             using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.FullExchange))
             {
                 host.Drop(beltatraCfg.SwiftMx.In, "mx1.xml", GateHost.Mx("MX-1"));
+                host.Drop(beltatraCfg.SwiftMx.In, "mx2.xml", Encoding.ASCII.GetBytes("not an MX message"));
 
                 host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] ed, out _);
                 var ed514 = (ED514)new EDSerializer().Deserialize(new MemoryStream(ed));
@@ -417,6 +420,26 @@ namespace beltatra.Tests
                 var error = GateHost.WaitRecord(BeltatraStg.Storages.Error, "800000070", DocState.InvalidFormat);
                 Assert.Equal("second.xml", error.FileName);
                 Assert.Single(GateHost.Records(BeltatraStg.Storages.Input));
+            }
+        }
+
+        // An isolated user's envelope without its document header is refused to the Error storage
+        // with the reason that it lacks the required data.
+        [Fact]
+        public void AgentEnvelopeWithoutItsDocumentHeaderIsRefused() => Isolated.Run(nameof(AgentEnvelopeWithoutItsDocumentHeaderIsRefusedIn));
+
+        private static void AgentEnvelopeWithoutItsDocumentHeaderIsRefusedIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.BeltatraWorkMode = BeltatraWorkMode.Agent))
+            {
+                var envelope = new SoapEnvelope(new MessageInfo13 { From = GateHost.IsolatedAddress, To = new List<string> { GateHost.ParticipantAddress },
+                    MessageID = "guid:" + Guid.NewGuid().ToString("N"), MessageType = "1", Priority = "5" }, null, new SigEnvelope { KA = new byte[] { 1 }, byteObject = new byte[] { 1 } });
+                var stream = new MemoryStream();
+                envelope.Save(stream);
+                host.Drop(beltatraCfg.Agent.In, "nohead.xml", stream.ToArray());
+
+                GateHost.Wait(() => GateHost.Records(BeltatraStg.Storages.Error).Count == 1, "the refused envelope");
+                Assert.Equal("Конверт не содержит обязательных данных. ", GateHost.Records(BeltatraStg.Storages.Error)[0].Reason);
             }
         }
 

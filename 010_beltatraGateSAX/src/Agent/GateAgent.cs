@@ -164,9 +164,8 @@ namespace beltatra.Gate.SAX.Agent
 
             var envelope = new IsolatedUserSoapEnvelopeHelper.IsolatedUserSoapEnvelopeFromUser(sourceGateMessage.InputStream, true);
 
-            var edRefId = envelope.RefID;
-
             var msgProcessingData = new AgentMessageProcessingData(sourceGateMessage.Filename, new IsolatedUserSoapEnvelopeHelper(envelope));
+            var edRefId = envelope.RefID;
             var resultMessage = new AgentGateProcessedMessage(sourceGateMessage.GateName, msgProcessingData);
 
             // Registering before the storage check makes two parallel messages with the same ref

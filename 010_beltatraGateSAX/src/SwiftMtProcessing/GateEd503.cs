@@ -144,12 +144,6 @@ namespace beltatra.Gate.SAX.SwiftMtProcessing
             var swiftContainer = new SwiftContainer(sd.H1.TerminalSessionNum, "MT" + sd.H2.MsgType, sdSWIFT);
 
             addToTable(swiftMtMessage, swiftContainer, sd);
-            // The last file of a batch flushes every open bucket, so no envelope waits for files
-            // that will not come.
-            if (swiftMtMessage.IsLastFile)
-            {
-                clearTable();
-            }
         }
 
         private void addToTable(SwiftMtGateMessage swiftMtMessage, SwiftContainer swiftContainer, SwiftDocument sd)
@@ -376,11 +370,18 @@ namespace beltatra.Gate.SAX.SwiftMtProcessing
             swiftMtMessage.MoveToErrorStgIfError = true;
 
             enter(swiftMtMessage);
-            return processGateMessage(swiftMtMessage, () =>
+            var processed = processGateMessage(swiftMtMessage, () =>
             {
                 CheckMessageMaxSize(queueItem);
                 process(swiftMtMessage);
             });
+            // The last file of a batch flushes every open bucket, whether it parsed or failed, so
+            // no envelope waits for files that will not come.
+            if (((SwiftMtGateMessage)swiftMtMessage).IsLastFile)
+            {
+                clearTable();
+            }
+            return processed;
         });
 
         protected class SwiftMtProcessor<TQueueItem> : AQueueProcessor

@@ -156,13 +156,6 @@ namespace beltatra.Gate.SAX.SwiftMxProcessing
             swiftMxMessage.CloseSource();
             SwiftMxContainer sc = new SwiftMxContainer(sd.SwiftMxHeader.BizMsgIdr, sd.SwiftMxHeader.MsgDefIdr, sd.Base64Document);
             addToTable(swiftMxMessage, sc, sd);
-
-            // The last file of a listing flushes all open drafts, so nothing stays half-filled
-            // until the next batch.
-            if (swiftMxMessage.IsLastFile)
-            {
-                clearTable();
-            }
         }
 
         /// <summary>
@@ -342,11 +335,19 @@ namespace beltatra.Gate.SAX.SwiftMxProcessing
                 swiftMxMessage.MoveToErrorStgIfError = true;
                 enter(swiftMxMessage);
 
-                return processGateMessage(swiftMxMessage, () =>
+                bool isProcessed = processGateMessage(swiftMxMessage, () =>
                 {
                     CheckMessageMaxSize(queueItem);
                     process(swiftMxMessage);
                 });
+
+                // The last file of a listing flushes all open drafts, whether it parsed or failed,
+                // so nothing stays half-filled until the next batch.
+                if (((SwiftMxGateMessage)swiftMxMessage).IsLastFile)
+                {
+                    clearTable();
+                }
+                return isProcessed;
             });
 
         }
