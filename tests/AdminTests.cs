@@ -361,22 +361,23 @@ namespace beltatra.Tests
         }
 
         // Save stops with the dialog open while the branch list is empty, and when the envelope's
-        // missing receiver is not accepted (No); Cancel then leaves the file as it was.
+        // missing receiver is not accepted (No); Cancel then leaves the file and the configuration
+        // as they were. Each step runs from a later tick, on the dialog still open.
         [Fact]
         public void ConfigurationSaveStopsOnEmptyBranchesOrRefusedGaps()
         {
             var file = Path.Combine(Directories.Common.Cfg, "arms.cfg");
             var before = File.ReadAllBytes(file);
-            Modal.Answer(() => Assert.Equal(DialogResult.Cancel, new ConfigView().ShowDialog()),
+            var shown = Modal.Answer(() => Ui.Call(Open(), "menuItemViewConfig_Click", null, EventArgs.Empty),
                 config =>
                 {
                     Save(config);
-                    Assert.Equal(DialogResult.None, config.DialogResult);
-                    EditAndSave(config, receiver: "");
-                    Assert.Equal(DialogResult.None, config.DialogResult);
-                    return DialogResult.Cancel;
+                    Ui.When<ConfigView>(c => { EditAndSave(c, receiver: ""); Ui.When<ConfigView>(c2 => Ui.Field<Button>(c2, "gBtnCancelCfg").PerformClick()); });
+                    return null;
                 }, d => DialogResult.OK, Branch, d => DialogResult.Yes, d => DialogResult.No);
+            Assert.True(shown.Count == 5, AdminEnv.Describe(shown));
             Assert.Equal(before, File.ReadAllBytes(file));
+            Assert.Empty(beltatraCfg.ClientInfo.ClientList);
         }
 
         // An agent gets the input and isolated exchange pages; choosing the service office on the

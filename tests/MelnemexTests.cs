@@ -90,8 +90,8 @@ namespace beltatra.Tests
             }
         }
 
-        // Save archives the day's logs into the chosen folder (kept when Clear is off); Print
-        // opens the preview of the open log.
+        // Save archives the day's logs into the chosen folder (kept when Clear is off), the dialog
+        // staying open on a missing folder; Print opens the preview of the open log.
         [Fact]
         public void LogsAreArchivedAndPrinted()
         {
@@ -101,12 +101,13 @@ namespace beltatra.Tests
             var shown = Modal.Answer(() => Ui.Field<Button>(page, "bSave").PerformClick(), d =>
             {
                 var backup = (BackupLogDialog)d;
-                backup.Dir = folder;
+                backup.Dir = Path.Combine(folder, "missing");
                 backup.DoClear = false;
                 Ui.Field<Button>(backup, "bOK").PerformClick();
+                Ui.When<BackupLogDialog>(b => { b.Dir = folder; Ui.Field<Button>(b, "bOK").PerformClick(); });
                 return null;
-            });
-            Assert.True(shown.Count == 1, AdminEnv.Describe(shown));
+            }, d => DialogResult.OK);
+            Assert.True(shown.Count == 2, AdminEnv.Describe(shown));
             Assert.NotEmpty(Directory.GetFiles(folder, "*.zip"));
             Assert.True(File.Exists(ObvezaLog.LogFileName));
 

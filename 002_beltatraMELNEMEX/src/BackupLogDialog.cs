@@ -66,8 +66,8 @@ namespace beltatra.MELNEMEX
             set { chbClear.Enabled = value; }
         }
         /// <summary>
-        /// bOK carries DialogResult.OK, so the form closes after this handler unless the result is
-        /// reset to None, which keeps the dialog open on a bad folder.
+        /// bOK carries no DialogResult: the form closes only when this handler sets OK for a good
+        /// folder, so a bad folder keeps the dialog open.
         /// </summary>
         private void OnBackupClick(object sender, EventArgs e)
         {
@@ -91,6 +91,7 @@ namespace beltatra.MELNEMEX
                 this.DialogResult = DialogResult.None;
                 return;
             }
+            this.DialogResult = DialogResult.OK;
         }
         /// <summary>
         /// Shared by both pickers, this keeps From no later than To by pulling the changed picker
@@ -207,7 +208,6 @@ namespace beltatra.MELNEMEX
             // bOK
             // 
             resources.ApplyResources(bOK, "bOK");
-            bOK.DialogResult = DialogResult.OK;
             bOK.Name = "bOK";
             bOK.UseVisualStyleBackColor = true;
             bOK.Click += new EventHandler(OnBackupClick);

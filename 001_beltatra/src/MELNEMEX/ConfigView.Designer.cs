@@ -156,7 +156,6 @@ namespace beltatra.MELNEMEX
 			// gBtnSaveCfg
 			// 
 			resources.ApplyResources(this.gBtnSaveCfg, "gBtnSaveCfg");
-			this.gBtnSaveCfg.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.gBtnSaveCfg.Name = "gBtnSaveCfg";
 			this.toolTip1.SetToolTip(this.gBtnSaveCfg, resources.GetString("gBtnSaveCfg.ToolTip"));
 			this.gBtnSaveCfg.UseVisualStyleBackColor = true;
