@@ -466,6 +466,46 @@ namespace beltatra.Tests
                 Assert.Contains("*0101*ticket.xml", input.Response);
             }
         }
+
+        // At the next start the send gate queues again the documents handed over to it and not yet
+        // sent (in Sending, as the operator's send leaves them), not the ones it has sent: only the
+        // waiting one goes out.
+        [Fact]
+        public void OnlyTheDocumentNotYetSentIsSentAtTheNextStart()
+        {
+            Isolated.Run(nameof(OneSentAndOneHandedOverIn));
+            Isolated.Run(nameof(TheNextStartIn));
+        }
+
+        private static void OneSentAndOneHandedOverIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
+            {
+                host.Drop(beltatraCfg.Ufebs.In, "sent.xml", host.Ed501("800000100"));
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000100", DocState.EdSent);
+
+                var waiting = BeltatraStg.Storages.Input.CreateAttributes();
+                waiting.DocType = DocTypes.ED501;
+                waiting.EDNo = "800000101";
+                waiting.EDDate = host.Date;
+                waiting.EDAuthor = GateHost.Participant;
+                waiting.FileName = "waiting.xml";
+                waiting.State = DocState.Sending;
+                BeltatraStg.Storages.Input.Insert(Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(host.Ed501("800000101"))).ToArray(), waiting);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000101", DocState.Sending);
+            }
+        }
+
+        private static void TheNextStartIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService, again: true))
+            {
+                Assert.Equal("800000101", host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out _, out _).DocInfo13.DocNo);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000101", DocState.EdSent);
+                Assert.Single(Directory.GetFiles(beltatraCfg.Transport.Out));
+                Assert.Equal(DocState.EdSent, GateHost.Records(BeltatraStg.Storages.Input).Single(a => a.EDNo == "800000100").State);
+            }
+        }
     }
 
     /// <summary>
@@ -608,7 +648,7 @@ namespace beltatra.Tests
     /// participant's and the bank's addresses, encryption and packing on, the operator's day, the
     /// key profiles of both sides, the logs, the schemas, the storages from the shipped
     /// storage.desc, then RalneVan.Init and Start; Dispose stops them as the start program does on
-    /// exit.
+    /// exit. Started again, it keeps the storages the last start left.
     /// </summary>
     internal sealed class GateHost : IDisposable
     {
@@ -629,9 +669,9 @@ namespace beltatra.Tests
         /// <summary>The bank's side of the exchange: its key signs and decrypts.</summary>
         public readonly SignProxy BankSigner = new ProfileSignProxy(BankProfile);
 
-        public GateHost(Action configure = null)
+        public GateHost(Action configure = null, bool again = false)
         {
-            foreach (var folder in new[] { "Stg", "Exg", "Tmp", "Log" })
+            foreach (var folder in again ? new[] { "Exg", "Tmp", "Log" } : new[] { "Stg", "Exg", "Tmp", "Log" })
             {
                 if (Directory.Exists(Path.Combine(Root, folder)))
                     Directory.Delete(Path.Combine(Root, folder), true);

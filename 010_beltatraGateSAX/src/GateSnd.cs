@@ -517,8 +517,8 @@ namespace beltatra.Gate.SAX
 
 		protected override void addMessagesFromStorage()
 		{
-			// Messages left in storage in the sent state are queued again at startup, so that they
-			// are resent.
+			// Messages left in storage in the Sent state (handed to this gate, not yet sent) are
+			// queued again at startup, so that they are sent.
 			foreach (string edName in BeltatraStg.GateStorages.Input.FindSent())
 			{
 				var message = SendGateMessage.create(edName, BeltatraStg.GateStorages.Input);

@@ -175,7 +175,7 @@ namespace syvelio.Ufebs {
         DocExportingWaitCw = Transmitted,
         ProcessingError = SendError,
         SendOk = Passed,
-        Sent = Sended,
+        Sent = Transmitted,
         EdSent = Sended,
         Refused = AcceptError,
         PAY_ACCEPTED = Accepted,
