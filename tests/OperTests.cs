@@ -364,7 +364,7 @@ namespace beltatra.Tests
                 {
                     Ui.Field<RadioButton>(form, "rBtn2").Checked = true;
                     Ui.Field<ComboBox>(form, "EDTypeNo").SelectedValue = "0574";
-                    Ui.Field<TextBox>(form, "ArmNo").Text = "7";
+                    Ui.Field<TextBox>(form, "ArmNo").Text = "07";
                     Ui.Field<AMS.TextBox.DateTextBox>(form, "Date").Value = new DateTime(2025, 3, 13);
                     OperUi.Ok(form);
                 }));
@@ -377,8 +377,32 @@ namespace beltatra.Tests
             var ed = (ED540)new EDSerializer().Deserialize(BeltatraStg.Storages.Input.SelectData(key));
             Assert.Equal("2", ed.ExchangeTypeCode);
             Assert.Equal("0574", ed.EDTypeNo);
-            Assert.Equal("7", ed.ARMNo);
+            Assert.Equal("07", ed.ARMNo);
             Assert.Equal("2025-03-13", ed.InquiryDate);
+        }
+
+        // New ED540 whose workplace number is not fully typed: OK is refused and the dialog stays
+        // open, so nothing is stored.
+        [Fact]
+        public void Ed540WithAPartlyTypedWorkplaceIsNotStored()
+        {
+            var before = InputKeys();
+            var stayed = false;
+            using (var window = OpenWindow())
+            {
+                var answers = OperUi.Answer(OperUi.On<ED540Form>(form =>
+                {
+                    Ui.Field<TextBox>(form, "ArmNo").Text = "1";
+                    OperUi.Ok(form);
+                    stayed = form.DialogResult == DialogResult.None;
+                    if (stayed)
+                        form.DialogResult = DialogResult.Cancel;
+                }));
+                OperUi.Command(window, "operMenuNewEd540");
+                Assert.Equal(0, answers.Pending);
+            }
+            Assert.True(stayed);
+            Assert.Equal(before, InputKeys());
         }
 
         private static string DayShown(OperForm window) =>
@@ -620,36 +644,51 @@ namespace beltatra.Tests
                 buttons.Single(b => b.Text == Resource("ofSignAndSendButton")).PerformClick();
             });
 
-        // Send the selected document: its check report is read to the end and signed, the
-        // signature envelope is written, the document is handed to the send gate, which sends it
-        // on, and the summary names it; sending it again asks first.
+        // Send a document made in its form from the window's menu: its check report is read to
+        // the end and signed, the signature envelope is written, the send gate sends it on to the
+        // transport's Out folder and records it in the Send storage, and the summary names it;
+        // sending it again asks first.
         [Fact]
         public void SelectedDocumentIsSignedAndHandedToTheSendGate()
         {
-            var key = WaitingEd540("221");
+            var before = InputKeys();
             var texts = new List<string>();
             using (var window = OpenWindow())
             {
-                var answers = OperUi.Answer(SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
+                var answers = OperUi.Answer(OperUi.On<ED540Form>(form =>
+                {
+                    Ui.Field<TextBox>(form, "ArmNo").Text = "07";
+                    OperUi.Ok(form);
+                }));
+                OperUi.Command(window, "operMenuNewEd540");
+                Assert.Equal(0, answers.Pending);
+                var key = NewInputKey(before);
+                var no = Attributes(key).EDNo;
+
+                answers = OperUi.Answer(SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
                 Send(window, key);
                 Assert.Equal(0, answers.Pending);
 
                 var attrs = Attributes(key);
                 Assert.True(attrs.Control);
-                Assert.Equal(OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", "221"), attrs.FileName);
+                Assert.Equal(OperForm.MakeFileName(OperatorSession.Uic, "2025-03-14", no), attrs.FileName);
                 Assert.True(File.Exists(Path.Combine(Directories.Exchange.Snd, attrs.FileName)));
-                Assert.True(Ui.Pump(() => GateHost.Records(BeltatraStg.Storages.Send).Any(a => a.EDNo == "221")));
+                Assert.True(Ui.Pump(() => GateHost.Records(BeltatraStg.Storages.Send).Any(a => a.EDNo == no)));
+                var envelope = new obveza.Ufebs.Envelope.SoapEnvelope();
+                using (var sent = File.OpenRead(Path.Combine(beltatraCfg.Transport.Out, attrs.FileName)))
+                    envelope.Read(sent, false);
+                Assert.Equal(new[] { "ED540", no }, new[] { envelope.DocInfo13.DocType, envelope.DocInfo13.DocNo });
 
                 answers = OperUi.Answer(OperUi.Reply(DialogResult.Yes, texts), SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK), OperUi.Reply(DialogResult.OK, texts));
                 Send(window, key);
                 Assert.Equal(0, answers.Pending);
+                Assert.Equal(new[]
+                {
+                    string.Format(Resource("ofMessageSentReport"), no),
+                    string.Format(Resource("ofMessReProcessingQuestion"), no),
+                    string.Format(Resource("ofMessageReSentReport"), no),
+                }, texts);
             }
-            Assert.Equal(new[]
-            {
-                string.Format(Resource("ofMessageSentReport"), "221"),
-                string.Format(Resource("ofMessReProcessingQuestion"), "221"),
-                string.Format(Resource("ofMessageReSentReport"), "221"),
-            }, texts);
         }
 
         // Watch the gates: the monitor has a tile for each gate, lit for those that are up, and

@@ -79,7 +79,7 @@ namespace beltatra.Oper
         private void BaseEsidForm_AcceptButtonClick(object sender, EventArgs e)
         {
             DialogResult = DialogResult.None;
-            if (!CheckInput())
+            if (!ValidateChildren() || !CheckInput())
                 return;
 
             GetFields();

@@ -199,7 +199,7 @@ namespace beltatra.Oper
                 attrs.EDDate = ed.EDDate;
                 attrs.EDAuthor = ed.EDAuthor;
                 attrs.State = DocState.Entered;
-                attrs.Source = DocSource.OperUFEBS;
+                attrs.Source = DocSource.Input;
                 using (var stream = new MemoryStream())
                 {
                     new EDSerializer().Serialize(stream, ed);
