@@ -44,7 +44,6 @@ namespace obveza.Transport
 	/// </summary>
 	public class MailSender: AMailSender
 	{
-		private ISmtpClient _mailClient;
 		private readonly NotificationConfig _notificationConfig;
     private struct Message
     {
@@ -137,8 +136,7 @@ namespace obveza.Transport
 				var domain = domainIndex >= 0 ? notificationUser.Substring(0, domainIndex) : string.Empty;
 				systemSmtpClient.Credentials = new NetworkCredential(notificationUser, _notificationConfig.SecureStringPassword, domain);
 			}
-			_mailClient = new SmtpClient(systemSmtpClient);
-			return _mailClient;
+			return new SmtpClient(systemSmtpClient);
 		}
 
 	}
