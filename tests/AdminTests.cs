@@ -360,6 +360,20 @@ namespace beltatra.Tests
             Assert.True(Directory.Exists(Directories.Common.Bck));
         }
 
+        // The ED limits kept in the configuration stay as they were when the dialog is saved
+        // without their page being opened.
+        [Fact]
+        public void ConfigurationSaveKeepsTheEdLimitsOfAPageNotOpened()
+        {
+            beltatraCfg.Own.SizeCheck = true;
+            beltatraCfg.Own.Size = 2000;
+            beltatraCfg.Save();
+            var shown = Modal.Answer(() => new ConfigView().ShowDialog(), config => { EditAndSave(config); return null; }, Branch, d => DialogResult.Yes);
+            Assert.True(shown[0].DialogResult == DialogResult.OK, AdminEnv.Describe(shown));
+            beltatraCfg.Init();
+            Assert.Equal((true, 2000), (beltatraCfg.Own.SizeCheck, beltatraCfg.Own.Size));
+        }
+
         // Save stops with the dialog open while the branch list is empty, and when the envelope's
         // missing receiver is not accepted (No); Cancel then leaves the file and the configuration
         // as they were. Each step runs from a later tick, on the dialog still open.

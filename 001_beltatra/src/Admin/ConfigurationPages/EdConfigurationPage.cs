@@ -47,23 +47,9 @@ namespace beltatra.Admin.ConfigurationPages
 
         #endregion
 
-        /// <summary>
-        /// Control values are filled here when the control loads, not in LoadConfig.
-        /// </summary>
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-
-            LoadConfigData();
-        }
-
-
-        /// <summary>
-        /// This is empty because loading runs only from OnLoad, so calling it does not refresh the
-        /// controls.
-        /// </summary>
         public void LoadConfig()
         {
+            LoadConfigData();
         }
 
         private void LoadConfigData()
