@@ -443,6 +443,28 @@ namespace beltatra.Tests
             Assert.False(File.Exists(old));
         }
 
+        // Opening the next day keeps the document counters of the two weeks before it, also over
+        // a month's end (here the one of the day before).
+        [Fact]
+        public void OpenDayKeepsTheCountersOfTheDaysBeforeOverAMonthEnd()
+        {
+            OperatorConfigMapper.Processing.ProcessingDate = new DateTime(2025, 6, 30);
+            beltatra.Cfg.BeltatraSeq.Init("4525000000");
+            var counter = Path.Combine(Directories.Common.EdSequence, "250630_4525000000.seqEd");
+            Assert.True(File.Exists(counter));
+            var form = Open();
+            Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            {
+                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 7, 1);
+                foreach (var step in new[] { "cbArchStg", "cbClearStg", "cbClearDir" })
+                    Ui.Field<CheckBox>(day, step).Checked = false;
+                Ui.Field<Button>(day, "btnOk").PerformClick();
+                return null;
+            }, d => DialogResult.OK);
+            Assert.Equal(new DateTime(2025, 7, 1), OperatorConfigMapper.Processing.ProcessingDate);
+            Assert.True(File.Exists(counter));
+        }
+
         // Archive and clear from the File menu: the dialog runs each step at once; clearing
         // the storages by date removes only that day's documents.
         [Fact]

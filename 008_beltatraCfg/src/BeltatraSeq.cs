@@ -51,7 +51,7 @@ namespace beltatra.Cfg
 			{
 				// Files whose first six characters are not digits throw, and the empty catch then
 				// ends cleanup for all remaining files.
-				var curr = Convert.ToInt32(OperatorConfigMapper.Processing.ProcessingDate.ToString("yyMMdd"));
+				var curr = OperatorConfigMapper.Processing.ProcessingDate;
 				if (allSeq != null && allSeq.Length > 0)
 				{
 					foreach (var f in allSeq)
@@ -61,11 +61,8 @@ namespace beltatra.Cfg
 						{
 							continue;
 						}
-						var dt = Convert.ToInt32(tfName.Substring(0, 6));
-						// Compares yyMMdd values as integers, so across a month boundary the
-						// difference is not in days: 250201 - 250131 = 70, which deletes files
-						// from the day before.
-						var diff = curr - dt;
+						var dt = DateTime.ParseExact("20" + tfName.Substring(0, 6), "yyyyMMdd", null);
+						var diff = (curr - dt).TotalDays;
 						if (diff > 14)
 							File.Delete(f);
 					}
