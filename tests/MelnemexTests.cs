@@ -121,6 +121,30 @@ namespace beltatra.Tests
             shown = Modal.Answer(() => Ui.Field<Button>(page, "bPrint").PerformClick(), d => DialogResult.Cancel);
             Assert.Equal("Preview", shown.Single().Name);
         }
+
+        // With a damaged closed log the archive takes every day and clears them (the dates and
+        // Clear locked), so the damaged file goes into the zip and out of the log folder.
+        [Fact]
+        public void DamagedLogsAreArchivedAndCleared()
+        {
+            var closed = ObvezaLog.LogFileName;
+            ObvezaLog.startNewLog();
+            AdminEnv.WaitFor(() => ObvezaLog.LogFileName != closed);
+            var bytes = File.ReadAllBytes(closed);
+            bytes[bytes.Length / 2] ^= 1;
+            File.WriteAllBytes(closed, bytes);
+            var page = OpenLogs();
+            var folder = AdminEnv.TempFile("damaged");
+            Directory.CreateDirectory(folder);
+            Modal.Answer(() => Ui.Field<Button>(page, "bSave").PerformClick(), d =>
+            {
+                ((BackupLogDialog)d).Dir = folder;
+                Ui.Field<Button>(d, "bOK").PerformClick();
+                return null;
+            });
+            Assert.False(File.Exists(closed));
+            Assert.NotEmpty(Directory.GetFiles(folder, "*.zip"));
+        }
     
 
         private static User_View OpenUsers()

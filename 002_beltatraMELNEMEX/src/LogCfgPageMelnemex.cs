@@ -1456,6 +1456,9 @@ namespace beltatra.MELNEMEX
         {
             try
             {
+                // The flag is cleared before the folders are checked, so a damaged log fails the
+                // check, and set again below only if a hashed folder still exists on disk.
+                LogHash.IsMELNEMEXRecoveryState = false;
                 bool bLogFilesExist = CheckLogFolder();
                 bool bErrHashExist = ErrorHashFile.exists();
                 TreeNode selectedNode = treeViewProtocols.SelectedNode;
@@ -1496,9 +1499,6 @@ namespace beltatra.MELNEMEX
                 dtTo = dlg.DateTo;
                 BeltatraUsr.Options["Melnemex\\LogBackup\\Directory"] = strDir;
                 BeltatraUsr.Options["Melnemex\\LogBackup\\Clear"] = bClearLogs ? "1" : "0";
-                // The flag is cleared before scanning folders and set again only if a hashed
-                // folder still exists on disk.
-                LogHash.IsMELNEMEXRecoveryState = false;
 
                 bool badDirs = false;
 
