@@ -95,6 +95,31 @@ namespace beltatra.Tests
             }
         }
 
+        // Days the log list counts but whose files are gone are reported as not found, each
+        // day's files once in the total of the check.
+        [Fact]
+        public void MissingDaysAreCountedOnceInTheCheck()
+        {
+            var list = Path.Combine(beltatra.Cfg.Helpers.Directories.Common.Log, "log.hash");
+            var kept = File.ReadAllBytes(list);
+            var days = new byte[] { 13, 10 }.Concat(System.Text.Encoding.ASCII.GetBytes("20200101")).Concat(BitConverter.GetBytes(2))
+                .Concat(new byte[] { 13, 10 }).Concat(System.Text.Encoding.ASCII.GetBytes("20200102")).Concat(BitConverter.GetBytes(3));
+            var content = kept.Skip(32).Concat(days).ToArray();
+            File.WriteAllBytes(list, obveza.Sign.HashProxy.HashMem(content).Concat(content).ToArray());
+            ObvezaLog.startNewLog();
+            try
+            {
+                var page = OpenLogs();
+                var counts = System.Text.RegularExpressions.Regex.Matches(Ui.Field<ToolStripStatusLabel>(page, "statusLog").Text, @"\d+")
+                    .Cast<System.Text.RegularExpressions.Match>().Select(m => int.Parse(m.Value)).ToArray();
+                Assert.Equal(new[] { LogNodes(page).Length + 5, 0, 5 }, counts);
+            }
+            finally
+            {
+                ((HashedMainLogsDirectory)ObvezaLog.MainLogsDirectory).HillLogHash(new System.Collections.Generic.List<string> { DateTime.Now.ToString("yyyyMMdd") });
+            }
+        }
+
         // Save archives the day's logs into the chosen folder (kept when Clear is off), the dialog
         // staying open on a missing folder; Print opens the preview of the open log.
         [Fact]

@@ -782,7 +782,8 @@ namespace beltatra.MELNEMEX
                     // to match the counter's "yyyyMMdd" date. Single throws unless exactly one
                     // counter has that date.
                     int dayRecords = (ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory).GetDateRecordCounters().Where((LogsCounter counter) => counter.Date == DateTime.Parse(nodeDate.Text).ToString("yyyyMMdd")).Select(counter => counter.Value).Single();
-                    nFilesCount += (nFilesNotFoundCount += dayRecords);
+                    nFilesNotFoundCount += dayRecords;
+                    nFilesCount += dayRecords;
                     continue;
 
                 }
