@@ -71,6 +71,21 @@ namespace beltatra.Tests
             Assert.NotEmpty(Rows(page));
         }
 
+        // Stop ends a running check: the files not reached yet stay unchecked.
+        [Fact]
+        public void RunningCheckIsStopped()
+        {
+            ObvezaLog.startNewLog();
+            var form = Open();
+            var page = Ui.Field<LogCfgPageMelnemex>(form, "logView");
+            var check = Ui.Field<System.ComponentModel.BackgroundWorker>(page, "bckGrnd");
+            AdminEnv.WaitFor(() => !check.IsBusy);
+            form.procCaseRefresh();
+            Ui.Field<ToolStripStatusLabel>(page, "stopLabel").PerformClick();
+            AdminEnv.WaitFor(() => !check.IsBusy);
+            Assert.Contains(LogNodes(page), n => n.ImageIndex == 2);
+        }
+
         // A closed log file with a changed byte fails the check and is marked damaged; the others
         // pass.
         [Fact]

@@ -418,6 +418,7 @@ namespace beltatra.MELNEMEX
             // 
             this.stopLabel.Name = "stopLabel";
             resources.ApplyResources(this.stopLabel, "stopLabel");
+            this.stopLabel.Click += new System.EventHandler(this.stopLabel_Click);
             // 
             // bckGrnd
             // 
