@@ -71,6 +71,21 @@ namespace beltatra.Tests
             Assert.NotEmpty(Rows(page));
         }
 
+        // Stop ends a running check: the files not reached yet stay unchecked.
+        [Fact]
+        public void RunningCheckIsStopped()
+        {
+            ObvezaLog.startNewLog();
+            var form = Open();
+            var page = Ui.Field<LogCfgPageMelnemex>(form, "logView");
+            var check = Ui.Field<System.ComponentModel.BackgroundWorker>(page, "bckGrnd");
+            AdminEnv.WaitFor(() => !check.IsBusy);
+            form.procCaseRefresh();
+            Ui.Field<ToolStripStatusLabel>(page, "stopLabel").PerformClick();
+            AdminEnv.WaitFor(() => !check.IsBusy);
+            Assert.Contains(LogNodes(page), n => n.ImageIndex == 2);
+        }
+
         // A closed log file with a changed byte fails the check and is marked damaged; the others
         // pass.
         [Fact]
@@ -92,6 +107,31 @@ namespace beltatra.Tests
             {
                 bytes[bytes.Length / 2] ^= 1;
                 File.WriteAllBytes(closed, bytes);
+            }
+        }
+
+        // Days the log list counts but whose files are gone are reported as not found, each
+        // day's files once in the total of the check.
+        [Fact]
+        public void MissingDaysAreCountedOnceInTheCheck()
+        {
+            var list = Path.Combine(beltatra.Cfg.Helpers.Directories.Common.Log, "log.hash");
+            var kept = File.ReadAllBytes(list);
+            var days = new byte[] { 13, 10 }.Concat(System.Text.Encoding.ASCII.GetBytes("20200101")).Concat(BitConverter.GetBytes(2))
+                .Concat(new byte[] { 13, 10 }).Concat(System.Text.Encoding.ASCII.GetBytes("20200102")).Concat(BitConverter.GetBytes(3));
+            var content = kept.Skip(32).Concat(days).ToArray();
+            File.WriteAllBytes(list, obveza.Sign.HashProxy.HashMem(content).Concat(content).ToArray());
+            ObvezaLog.startNewLog();
+            try
+            {
+                var page = OpenLogs();
+                var counts = System.Text.RegularExpressions.Regex.Matches(Ui.Field<ToolStripStatusLabel>(page, "statusLog").Text, @"\d+")
+                    .Cast<System.Text.RegularExpressions.Match>().Select(m => int.Parse(m.Value)).ToArray();
+                Assert.Equal(new[] { LogNodes(page).Length + 5, 0, 5 }, counts);
+            }
+            finally
+            {
+                ((HashedMainLogsDirectory)ObvezaLog.MainLogsDirectory).HillLogHash(new System.Collections.Generic.List<string> { DateTime.Now.ToString("yyyyMMdd") });
             }
         }
 
@@ -120,6 +160,30 @@ namespace beltatra.Tests
             Ui.Field<TreeView>(page, "treeViewProtocols").SelectedNode = LogNode(page, ObvezaLog.LogFileName);
             shown = Modal.Answer(() => Ui.Field<Button>(page, "bPrint").PerformClick(), d => DialogResult.Cancel);
             Assert.Equal("Preview", shown.Single().Name);
+        }
+
+        // With a damaged closed log the archive takes every day and clears them (the dates and
+        // Clear locked), so the damaged file goes into the zip and out of the log folder.
+        [Fact]
+        public void DamagedLogsAreArchivedAndCleared()
+        {
+            var closed = ObvezaLog.LogFileName;
+            ObvezaLog.startNewLog();
+            AdminEnv.WaitFor(() => ObvezaLog.LogFileName != closed);
+            var bytes = File.ReadAllBytes(closed);
+            bytes[bytes.Length / 2] ^= 1;
+            File.WriteAllBytes(closed, bytes);
+            var page = OpenLogs();
+            var folder = AdminEnv.TempFile("damaged");
+            Directory.CreateDirectory(folder);
+            Modal.Answer(() => Ui.Field<Button>(page, "bSave").PerformClick(), d =>
+            {
+                ((BackupLogDialog)d).Dir = folder;
+                Ui.Field<Button>(d, "bOK").PerformClick();
+                return null;
+            });
+            Assert.False(File.Exists(closed));
+            Assert.NotEmpty(Directory.GetFiles(folder, "*.zip"));
         }
     
 

@@ -418,6 +418,7 @@ namespace beltatra.MELNEMEX
             // 
             this.stopLabel.Name = "stopLabel";
             resources.ApplyResources(this.stopLabel, "stopLabel");
+            this.stopLabel.Click += new System.EventHandler(this.stopLabel_Click);
             // 
             // bckGrnd
             // 
@@ -782,7 +783,8 @@ namespace beltatra.MELNEMEX
                     // to match the counter's "yyyyMMdd" date. Single throws unless exactly one
                     // counter has that date.
                     int dayRecords = (ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory).GetDateRecordCounters().Where((LogsCounter counter) => counter.Date == DateTime.Parse(nodeDate.Text).ToString("yyyyMMdd")).Select(counter => counter.Value).Single();
-                    nFilesCount += (nFilesNotFoundCount += dayRecords);
+                    nFilesNotFoundCount += dayRecords;
+                    nFilesCount += dayRecords;
                     continue;
 
                 }
@@ -1456,6 +1458,9 @@ namespace beltatra.MELNEMEX
         {
             try
             {
+                // The flag is cleared before the folders are checked, so a damaged log fails the
+                // check, and set again below only if a hashed folder still exists on disk.
+                LogHash.IsMELNEMEXRecoveryState = false;
                 bool bLogFilesExist = CheckLogFolder();
                 bool bErrHashExist = ErrorHashFile.exists();
                 TreeNode selectedNode = treeViewProtocols.SelectedNode;
@@ -1496,9 +1501,6 @@ namespace beltatra.MELNEMEX
                 dtTo = dlg.DateTo;
                 BeltatraUsr.Options["Melnemex\\LogBackup\\Directory"] = strDir;
                 BeltatraUsr.Options["Melnemex\\LogBackup\\Clear"] = bClearLogs ? "1" : "0";
-                // The flag is cleared before scanning folders and set again only if a hashed
-                // folder still exists on disk.
-                LogHash.IsMELNEMEXRecoveryState = false;
 
                 bool badDirs = false;
 
