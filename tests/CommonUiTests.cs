@@ -514,6 +514,29 @@ namespace beltatra.Tests
             Assert.Equal(3, Ui.Field<ListView>(next, "lvStorage").Columns.Count);
         }
 
+        // The record number moved down in the columns dialog: a record the storage changes is
+        // still shown changed.
+        [Fact]
+        public void StgControlFollowsAChangeWhenTheRecordNumberIsNotTheFirstColumn()
+        {
+            var id = Insert("300000001");
+            Load(1);
+            Ui.When<CaseColumnsDialog>(d =>
+            {
+                Ui.Field<CheckedListBox>(d, "chlBox").SelectedIndex = 0;
+                Ui.Field<Button>(d, "btnDown").PerformClick();
+                Ui.Field<Button>(d, "btnOk").PerformClick();
+            });
+            Ui.Call(_control, "mICase_Click", null, EventArgs.Empty);
+            Assert.Equal(2, List.Columns.IndexOfKey("RECID"));
+            Assert.True(Ui.Pump(() => _control.RecordsCount == 1));
+
+            ((beltatra.Stg.IStorage)_storage).SelectAttributes(id, out var attributes);
+            attributes.State = DocState.Transmitted;
+            ((beltatra.Stg.IStorage)_storage).UpdateAttributes(id, attributes);
+            Assert.True(Ui.Pump(() => Column("STATE").Single() == DocInquirer.GetDocStateDescription(DocState.Transmitted)));
+        }
+
         // Filter by each kind of filter row: the dialog's checked row becomes the storage filter,
         // and the list keeps only the records that pass it; "Off" shows all again.
         [Fact]

@@ -672,8 +672,7 @@ namespace beltatra.Common.UI
 
 		/// <summary>
 		/// Runs on a worker thread. It only updates _progressBarValue, which the progress timer
-		/// copies to the bar every 250 ms. The index is keyed by the text of the first data cell of
-		/// each row.
+		/// copies to the bar every 250 ms. The index is keyed by each row's record key.
 		/// </summary>
 		private ListViewItem[] refreshAttributesAndIndex(string[] strKeys)
 		{
@@ -694,7 +693,7 @@ namespace beltatra.Common.UI
 			_lvIndexes.Clear();
 			foreach (ListViewItem item in items)
 			{
-				_lvIndexes.TryAdd(item.SubItems[1].Text, item);
+				_lvIndexes.TryAdd((string)item.Tag, item);
 			}
 			return items;
 		}
