@@ -601,6 +601,37 @@ namespace beltatra.Tests
             }
         }
 
+        // Watch messages: two messages sent in the same second are both listed, also after a refresh.
+        [Fact]
+        public void MessageMonitorListsMessagesSentInTheSameSecond()
+        {
+            var send = BeltatraStg.GateStorages.Send;
+            var first = Insert(send, DocTypes.ED540, "111", a => a.MessageId = "MSG-111");
+            var second = Insert(send, DocTypes.ED540, "112", a => a.MessageId = "MSG-112");
+            send.SelectAttributes(first, out var firstAttrs);
+            send.SelectAttributes(second, out var secondAttrs);
+            secondAttrs.TimeStamp = firstAttrs.TimeStamp;
+            send.UpdateAttributes(second, secondAttrs);
+            Assert.True(Ui.Pump(() =>
+            {
+                if (!BeltatraStg.Storages.Send.DoesExist(second))
+                    return false;
+                BeltatraStg.Storages.Send.SelectAttributes(second, out var shown);
+                return shown.TimeStamp == firstAttrs.TimeStamp;
+            }));
+            using (var window = OpenWindow())
+            {
+                OperUi.Command(window, "operMenuMessages");
+                var monitor = Application.OpenForms.OfType<beltatra.Mon.MsgView>().Single();
+                var list = Ui.Field<ListView>(monitor, "listView");
+                Assert.True(Ui.Pump(() => Row(list, "111") != null && Row(list, "112") != null));
+                Ui.Call(monitor, "tbbRefresh_Click", null, EventArgs.Empty);
+                Assert.NotNull(Row(list, "111"));
+                Assert.NotNull(Row(list, "112"));
+                OperUi.Command(window, "operMenuMessages");
+            }
+        }
+
         private static string Resource(string name) =>
             new System.Resources.ResourceManager("beltatra.Oper.Properties.Resources", typeof(OperForm).Assembly).GetString(name);
 

@@ -17,7 +17,8 @@ namespace beltatra.Mon
 
             public int Compare(MsgRecord x, MsgRecord y)
             {
-                return DateTime.Compare(x.dtTimeStamp, y.dtTimeStamp);
+                int byTime = DateTime.Compare(x.dtTimeStamp, y.dtTimeStamp);
+                return byTime != 0 ? byTime : string.CompareOrdinal(x.Storage.NickName + "/" + x.strRecID, y.Storage.NickName + "/" + y.strRecID);
             }
         }
 
