@@ -773,6 +773,25 @@ namespace beltatra.Tests
             }
         }
 
+        // The first of two messages signed and sent, the second skipped: the summary names the one
+        // sent.
+        [Fact]
+        public void SummaryNamesTheMessageSentNotTheLastSkipped()
+        {
+            var first = WaitingEd540("221");
+            var second = WaitingEd540("222");
+            var texts = new List<string>();
+            using (var window = OpenWindow())
+            {
+                var answers = OperUi.Answer(SignAfterReading(), OperUi.Close<beltatra.Oper.EdSending.EdSendingSignatureForm>(DialogResult.OK),
+                    OperUi.Close<beltatra.Oper.EdSending.EdSendingControlForm>(DialogResult.No), OperUi.Reply(DialogResult.OK, texts));
+                Send(window, first, second);
+                Assert.Equal(0, answers.Pending);
+            }
+
+            Assert.Equal(new[] { string.Format(Resource("ofMessageSentReport"), "221") }, texts);
+        }
+
         // A blocked message is not offered for sending; a message sent before is offered only
         // once the operator agrees to send it again.
         [Fact]

@@ -30,9 +30,13 @@ namespace beltatra.Oper.EdSending
         private int                 _sentAgainQuantity;
         /// <summary>
         /// Holds the EDNo of the most recently read message. It is used for captions while that
-        /// message is processed and as the number in the single-message summary.
+        /// message is processed.
         /// </summary>
         private string              _lastEdNo = string.Empty;
+        /// <summary>
+        /// The EDNo of the most recently sent message, the number in the single-message summary.
+        /// </summary>
+        private string              _sentEdNo = string.Empty;
 
         public EdSendingController(string applicationTitle)
         {
@@ -100,9 +104,9 @@ namespace beltatra.Oper.EdSending
             if (sentQuantity == 0)
                 message = Properties.Resources.ofMessNotSent;
             else if ((sentQuantity == 1) && (_sentAgainQuantity == 0))
-                message = string.Format(Properties.Resources.ofMessageSentReport, _lastEdNo);
+                message = string.Format(Properties.Resources.ofMessageSentReport, _sentEdNo);
             else if ((sentQuantity == 1) && (_sentAgainQuantity > 0))
-                message = string.Format(Properties.Resources.ofMessageReSentReport, _lastEdNo);
+                message = string.Format(Properties.Resources.ofMessageReSentReport, _sentEdNo);
             else if ((sentQuantity > 0) && (_sentAgainQuantity == 0))
                 message = string.Format(Properties.Resources.ofMessagesSentReport, sentQuantity.ToString(), selectedQuantity.ToString());
             else if (sentQuantity > 0 && sentQuantity == _sentAgainQuantity)
@@ -216,6 +220,7 @@ namespace beltatra.Oper.EdSending
             }
             
             ObvezaLog.Print(LogMsgTypes.Success, caption, msg);
+            _sentEdNo = attrs.EDNo;
             return SendResult.Sent;
         }
 
