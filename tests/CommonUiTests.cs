@@ -490,6 +490,17 @@ namespace beltatra.Tests
             Assert.Equal(new[] { "300000003", "300000002", "300000001" }, Column("EDNO"));
         }
 
+        // A record the storage adds is counted in the list's record count.
+        [Fact]
+        public void StgControlCountsARecordTheStorageAdds()
+        {
+            Insert("300000001");
+            Load(1);
+            Insert("300000002");
+            Assert.True(Ui.Pump(() => _control.RecordsCount == 2));
+            Assert.True(Ui.Pump(() => Ui.Field<ToolStripLabel>(_control, "labelCount").Text == "2"));
+        }
+
         // Choose the columns: the dialog's choice is shown, stored in the user's options and
         // applied again to the next control.
         [Fact]

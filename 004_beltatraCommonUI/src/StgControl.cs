@@ -1638,6 +1638,7 @@ namespace beltatra.Common.UI
 				{
 					DateTime addStartTime = DateTime.UtcNow;
 					lvStorage.AddRangeTrue(resultArray);
+					labelCount.Text = lvStorage.Items.Count.ToString();
 					duration = (DateTime.UtcNow - startTime).TotalMilliseconds;
 					ObvezaLog.Print(LogMsgTypes.Debug, "Refresh", string.Format("insert {0} records - done ({1} ms)", resultArray.Length, duration));
 					duration = (DateTime.UtcNow - addStartTime).TotalMilliseconds;
