@@ -490,6 +490,17 @@ namespace beltatra.Tests
             Assert.Equal(new[] { "300000003", "300000002", "300000001" }, Column("EDNO"));
         }
 
+        // A record the storage adds is counted in the list's record count.
+        [Fact]
+        public void StgControlCountsARecordTheStorageAdds()
+        {
+            Insert("300000001");
+            Load(1);
+            Insert("300000002");
+            Assert.True(Ui.Pump(() => _control.RecordsCount == 2));
+            Assert.True(Ui.Pump(() => Ui.Field<ToolStripLabel>(_control, "labelCount").Text == "2"));
+        }
+
         // Choose the columns: the dialog's choice is shown, stored in the user's options and
         // applied again to the next control.
         [Fact]
@@ -512,6 +523,29 @@ namespace beltatra.Tests
             var next = new StgControl { Storage = _storage };
             next.ApplyOptionsControl("StorageView", "Inp");
             Assert.Equal(3, Ui.Field<ListView>(next, "lvStorage").Columns.Count);
+        }
+
+        // The record number moved down in the columns dialog: a record the storage changes is
+        // still shown changed.
+        [Fact]
+        public void StgControlFollowsAChangeWhenTheRecordNumberIsNotTheFirstColumn()
+        {
+            var id = Insert("300000001");
+            Load(1);
+            Ui.When<CaseColumnsDialog>(d =>
+            {
+                Ui.Field<CheckedListBox>(d, "chlBox").SelectedIndex = 0;
+                Ui.Field<Button>(d, "btnDown").PerformClick();
+                Ui.Field<Button>(d, "btnOk").PerformClick();
+            });
+            Ui.Call(_control, "mICase_Click", null, EventArgs.Empty);
+            Assert.Equal(2, List.Columns.IndexOfKey("RECID"));
+            Assert.True(Ui.Pump(() => _control.RecordsCount == 1));
+
+            ((beltatra.Stg.IStorage)_storage).SelectAttributes(id, out var attributes);
+            attributes.State = DocState.Transmitted;
+            ((beltatra.Stg.IStorage)_storage).UpdateAttributes(id, attributes);
+            Assert.True(Ui.Pump(() => Column("STATE").Single() == DocInquirer.GetDocStateDescription(DocState.Transmitted)));
         }
 
         // Filter by each kind of filter row: the dialog's checked row becomes the storage filter,
