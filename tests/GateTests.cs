@@ -490,6 +490,35 @@ namespace beltatra.Tests
             }
         }
 
+        // A document handed to the send gate that it cannot make into an envelope (its stored data
+        // is no signature envelope) goes to the Error storage, and the client's next document is
+        // still signed and sent.
+        [Fact]
+        public void DocumentTheSendGateRefusesDoesNotHoldUpTheNextOne() => Isolated.Run(nameof(DocumentTheSendGateRefusesDoesNotHoldUpTheNextOneIn));
+
+        private static void DocumentTheSendGateRefusesDoesNotHoldUpTheNextOneIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
+            {
+                var broken = BeltatraStg.Storages.Input.CreateAttributes();
+                broken.DocType = DocTypes.ED501;
+                broken.EDNo = "800000110";
+                broken.EDDate = host.Date;
+                broken.EDAuthor = GateHost.Participant;
+                broken.FileName = "broken.xml";
+                broken.Source = DocSource.Input;
+                broken.State = DocState.Sending;
+                var key = BeltatraStg.Storages.Input.Insert(Encoding.ASCII.GetBytes("not an envelope"), broken);
+                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(broken.FileName,
+                    new DocInfo { docType = broken.DocType, strNumber = broken.EDNo, strDate = broken.EDDate, strAuthor = broken.EDAuthor }, broken.Source) { IdInStorage = key });
+                GateHost.Wait(() => GateHost.Records(BeltatraStg.Storages.Error).Count == 1, "the refused document in Error");
+
+                host.Drop(beltatraCfg.Ufebs.In, "next.xml", host.Ed501("800000111"));
+                Assert.Equal("800000111", host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out _, out _).DocInfo13.DocNo);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000111", DocState.EdSent);
+            }
+        }
+
         // At the next start the send gate queues again the documents handed over to it and not yet
         // sent (in Sending, as the operator's send leaves them), not the ones it has sent: only the
         // waiting one goes out.

@@ -686,7 +686,7 @@ namespace beltatra.Gate.SAX
 				// The head must be processed before it can be stored. Items further back that are
 				// already processed wait behind an unprocessed head, so storing always follows
 				// queue order.
-				if (item.State < ItemState.Processed || item.ProcessedMessage == null)
+				if (item.State < ItemState.Processed)
 					return false;
 
 				if (!_messageProcessor.Store(item))
