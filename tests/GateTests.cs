@@ -519,6 +519,38 @@ namespace beltatra.Tests
             }
         }
 
+        // A large document (its envelope over the 1 MB kept in memory) handed to the send gate
+        // while the transport's Out folder is away is written there once the folder is back.
+        [Fact]
+        public void LargeDocumentIsSentOnceTheOutFolderIsBack() => Isolated.Run(nameof(LargeDocumentIsSentOnceTheOutFolderIsBackIn));
+
+        private static void LargeDocumentIsSentOnceTheOutFolderIsBackIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
+            {
+                var large = BeltatraStg.Storages.Input.CreateAttributes();
+                large.DocType = DocTypes.ED501;
+                large.EDNo = "800000120";
+                large.EDDate = host.Date;
+                large.EDAuthor = GateHost.Participant;
+                large.FileName = "large.xml";
+                large.Source = DocSource.Input;
+                large.State = DocState.Sending;
+                var ed = GateHost.Xml(host.Header(new ED501 { ActualReceiver = GateHost.Bank, ProprietoryDocument = Convert.ToBase64String(new byte[900000]) }, "800000120"));
+                var key = BeltatraStg.Storages.Input.Insert(Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(ed)).ToArray(), large);
+                Directory.Delete(beltatraCfg.Transport.Out);
+                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(large.FileName,
+                    new DocInfo { docType = large.DocType, strNumber = large.EDNo, strDate = large.EDDate, strAuthor = large.EDAuthor }, large.Source) { IdInStorage = key });
+                GateHost.Wait(() => File.Exists(Path.Combine(Directories.Common.Tmp, "large.xml")), "the envelope made");
+                Thread.Sleep(2000);
+
+                Directory.CreateDirectory(beltatraCfg.Transport.Out);
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] sent, out _);
+                Assert.Equal(ed, sent);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000120", DocState.EdSent);
+            }
+        }
+
         // At the next start the send gate queues again the documents handed over to it and not yet
         // sent (in Sending, as the operator's send leaves them), not the ones it has sent: only the
         // waiting one goes out.

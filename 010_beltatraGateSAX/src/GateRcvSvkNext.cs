@@ -597,11 +597,7 @@ namespace beltatra.Gate.SAX
                     filename, destinationFilename));
             }
             else {
-                // The source is deleted only when the copy failed and the caller asked for it. On
-                // success it is kept.
-                if (needToDeleteSource)
-                    File.Delete(sourceFilename);
-
+                // The source is kept, so that the next attempt copies it again.
                 if (res.Code == Results.UnknownError) {
                     reportUnknownError(destinationFilename,
                         string.Format(Resource.ralneVanLogFileHandlingError, sourceFilename, destinationFilename, res.Error));
