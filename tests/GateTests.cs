@@ -404,6 +404,46 @@ namespace beltatra.Tests
         }
         // ---- rules ----
 
+        // A client's document in a signature envelope is judged by the certificate of its KA: one
+        // signed with a key whose certificate has the regulation's policy is taken, also when the
+        // participant's own certificate has another policy.
+        [Fact]
+        public void ClientKaIsJudgedByItsSignersPolicy() => Isolated.Run(nameof(ClientKaIsJudgedByItsSignersPolicyIn));
+
+        private static void ClientKaIsJudgedByItsSignersPolicyIn()
+        {
+            using (var host = new GateHost())
+            {
+                var validata = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata");
+                var own = Path.Combine(validata, "beltatra-gate-" + Process.GetCurrentProcess().Id);
+                var other = own + "-other-policy";
+                Directory.CreateDirectory(other);
+                try
+                {
+                    File.Copy(Path.Combine(own, "local.gdbm"), Path.Combine(other, "local.gdbm"));
+                    File.WriteAllText(Path.Combine(other, "local.pse"), File.ReadAllText(Path.Combine(own, "local.pse")).Replace("policy=1.3.6.1.4.1.3670.4.20.20", "policy=1.2.643.100.113.1"));
+                    ObvezaSign.Done();
+                    ObvezaSign.Init(true, new NamedProfile(Path.GetFileName(other)));
+
+                    var ed = host.Ed501("800000130");
+                    host.BankSigner.Sign(ed, out byte[] ka);
+                    host.Drop(beltatraCfg.Ufebs.In, "signed.xml", Utils.MakeSigEnvelopeStream(new SigEnvelope { KA = ka, byteObject = ed }).ToArray());
+                    GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000130", DocState.Saved);
+                }
+                finally
+                {
+                    Directory.Delete(other, true);
+                }
+            }
+        }
+
+        private sealed class NamedProfile : SignProxy
+        {
+            private readonly string _profile;
+            public NamedProfile(string profile) => _profile = profile;
+            public override void Init(bool pkcs7) => Init(_profile, pkcs7);
+        }
+
         // With the duplicate check on, a second document with the same author, date and number is
         // refused to the Error storage, and only the first is stored.
         [Fact]

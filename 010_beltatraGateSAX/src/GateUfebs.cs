@@ -624,9 +624,9 @@ namespace beltatra.Gate.SAX
 
                 // The certificate must carry one of these two regulation key-usage OIDs, compared
                 // case-insensitively; both strings are used as they stand.
-                if ((string.Compare(ObvezaSign.Sign.UserCertInfo.ReglamentKeyUsage, "1.3.6.1.4.1.3670.4.20.20", true) !=
+                if ((string.Compare(certSignerInfo.ReglamentKeyUsage, "1.3.6.1.4.1.3670.4.20.20", true) !=
                      0) &&
-                    (string.Compare(ObvezaSign.Sign.UserCertInfo.ReglamentKeyUsage,
+                    (string.Compare(certSignerInfo.ReglamentKeyUsage,
                         "1.3.6.1.5.5.7.3.1.200.20", true) !=
                      0))
                 {
