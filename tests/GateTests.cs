@@ -282,6 +282,29 @@ namespace beltatra.Tests
             }
         }
 
+        // With the SWIFT channel's AddSource on, the MT ticket for the bank's ED508 ends with the
+        // sent message's blocks as the client wrote them.
+        [Fact]
+        public void SwiftTicketCarriesTheSentMessagesBlocks() => Isolated.Run(nameof(SwiftTicketCarriesTheSentMessagesBlocksIn));
+
+        private static void SwiftTicketCarriesTheSentMessagesBlocksIn()
+        {
+            using (var host = new GateHost(() => { beltatraCfg.Mode = WorkMode.DiskInOut; beltatraCfg.Swift.AddSource = true; }))
+            {
+                host.Drop(beltatraCfg.Swift.In, "mt1.txt", GateHost.Mt103("0000000001", "PAY-1"));
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] sentEd, out _);
+                var sent = (ED503)new EDSerializer().Deserialize(new MemoryStream(sentEd));
+
+                var ed508 = host.Header(new ED508 { SenderSWIFTBIC = "BBBBRUMMXXX", EDRefID = new EDRefID { EDNo = sent.EDNo, EDDate = sent.EDDate, EDAuthor = sent.EDAuthor } }, "8", GateHost.Bank);
+                ed508.SWIFTDocCtrlInfo.Add(new SwiftDocCtrlInfo { TerminalSessionNum = "0000000001", SWIFTCtrlCode = "0" });
+                host.Drop(beltatraCfg.Transport.In, "ed508.xml", host.BankSends(ed508, out _));
+                var ticket = Path.Combine(beltatraCfg.Swift.Out, "ed5080000000001.txt");
+                GateHost.Wait(() => File.Exists(ticket), ticket);
+                Thread.Sleep(200);
+                Assert.Contains("{1:F01AAAARUMMAXXX0000000001}{2:I103BBBBRUMMXXXXN}{4:", File.ReadAllText(ticket));
+            }
+        }
+
         // The bank's ED574 (its SWIFT dictionary of participants) replaces the dictionary part it
         // names, so a member it adds is found by UIC and SWIFT BIC.
         [Fact]

@@ -22,7 +22,7 @@ namespace syvelio.Ufebs.SWIFT
 			get { return _ltCode.Substring(0, 8) + _ltCode.Substring(9,3); }
 		}
 		
-		public abstract string ToString();
+		public abstract override string ToString();
 		
 		public bool IsCorrect { get; protected set; }
 	}
