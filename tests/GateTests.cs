@@ -282,6 +282,29 @@ namespace beltatra.Tests
             }
         }
 
+        // With the SWIFT channel's AddSource on, the MT ticket for the bank's ED508 ends with the
+        // sent message's blocks as the client wrote them.
+        [Fact]
+        public void SwiftTicketCarriesTheSentMessagesBlocks() => Isolated.Run(nameof(SwiftTicketCarriesTheSentMessagesBlocksIn));
+
+        private static void SwiftTicketCarriesTheSentMessagesBlocksIn()
+        {
+            using (var host = new GateHost(() => { beltatraCfg.Mode = WorkMode.DiskInOut; beltatraCfg.Swift.AddSource = true; }))
+            {
+                host.Drop(beltatraCfg.Swift.In, "mt1.txt", GateHost.Mt103("0000000001", "PAY-1"));
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] sentEd, out _);
+                var sent = (ED503)new EDSerializer().Deserialize(new MemoryStream(sentEd));
+
+                var ed508 = host.Header(new ED508 { SenderSWIFTBIC = "BBBBRUMMXXX", EDRefID = new EDRefID { EDNo = sent.EDNo, EDDate = sent.EDDate, EDAuthor = sent.EDAuthor } }, "8", GateHost.Bank);
+                ed508.SWIFTDocCtrlInfo.Add(new SwiftDocCtrlInfo { TerminalSessionNum = "0000000001", SWIFTCtrlCode = "0" });
+                host.Drop(beltatraCfg.Transport.In, "ed508.xml", host.BankSends(ed508, out _));
+                var ticket = Path.Combine(beltatraCfg.Swift.Out, "ed5080000000001.txt");
+                GateHost.Wait(() => File.Exists(ticket), ticket);
+                Thread.Sleep(200);
+                Assert.Contains("{1:F01AAAARUMMAXXX0000000001}{2:I103BBBBRUMMXXXXN}{4:", File.ReadAllText(ticket));
+            }
+        }
+
         // The bank's ED574 (its SWIFT dictionary of participants) replaces the dictionary part it
         // names, so a member it adds is found by UIC and SWIFT BIC.
         [Fact]
@@ -404,6 +427,46 @@ namespace beltatra.Tests
         }
         // ---- rules ----
 
+        // A client's document in a signature envelope is judged by the certificate of its KA: one
+        // signed with a key whose certificate has the regulation's policy is taken, also when the
+        // participant's own certificate has another policy.
+        [Fact]
+        public void ClientKaIsJudgedByItsSignersPolicy() => Isolated.Run(nameof(ClientKaIsJudgedByItsSignersPolicyIn));
+
+        private static void ClientKaIsJudgedByItsSignersPolicyIn()
+        {
+            using (var host = new GateHost())
+            {
+                var validata = Path.Combine(Mono.Unix.Native.Syscall.getpwuid(Mono.Unix.Native.Syscall.getuid()).pw_dir, ".Validata");
+                var own = Path.Combine(validata, "beltatra-gate-" + Process.GetCurrentProcess().Id);
+                var other = own + "-other-policy";
+                Directory.CreateDirectory(other);
+                try
+                {
+                    File.Copy(Path.Combine(own, "local.gdbm"), Path.Combine(other, "local.gdbm"));
+                    File.WriteAllText(Path.Combine(other, "local.pse"), File.ReadAllText(Path.Combine(own, "local.pse")).Replace("policy=1.3.6.1.4.1.3670.4.20.20", "policy=1.2.643.100.113.1"));
+                    ObvezaSign.Done();
+                    ObvezaSign.Init(true, new NamedProfile(Path.GetFileName(other)));
+
+                    var ed = host.Ed501("800000130");
+                    host.BankSigner.Sign(ed, out byte[] ka);
+                    host.Drop(beltatraCfg.Ufebs.In, "signed.xml", Utils.MakeSigEnvelopeStream(new SigEnvelope { KA = ka, byteObject = ed }).ToArray());
+                    GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000130", DocState.Saved);
+                }
+                finally
+                {
+                    Directory.Delete(other, true);
+                }
+            }
+        }
+
+        private sealed class NamedProfile : SignProxy
+        {
+            private readonly string _profile;
+            public NamedProfile(string profile) => _profile = profile;
+            public override void Init(bool pkcs7) => Init(_profile, pkcs7);
+        }
+
         // With the duplicate check on, a second document with the same author, date and number is
         // refused to the Error storage, and only the first is stored.
         [Fact]
@@ -487,6 +550,67 @@ namespace beltatra.Tests
                 GateHost.WaitRecord(BeltatraStg.Storages.Send, "800000090", DocState.DeliverError);
                 var input = GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000090", DocState.DeliverError);
                 Assert.Contains("*0101*ticket.xml", input.Response);
+            }
+        }
+
+        // A document handed to the send gate that it cannot make into an envelope (its stored data
+        // is no signature envelope) goes to the Error storage, and the client's next document is
+        // still signed and sent.
+        [Fact]
+        public void DocumentTheSendGateRefusesDoesNotHoldUpTheNextOne() => Isolated.Run(nameof(DocumentTheSendGateRefusesDoesNotHoldUpTheNextOneIn));
+
+        private static void DocumentTheSendGateRefusesDoesNotHoldUpTheNextOneIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
+            {
+                var broken = BeltatraStg.Storages.Input.CreateAttributes();
+                broken.DocType = DocTypes.ED501;
+                broken.EDNo = "800000110";
+                broken.EDDate = host.Date;
+                broken.EDAuthor = GateHost.Participant;
+                broken.FileName = "broken.xml";
+                broken.Source = DocSource.Input;
+                broken.State = DocState.Sending;
+                var key = BeltatraStg.Storages.Input.Insert(Encoding.ASCII.GetBytes("not an envelope"), broken);
+                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(broken.FileName,
+                    new DocInfo { docType = broken.DocType, strNumber = broken.EDNo, strDate = broken.EDDate, strAuthor = broken.EDAuthor }, broken.Source) { IdInStorage = key });
+                GateHost.Wait(() => GateHost.Records(BeltatraStg.Storages.Error).Count == 1, "the refused document in Error");
+
+                host.Drop(beltatraCfg.Ufebs.In, "next.xml", host.Ed501("800000111"));
+                Assert.Equal("800000111", host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out _, out _).DocInfo13.DocNo);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000111", DocState.EdSent);
+            }
+        }
+
+        // A large document (its envelope over the 1 MB kept in memory) handed to the send gate
+        // while the transport's Out folder is away is written there once the folder is back.
+        [Fact]
+        public void LargeDocumentIsSentOnceTheOutFolderIsBack() => Isolated.Run(nameof(LargeDocumentIsSentOnceTheOutFolderIsBackIn));
+
+        private static void LargeDocumentIsSentOnceTheOutFolderIsBackIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
+            {
+                var large = BeltatraStg.Storages.Input.CreateAttributes();
+                large.DocType = DocTypes.ED501;
+                large.EDNo = "800000120";
+                large.EDDate = host.Date;
+                large.EDAuthor = GateHost.Participant;
+                large.FileName = "large.xml";
+                large.Source = DocSource.Input;
+                large.State = DocState.Sending;
+                var ed = GateHost.Xml(host.Header(new ED501 { ActualReceiver = GateHost.Bank, ProprietoryDocument = Convert.ToBase64String(new byte[900000]) }, "800000120"));
+                var key = BeltatraStg.Storages.Input.Insert(Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(ed)).ToArray(), large);
+                Directory.Delete(beltatraCfg.Transport.Out);
+                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(large.FileName,
+                    new DocInfo { docType = large.DocType, strNumber = large.EDNo, strDate = large.EDDate, strAuthor = large.EDAuthor }, large.Source) { IdInStorage = key });
+                GateHost.Wait(() => File.Exists(Path.Combine(Directories.Common.Tmp, "large.xml")), "the envelope made");
+                Thread.Sleep(2000);
+
+                Directory.CreateDirectory(beltatraCfg.Transport.Out);
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] sent, out _);
+                Assert.Equal(ed, sent);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000120", DocState.EdSent);
             }
         }
 
