@@ -86,5 +86,43 @@ namespace beltatra.Tests
             Assert.InRange(user.LastAccess, started, DateTime.Now);
             Assert.Equal(changed, user.LastChange);
         }
+
+        // A start refused before the configuration is read (here by the software check of a
+        // damaged schema) leaves the operator's file, and so the processing date, as it was.
+        [Fact]
+        public void AStartRefusedBeforeTheConfigurationKeepsTheProcessingDate()
+        {
+            CommonToolsInstall.Ensure();
+            var cfg = Directory.GetFiles(Directories.Common.Cfg, "*.cfg", SearchOption.AllDirectories).ToDictionary(f => f, File.ReadAllBytes);
+            var xsd = Directory.GetFiles(Directories.Common.Xsd, "*.xsd").First();
+            var schema = File.ReadAllBytes(xsd);
+            try
+            {
+                beltatraCfg.Init();
+                OperatorConfigMapper.CreateFile();
+                OperatorConfigMapper.Processing.ProcessingDate = new DateTime(2025, 3, 17);
+                OperatorConfigMapper.Instance.Save();
+                var day = File.ReadAllBytes(Path.Combine(Directories.Common.Cfg, "Operator", "operator.cfg"));
+                File.AppendAllText(xsd, " ");
+                Isolated.Run(typeof(StartTests), nameof(StartRefused));
+                Assert.Equal(day, File.ReadAllBytes(Path.Combine(Directories.Common.Cfg, "Operator", "operator.cfg")));
+            }
+            finally
+            {
+                File.WriteAllBytes(xsd, schema);
+                foreach (var saved in cfg)
+                    File.WriteAllBytes(saved.Key, saved.Value);
+            }
+        }
+
+        private static void StartRefused()
+        {
+            // The refusal's message box is answered OK.
+            using (var ok = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
+            {
+                ok.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Modal)?.Close();
+                Assert.Equal(1, Program.Main(new string[0]));
+            }
+        }
     }
 }

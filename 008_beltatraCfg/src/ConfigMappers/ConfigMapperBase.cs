@@ -52,12 +52,13 @@ namespace beltatra.Cfg.ConfigMappers
 
 
         /// <summary>
-        /// Done saves and then drops the reader, so any later Save becomes a no-op while Init would
-        /// throw NullReferenceException.
+        /// Done saves what was changed and not saved yet, then drops the reader, so any later Save
+        /// becomes a no-op while Init would throw NullReferenceException.
         /// </summary>
         public void Done()
         {
-            _configReader?.Save();
+            if ((_configReader as PersistentObject)?.Modified == true)
+                _configReader.Save();
 
             _configReader = null;
         }
