@@ -477,6 +477,25 @@ namespace beltatra.Tests
             Assert.True(File.Exists(counter));
         }
 
+        // A day opened before any branch (so the operator's UIC) is set is still the processing
+        // date when the next start reads the operator's file.
+        [Fact]
+        public void DayOpenedBeforeTheBranchesIsKeptByTheNextStart()
+        {
+            var form = Open();
+            Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            {
+                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                foreach (var step in new[] { "cbArchStg", "cbClearStg", "cbClearDir" })
+                    Ui.Field<CheckBox>(day, step).Checked = false;
+                Ui.Field<Button>(day, "btnOk").PerformClick();
+                return null;
+            }, d => DialogResult.OK);
+            OperatorConfigMapper.Instance.Init();
+            OperatorConfigMapper.UseHistoricalData();
+            Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
+        }
+
         // Archive and clear from the File menu: the dialog runs each step at once; clearing
         // the storages by date removes only that day's documents.
         [Fact]

@@ -40,9 +40,10 @@ namespace beltatra.Cfg.ConfigMappers
 
         private static void UseHistoricalDataAndSave()
         {
-            // The date is always overwritten, but the UIC is copied only when the main config has
-            // one, so an existing operator UIC is never blanked.
-            Processing.ProcessingDate = beltatraCfg.Processing.ProcessingDate;
+            // The date is copied only when the operator file has none, and the UIC only when the
+            // main config has one, so an opened day or an existing operator UIC is never blanked.
+            if (Processing.ProcessingDate == DateTime.MinValue)
+                Processing.ProcessingDate = beltatraCfg.Processing.ProcessingDate;
 
             if (!string.IsNullOrEmpty(beltatraCfg.ClientInfo.Uic))
             {
