@@ -282,6 +282,18 @@ namespace beltatra.Tests
             return Modal.Answer(() => Ui.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
         }
 
+        // A deleted operator's role goes with the user: added again under the same name, the user
+        // has no role until the security officer gives one.
+        [Fact]
+        public void DeletedOperatorAddedAgainHasNoRole()
+        {
+            var view = AdminEnv.Shown(new UserView());
+            view.LoadData();
+            Delete(view, "oper");
+            Modal.Answer(() => Ui.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "oper", "Новый"));
+            Assert.Equal(UserRole.Unknown, BeltatraUsr.GetUser("oper").Role);
+        }
+
         // Deleting is refused for the own account, for the last security officer and for any
         // role but operator, each with a message and no question; a new user named like the
         // current one is refused.
@@ -463,6 +475,25 @@ namespace beltatra.Tests
             }, d => DialogResult.OK);
             Assert.Equal(new DateTime(2025, 7, 1), OperatorConfigMapper.Processing.ProcessingDate);
             Assert.True(File.Exists(counter));
+        }
+
+        // A day opened before any branch (so the operator's UIC) is set is still the processing
+        // date when the next start reads the operator's file.
+        [Fact]
+        public void DayOpenedBeforeTheBranchesIsKeptByTheNextStart()
+        {
+            var form = Open();
+            Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
+            {
+                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                foreach (var step in new[] { "cbArchStg", "cbClearStg", "cbClearDir" })
+                    Ui.Field<CheckBox>(day, step).Checked = false;
+                Ui.Field<Button>(day, "btnOk").PerformClick();
+                return null;
+            }, d => DialogResult.OK);
+            OperatorConfigMapper.Instance.Init();
+            OperatorConfigMapper.UseHistoricalData();
+            Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
         }
 
         // Archive and clear from the File menu: the dialog runs each step at once; clearing
