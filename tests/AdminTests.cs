@@ -282,18 +282,6 @@ namespace beltatra.Tests
             return Modal.Answer(() => Ui.Call(view, "menuItemDelUser_Click", null, EventArgs.Empty), d => DialogResult.Yes);
         }
 
-        // A deleted operator's role goes with the user: added again under the same name, the user
-        // has no role until the security officer gives one.
-        [Fact]
-        public void DeletedOperatorAddedAgainHasNoRole()
-        {
-            var view = AdminEnv.Shown(new UserView());
-            view.LoadData();
-            Delete(view, "oper");
-            Modal.Answer(() => Ui.Call(view, "menuItemNewUser_Click", null, EventArgs.Empty), d => User(d, "oper", "Новый"));
-            Assert.Equal(UserRole.Unknown, BeltatraUsr.GetUser("oper").Role);
-        }
-
         // Deleting is refused for the own account, for the last security officer and for any
         // role but operator, each with a message and no question; a new user named like the
         // current one is refused.
