@@ -144,6 +144,21 @@ namespace beltatra.Tests
             Assert.Equal(new[] { messageId }, BeltatraStg.GateStorages.Send.FindTransmitted());
         }
 
+        // A document deleted from the input storage is no longer found by its ED reference (the
+        // gates' duplicate check), and the same document stored again is found alone.
+        [Fact]
+        public void ADeletedDocumentIsNoLongerFoundByItsReference()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var id = Insert(input, "800000005");
+            input.Delete(id);
+            WaitFor(() => !input.DoesExist(id));
+            Assert.False(BeltatraStg.GateStorages.Input.ExistsEdRefId("4525000000", "2025-03-14", "800000005"));
+
+            var again = Insert(input, "800000005");
+            Assert.Equal(again, BeltatraStg.GateStorages.Input.SelectByEdRefId("4525000000", "2025-03-14", "800000005").Single().RecId);
+        }
+
         // Filters by type: a substring of the author, a range of ED dates and the document types,
         // all at once; an attribute with no description matches nothing.
         [Fact]

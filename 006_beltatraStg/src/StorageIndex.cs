@@ -77,8 +77,7 @@ namespace beltatra.Stg
 			{
 				return;
 			}
-			// Every occurrence of the id is dropped; an emptied key stays in the table with an
-			// empty string.
+			// Every occurrence of the id is dropped; an emptied key leaves the table.
 			string[] idSet = str.Split(VALUES_DELIMITER);
 			string id = recordAttributes.RecId;
 			StringBuilder sb = new StringBuilder();
@@ -93,7 +92,10 @@ namespace beltatra.Stg
 					sb.Append(curId);
 				}
 			}
-			this._indexTable[key] = sb.ToString();
+			if (sb.Length == 0)
+				this._indexTable.Remove(key);
+			else
+				this._indexTable[key] = sb.ToString();
 		}
 
 		public string[] GetIndex(StorageAttributes recordAttributes)
