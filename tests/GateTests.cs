@@ -193,6 +193,24 @@ namespace beltatra.Tests
             }
         }
 
+        // A service-office client's SWIFT MT file yyyyMMdd#SND#RCV#no.ED503 becomes that client's
+        // ED503 and, in ServiceOffice mode, is signed and sent.
+        [Fact]
+        public void ServiceOfficeClientMtIsSent() => Isolated.Run(nameof(ServiceOfficeClientMtIsSentIn));
+
+        private static void ServiceOfficeClientMtIsSentIn()
+        {
+            using (var host = new GateHost(GateHost.ServiceOffice))
+            {
+                host.Drop(beltatraCfg.ServiceOffice.SwiftMtIn, $"{host.Day:yyyyMMdd}#CCCCRUMMXXX#BBBBRUMMXXX#800000032.ED503", Encoding.GetEncoding(1251).GetBytes(
+                    "{1:F01CCCCRUMMAXXX0000000003}{2:I103BBBBRUMMXXXXN}{4:\r\n:20:SO-MT\r\n:32A:240305RUB1000,\r\n-}"));
+
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] ed, out _);
+                var ed503 = (ED503)new EDSerializer().Deserialize(new MemoryStream(ed));
+                Assert.Equal(new[] { "800000032", GateHost.Client, GateHost.Bank }, new[] { ed503.EDNo, ed503.EDAuthor, ed503.ActualReceiver });
+            }
+        }
+
         // The bank's ED501 in a SOAP envelope in Transport.In: received, decrypted and unpacked, its
         // KA and ZK checked against the bank's certificate, validated, stored in Accept; its
         // signature envelope goes to Ufebs.Out and its document and attachment to Own.Out.

@@ -28,9 +28,13 @@ namespace beltatra.Cfg.EnumTypes
 		FullExchange,
 		FileToFile,
 		MergeAutomat,
-		Gateway,
 		ServiceOffice,
 		SWIFT,
 		Agent,
+
+		/// <summary>
+		/// The service office's mode as GateEd503So names it.
+		/// </summary>
+		Gateway = ServiceOffice,
 	}
 }
