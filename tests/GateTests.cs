@@ -419,6 +419,44 @@ namespace beltatra.Tests
             }
         }
 
+        // A client's MT message taken from SWIFT's input queue is accepted through the link that
+        // received it while its ED503 is made, so the broker does not hand it on again: the next
+        // message goes into an ED503 of its own and the first is sent only once.
+        [Fact]
+        public void ClientMtOverAmqpIsSentOnce() => Isolated.Run(nameof(ClientMtOverAmqpIsSentOnceIn));
+
+        private static void ClientMtOverAmqpIsSentOnceIn()
+        {
+            var queue = "gate-" + Guid.NewGuid().ToString("N");
+            using (var host = new GateHost(() =>
+            {
+                beltatraCfg.Mode = WorkMode.DiskInOut;
+                beltatraCfg.CasTransport.InterfaceType = InterfaceType.AMQP;
+                beltatraCfg.CasTransport.Amqp.Authority = "127.0.0.1:5672";
+                beltatraCfg.CasTransport.Amqp.DecryptedUsername = beltatraCfg.CasTransport.Amqp.DecryptedPassword = "guest";
+                beltatraCfg.CasTransport.Amqp.ReceiveTimeout = 1;
+                beltatraCfg.Ufebs.InAmqp = beltatraCfg.Ufebs.OutAmqp = beltatraCfg.Own.InAmqp = beltatraCfg.Own.OutAmqp = queue + ".other";
+                beltatraCfg.SwiftMx.InAmqp = beltatraCfg.SwiftMx.OutAmqp = beltatraCfg.Swift.OutAmqp = queue + ".other";
+                beltatraCfg.Swift.InAmqp = queue + ".swift";
+            }))
+            {
+                var guest = new GetPropertyWrapper(() => "guest");
+                var client = AmqpFactory.CreateMessageSender("amqp://127.0.0.1:5672/" + queue + ".swift", false, false, false, guest, guest);
+                Assert.True(client.Put("mt1.txt", GateHost.Mt103("0000000001", "PAY-1")).Processed);
+                GateHost.WaitFile(beltatraCfg.Transport.Out);
+                Assert.True(client.Put("mt2.txt", GateHost.Mt103("0000000002", "PAY-2")).Processed);
+                client.Close();
+
+                var sent = new List<string>();
+                GateHost.Wait(() => (sent = Directory.GetFiles(beltatraCfg.Transport.Out).SelectMany(file =>
+                {
+                    host.BankReads(file, out byte[] ed, out _);
+                    return ((ED503)new EDSerializer().Deserialize(new MemoryStream(ed))).SWIFTContainer.Select(c => c.SWIFTDocument);
+                }).ToList()).Any(d => d.Contains(":20:PAY-2")), "PAY-2 in an ED503");
+                Assert.Equal(2, sent.Count);
+            }
+        }
+
         // A document that fails logical control (another day, an author who is not a client) is
         // refused: its report <file>;0.rpt in Log names each fault, and the file goes to the Error
         // storage with the report; nothing is stored in Input or sent.

@@ -112,8 +112,8 @@ namespace beltatra.Gate.MessageRegistrar
 
         private async Task<ReceiveMessageResult> GetMessageAsync( ReceiveMessageResult firstMessage )
         {
-            // With no data the receiver is closed and the read is retried after the update
-            // interval.
+            // With no data the read is retried after the update interval; the receiver stays open,
+            // as messages handed on are accepted through it.
             while (!_cancellationToken.IsCancellationRequested && (firstMessage == null || !firstMessage.DataRead))
             {
                 firstMessage = await _messageReceiver.GetNextItemAsync();
@@ -123,7 +123,6 @@ namespace beltatra.Gate.MessageRegistrar
                     break;
                 }
 
-                await _messageReceiver.CloseAsync();
                 await Task.Delay(TimeSpan.FromSeconds(_seconds), _cancellationToken);
             }
 
