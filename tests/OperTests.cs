@@ -560,6 +560,41 @@ namespace beltatra.Tests
             }
         }
 
+        // Timed opening: once the timer has opened the zone's new day, a date the operator then
+        // sets in the processing date dialog is kept by the timer's later ticks of that day.
+        [Fact]
+        public void DateSetByHandAfterTheTimedOpeningIsKept()
+        {
+            try
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.Config;
+                beltatraCfg.Processing.DaysShifting = 1;
+                using (var window = OpenWindow())
+                {
+                    var presenter = Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter");
+                    OperUi.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
+                    Ui.Call(presenter, "ChangeDayTimerTick", null, EventArgs.Empty);
+
+                    var answers = OperUi.Answer(OperUi.On<ProcDateDialog>(dialog =>
+                    {
+                        Ui.Field<DateTimePicker>(dialog, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                        OperUi.Ok(dialog);
+                    }));
+                    OperUi.Command(window, "operMenuProcDate");
+                    Assert.Equal(0, answers.Pending);
+
+                    Ui.Call(presenter, "ChangeDayTimerTick", null, EventArgs.Empty);
+                    Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
+                    Assert.Contains("17.03.2025", DayShown(window));
+                }
+            }
+            finally
+            {
+                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.None;
+                ProcessingDay(new DateTime(2025, 3, 14));
+            }
+        }
+
         private static string Insert(IStorage storage, DocTypes type, string no, Action<StorageAttributes> set = null)
         {
             var attrs = storage.CreateAttributes();

@@ -91,11 +91,11 @@ namespace beltatra.Oper
                 var localTimeNow = DateTime.Now;
                 var currentBusinessTime = TimeZoneInfo.ConvertTime(localTimeNow, TimeZoneInfo.Local, IntervalProducer.BusinessDayTimeZone);
 
-                // _startBusinessDay is never updated here. After the first date change, every
-                // later tick passes this check and calls ChangeDay, which only logs once the date
-                // is already set.
+                // The date opened becomes the start date, so later ticks of that day leave the
+                // processing date (also one the operator set by hand) as it is.
                 if (_startBusinessDay.Date != currentBusinessTime.Date)
                 {
+                    _startBusinessDay = currentBusinessTime;
                     // With DaysShifting = 1 the new processing date is the zone's current date.
                     // With 2 it is the next day.
                     ChangeDay(currentBusinessTime.Date.AddDays(beltatraCfg.Processing.DaysShifting - 1));
