@@ -539,6 +539,25 @@ namespace beltatra.Tests
         }
     
 
+        // Restore asks with the archive's description (storage, time, count) on a line of its
+        // own above the question.
+        [Fact]
+        public void RestoreAsksWithTheArchivesDescriptionAboveTheQuestion()
+        {
+            var input = BeltatraStg.Storages.Input;
+            AdminEnv.Insert(input, "800000001");
+            var zip = AdminEnv.TempFile("inp.zip");
+            StorageBackup.BackupStorage(input, zip);
+            var form = Open();
+            Ui.Call(form, "menuItemViewStg_Click", null, EventArgs.Empty);
+            var view = Ui.Field<StorageView>(form, "viewStorages");
+            string question = null;
+            Modal.Answer(() => Ui.Call(view, "menuItemRestore_Click", null, EventArgs.Empty),
+                d => AdminEnv.FileName(d, zip), d => { question = Ui.Field<Label>(d, "msgBoxText").Text; return DialogResult.No; });
+            Assert.EndsWith(", записей: 1\nВосстановить хранилище из архива?", question);
+        }
+    
+
         // Transform to UFEBS (File menu): a received signature envelope is opened and its ED
         // saved out of the envelope.
         [Fact]

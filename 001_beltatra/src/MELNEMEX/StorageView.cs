@@ -508,7 +508,7 @@ namespace beltatra.MELNEMEX
                     var strings = strDescription.Split('\n');
                     if (strings != null && strings.Length >= 4)
                     {
-                        info = string.Format(Resources.StorageSavedDetails, strings[1].Trim(), strings[2].Trim(), strings[3].Trim());
+                        info = string.Format(Resources.StorageSavedDetails, strings[1].Trim(), strings[2].Trim(), strings[3].Trim()) + "\n";
                     }
                 }
 
