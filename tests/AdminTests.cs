@@ -453,14 +453,7 @@ namespace beltatra.Tests
             var counter = Path.Combine(Directories.Common.EdSequence, "250630_4525000000.seqEd");
             Assert.True(File.Exists(counter));
             var form = Open();
-            Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
-            {
-                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 7, 1);
-                foreach (var step in new[] { "cbArchStg", "cbClearStg", "cbClearDir" })
-                    Ui.Field<CheckBox>(day, step).Checked = false;
-                Ui.Field<Button>(day, "btnOk").PerformClick();
-                return null;
-            }, d => DialogResult.OK);
+            OpenDay(form, new DateTime(2025, 7, 1));
             Assert.Equal(new DateTime(2025, 7, 1), OperatorConfigMapper.Processing.ProcessingDate);
             Assert.True(File.Exists(counter));
         }
@@ -471,18 +464,24 @@ namespace beltatra.Tests
         public void DayOpenedBeforeTheBranchesIsKeptByTheNextStart()
         {
             var form = Open();
+            OpenDay(form, new DateTime(2025, 3, 17));
+            OperatorConfigMapper.Instance.Init();
+            OperatorConfigMapper.UseHistoricalData();
+            Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
+        }
+
+        /// <summary>
+        /// Opens the day through the window's open-day dialog, with no archiving or clearing.
+        /// </summary>
+        private static void OpenDay(Form form, DateTime date) =>
             Modal.Answer(() => Ui.Call(form, "menuItemDayOpen_Click", null, EventArgs.Empty), day =>
             {
-                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = new DateTime(2025, 3, 17);
+                Ui.Field<DateTimePicker>(day, "dtpProcDate").Value = date;
                 foreach (var step in new[] { "cbArchStg", "cbClearStg", "cbClearDir" })
                     Ui.Field<CheckBox>(day, step).Checked = false;
                 Ui.Field<Button>(day, "btnOk").PerformClick();
                 return null;
             }, d => DialogResult.OK);
-            OperatorConfigMapper.Instance.Init();
-            OperatorConfigMapper.UseHistoricalData();
-            Assert.Equal(new DateTime(2025, 3, 17), OperatorConfigMapper.Processing.ProcessingDate);
-        }
 
         // Archive and clear from the File menu: the dialog runs each step at once; clearing
         // the storages by date removes only that day's documents.

@@ -386,11 +386,7 @@ namespace beltatra.Tests
             var queue = "gate-" + Guid.NewGuid().ToString("N");
             using (var host = new GateHost(() =>
             {
-                beltatraCfg.Mode = WorkMode.LocalService;
-                beltatraCfg.CasTransport.InterfaceType = InterfaceType.AMQP;
-                beltatraCfg.CasTransport.Amqp.Authority = "127.0.0.1:5672";
-                beltatraCfg.CasTransport.Amqp.DecryptedUsername = beltatraCfg.CasTransport.Amqp.DecryptedPassword = "guest";
-                beltatraCfg.CasTransport.Amqp.ReceiveTimeout = 1;
+                GateHost.Amqp(WorkMode.LocalService);
                 beltatraCfg.Ufebs.InAmqp = queue + ".in";
                 beltatraCfg.Ufebs.OutAmqp = queue + ".out";
                 beltatraCfg.Own.InAmqp = beltatraCfg.Own.OutAmqp = queue + ".own";
@@ -430,11 +426,7 @@ namespace beltatra.Tests
             var queue = "gate-" + Guid.NewGuid().ToString("N");
             using (var host = new GateHost(() =>
             {
-                beltatraCfg.Mode = WorkMode.DiskInOut;
-                beltatraCfg.CasTransport.InterfaceType = InterfaceType.AMQP;
-                beltatraCfg.CasTransport.Amqp.Authority = "127.0.0.1:5672";
-                beltatraCfg.CasTransport.Amqp.DecryptedUsername = beltatraCfg.CasTransport.Amqp.DecryptedPassword = "guest";
-                beltatraCfg.CasTransport.Amqp.ReceiveTimeout = 1;
+                GateHost.Amqp(WorkMode.DiskInOut);
                 beltatraCfg.Ufebs.InAmqp = beltatraCfg.Ufebs.OutAmqp = beltatraCfg.Own.InAmqp = beltatraCfg.Own.OutAmqp = queue + ".other";
                 beltatraCfg.SwiftMx.InAmqp = beltatraCfg.SwiftMx.OutAmqp = beltatraCfg.Swift.OutAmqp = queue + ".other";
                 beltatraCfg.Swift.InAmqp = queue + ".swift";
@@ -619,17 +611,7 @@ namespace beltatra.Tests
         {
             using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
             {
-                var broken = BeltatraStg.Storages.Input.CreateAttributes();
-                broken.DocType = DocTypes.ED501;
-                broken.EDNo = "800000110";
-                broken.EDDate = host.Date;
-                broken.EDAuthor = GateHost.Participant;
-                broken.FileName = "broken.xml";
-                broken.Source = DocSource.Input;
-                broken.State = DocState.Sending;
-                var key = BeltatraStg.Storages.Input.Insert(Encoding.ASCII.GetBytes("not an envelope"), broken);
-                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(broken.FileName,
-                    new DocInfo { docType = broken.DocType, strNumber = broken.EDNo, strDate = broken.EDDate, strAuthor = broken.EDAuthor }, broken.Source) { IdInStorage = key });
+                host.HandOver("800000110", "broken.xml", Encoding.ASCII.GetBytes("not an envelope"));
                 GateHost.Wait(() => GateHost.Records(BeltatraStg.Storages.Error).Count == 1, "the refused document in Error");
 
                 host.Drop(beltatraCfg.Ufebs.In, "next.xml", host.Ed501("800000111"));
@@ -647,19 +629,9 @@ namespace beltatra.Tests
         {
             using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.LocalService))
             {
-                var large = BeltatraStg.Storages.Input.CreateAttributes();
-                large.DocType = DocTypes.ED501;
-                large.EDNo = "800000120";
-                large.EDDate = host.Date;
-                large.EDAuthor = GateHost.Participant;
-                large.FileName = "large.xml";
-                large.Source = DocSource.Input;
-                large.State = DocState.Sending;
                 var ed = GateHost.Xml(host.Header(new ED501 { ActualReceiver = GateHost.Bank, ProprietoryDocument = Convert.ToBase64String(new byte[900000]) }, "800000120"));
-                var key = BeltatraStg.Storages.Input.Insert(Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(ed)).ToArray(), large);
                 Directory.Delete(beltatraCfg.Transport.Out);
-                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(large.FileName,
-                    new DocInfo { docType = large.DocType, strNumber = large.EDNo, strDate = large.EDDate, strAuthor = large.EDAuthor }, large.Source) { IdInStorage = key });
+                host.HandOver("800000120", "large.xml", Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(ed)).ToArray());
                 GateHost.Wait(() => File.Exists(Path.Combine(Directories.Common.Tmp, "large.xml")), "the envelope made");
                 Thread.Sleep(2000);
 
@@ -687,14 +659,7 @@ namespace beltatra.Tests
                 host.Drop(beltatraCfg.Ufebs.In, "sent.xml", host.Ed501("800000100"));
                 GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000100", DocState.EdSent);
 
-                var waiting = BeltatraStg.Storages.Input.CreateAttributes();
-                waiting.DocType = DocTypes.ED501;
-                waiting.EDNo = "800000101";
-                waiting.EDDate = host.Date;
-                waiting.EDAuthor = GateHost.Participant;
-                waiting.FileName = "waiting.xml";
-                waiting.State = DocState.Sending;
-                BeltatraStg.Storages.Input.Insert(Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(host.Ed501("800000101"))).ToArray(), waiting);
+                host.HandOver("800000101", "waiting.xml", Utils.MakeSigEnvelopeStream(Utils.MakeSigEnvelope(host.Ed501("800000101"))).ToArray(), register: false);
                 GateHost.WaitRecord(BeltatraStg.Storages.Input, "800000101", DocState.Sending);
             }
         }
@@ -941,6 +906,39 @@ namespace beltatra.Tests
             ObvezaSign.Done();
             foreach (var profile in new[] { ParticipantProfile, BankProfile })
                 Directory.Delete(Path.Combine(Validata, profile), true);
+        }
+
+        /// <summary>
+        /// The client channels over AMQP on the local broker (guest, 1 s receive timeout), in the
+        /// work mode given.
+        /// </summary>
+        public static void Amqp(WorkMode mode)
+        {
+            beltatraCfg.Mode = mode;
+            beltatraCfg.CasTransport.InterfaceType = InterfaceType.AMQP;
+            beltatraCfg.CasTransport.Amqp.Authority = "127.0.0.1:5672";
+            beltatraCfg.CasTransport.Amqp.DecryptedUsername = beltatraCfg.CasTransport.Amqp.DecryptedPassword = "guest";
+            beltatraCfg.CasTransport.Amqp.ReceiveTimeout = 1;
+        }
+
+        /// <summary>
+        /// The participant's ED501 in Input in Sending, as the operator's send leaves it, with the
+        /// data given; handed to the send gate when register is set.
+        /// </summary>
+        public void HandOver(string no, string fileName, byte[] data, bool register = true)
+        {
+            var attrs = BeltatraStg.Storages.Input.CreateAttributes();
+            attrs.DocType = DocTypes.ED501;
+            attrs.EDNo = no;
+            attrs.EDDate = Date;
+            attrs.EDAuthor = Participant;
+            attrs.FileName = fileName;
+            attrs.Source = DocSource.Input;
+            attrs.State = DocState.Sending;
+            var key = BeltatraStg.Storages.Input.Insert(data, attrs);
+            if (register)
+                RalneVan.InputRegistrator.registerMessage(new beltatra.Gate.ProcessingData.MessageProcessingData(fileName,
+                    new DocInfo { docType = attrs.DocType, strNumber = no, strDate = attrs.EDDate, strAuthor = attrs.EDAuthor }, attrs.Source) { IdInStorage = key });
         }
 
         /// <summary>

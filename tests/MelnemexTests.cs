@@ -24,6 +24,20 @@ namespace beltatra.Tests
         private static MELNEMEXForm Open() => AdminEnv.Open<MELNEMEXForm>();
 
         // Opens the window on its log page once the check of the log files has ended.
+        /// <summary>
+        /// Starts a new log and changes one byte of the one closed; gives its path and its bytes.
+        /// </summary>
+        private static string DamageClosedLog(out byte[] bytes)
+        {
+            var closed = ObvezaLog.LogFileName;
+            ObvezaLog.startNewLog();
+            AdminEnv.WaitFor(() => ObvezaLog.LogFileName != closed);
+            bytes = File.ReadAllBytes(closed);
+            bytes[bytes.Length / 2] ^= 1;
+            File.WriteAllBytes(closed, bytes);
+            return closed;
+        }
+
         private static LogCfgPageMelnemex OpenLogs()
         {
             var page = Ui.Field<LogCfgPageMelnemex>(Open(), "logView");
@@ -91,12 +105,7 @@ namespace beltatra.Tests
         [Fact]
         public void ChangedLogFileIsMarkedDamaged()
         {
-            var closed = ObvezaLog.LogFileName;
-            ObvezaLog.startNewLog();
-            AdminEnv.WaitFor(() => ObvezaLog.LogFileName != closed);
-            var bytes = File.ReadAllBytes(closed);
-            bytes[bytes.Length / 2] ^= 1;
-            File.WriteAllBytes(closed, bytes);
+            var closed = DamageClosedLog(out var bytes);
             try
             {
                 var page = OpenLogs();
@@ -167,12 +176,7 @@ namespace beltatra.Tests
         [Fact]
         public void DamagedLogsAreArchivedAndCleared()
         {
-            var closed = ObvezaLog.LogFileName;
-            ObvezaLog.startNewLog();
-            AdminEnv.WaitFor(() => ObvezaLog.LogFileName != closed);
-            var bytes = File.ReadAllBytes(closed);
-            bytes[bytes.Length / 2] ^= 1;
-            File.WriteAllBytes(closed, bytes);
+            var closed = DamageClosedLog(out _);
             var page = OpenLogs();
             var folder = AdminEnv.TempFile("damaged");
             Directory.CreateDirectory(folder);

@@ -529,7 +529,8 @@ namespace beltatra.Tests
         }
 
         // Timed opening: the window starts the day timer, and once the business zone's date is no
-        // longer the one it started on, a tick opens the zone's date.
+        // longer the one it started on, a tick opens the zone's date; a date set by hand after that
+        // is kept by the next tick.
         [Fact]
         public void NextDayOpensByTimer()
         {
@@ -551,30 +552,9 @@ namespace beltatra.Tests
                     Assert.Equal(zoneToday, OperatorConfigMapper.Processing.ProcessingDate);
                     Assert.Contains(zoneToday.ToString("dd.MM.yyyy"), DayShown(window));
                     Assert.True(timer.Enabled);
-                }
-            }
-            finally
-            {
-                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.None;
-                ProcessingDay(new DateTime(2025, 3, 14));
-            }
-        }
 
-        // Timed opening: once the timer has opened the zone's new day, a date the operator then
-        // sets in the processing date dialog is kept by the timer's later ticks of that day.
-        [Fact]
-        public void DateSetByHandAfterTheTimedOpeningIsKept()
-        {
-            try
-            {
-                beltatraCfg.Processing.DayOpeningMode = beltatra.Cfg.EnumTypes.DayOpeningMode.Config;
-                beltatraCfg.Processing.DaysShifting = 1;
-                using (var window = OpenWindow())
-                {
-                    var presenter = Ui.Field<ChangeBusinessDayPresenter>(window, "_dayPresenter");
-                    OperUi.SetField(presenter, "_startBusinessDay", DateTime.Now.AddDays(-1));
-                    Ui.Call(presenter, "ChangeDayTimerTick", null, EventArgs.Empty);
-
+                    // A date the operator then sets in the processing date dialog is kept by the
+                    // timer's later ticks of that day.
                     var answers = OperUi.Answer(OperUi.On<ProcDateDialog>(dialog =>
                     {
                         Ui.Field<DateTimePicker>(dialog, "dtpProcDate").Value = new DateTime(2025, 3, 17);
