@@ -589,7 +589,7 @@ namespace beltatra.Gate.SAX
             ObvezaLog.PrintFileName(msgtype, _gateName, fileName, msg);
         }
 
-        public bool CopyFile(string sourceFilename, string filename, bool needToDeleteSource) {
+        public bool CopyFile(string sourceFilename, string filename) {
             string destinationFilename = Path.Combine(_outputDir, filename);
             Result res = copyFile(sourceFilename, destinationFilename);
             if (res.Code == Results.Success) {

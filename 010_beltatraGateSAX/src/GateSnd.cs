@@ -216,7 +216,7 @@ namespace beltatra.Gate.SAX
 			if (sendProcessedMessage.SoapEnvelopeData == null)
 			{
 				//записываем хранимый в файл объект в исходящую папку
-				if (_outputWriter.CopyFile(sendProcessedMessage.StoredInFilename, sendProcessedMessage.SourceFilename, sendProcessedMessage.NeedDeleteStored))
+				if (_outputWriter.CopyFile(sendProcessedMessage.StoredInFilename, sendProcessedMessage.SourceFilename))
 					return true;
 			}
 			else
