@@ -17,8 +17,10 @@ namespace beltatra.Mon
 
             public int Compare(MsgRecord x, MsgRecord y)
             {
-                int byTime = DateTime.Compare(x.dtTimeStamp, y.dtTimeStamp);
-                return byTime != 0 ? byTime : string.CompareOrdinal(x.Storage.NickName + "/" + x.strRecID, y.Storage.NickName + "/" + y.strRecID);
+                int order = DateTime.Compare(x.dtTimeStamp, y.dtTimeStamp);
+                if (order == 0)
+                    order = string.CompareOrdinal(x.Storage.NickName, y.Storage.NickName);
+                return order != 0 ? order : string.CompareOrdinal(x.strRecID, y.strRecID);
             }
         }
 
