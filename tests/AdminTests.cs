@@ -394,6 +394,23 @@ namespace beltatra.Tests
             Assert.Empty(beltatraCfg.ClientInfo.ClientList);
         }
 
+        // A Save refused for the sender address, then the close box (Mono leaves DialogResult at
+        // None): the refused address is dropped, so the exit's save does not write it.
+        [Fact]
+        public void ConfigurationClosedAfterARefusedSaveDropsItsValues()
+        {
+            var shown = Modal.Answer(() => new ConfigView().ShowDialog(),
+                config =>
+                {
+                    Ui.Field<TextBox>(Ui.Field<SKCfgPage>(config, "pageSK"), "tbAddressFrom").Text = "bad-x";
+                    EditAndSave(config);
+                    Ui.When<ConfigView>(c => c.Close());
+                    return null;
+                }, Branch, d => DialogResult.Yes, d => DialogResult.OK);
+            Assert.True(shown.Count == 4, AdminEnv.Describe(shown));
+            Assert.Equal("uic:452500000000", beltatraCfg.Envelope.From);
+        }
+
         // An agent gets the input and isolated exchange pages; choosing the service office on the
         // mode page rebuilds the tree with the service office page instead; Cancel restores the
         // stored mode.

@@ -363,10 +363,10 @@ namespace beltatra.MELNEMEX
 
 		private void ConfigView_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Cancel after a failed save attempt can leave beltatraCfg holding page values that were
-			// never saved. Re-reading the file and the operator mapper, then reloading the pages,
-			// drops those values.
-			if(DialogResult == DialogResult.Cancel)
+			// Any close but a passed Save (Cancel, the close box, which Mono leaves at None) can leave
+			// beltatraCfg holding page values that were never saved. Re-reading the file and the
+			// operator mapper, then reloading the pages, drops those values.
+			if(DialogResult != DialogResult.OK)
 			{
 				if (beltatraCfg.IsModified)
 				{
