@@ -231,8 +231,7 @@ namespace beltatra.Tests
                 Assert.Equal(signedEd, sigEnvelope.byteObject);
                 host.BankSigner.Check(signedEd, sigEnvelope.KA, out _);
                 var document = Path.Combine(beltatraCfg.Own.Out, $"{GateHost.Bank}-{host.Date}-123.Document");
-                GateHost.Wait(() => File.Exists(document), document);
-                Assert.Equal("ABC", File.ReadAllText(document));
+                Assert.Equal("ABC", GateHost.WaitText(document, "ABC"));
                 Assert.Equal("a.txt", File.ReadAllText(Path.Combine(beltatraCfg.Own.Out, $"{GateHost.Bank}-{host.Date}-123.Attachment")));
                 GateHost.WaitRecord(BeltatraStg.Storages.Accept, "123", DocState.ACC_PROC_ERROR_REPEAT);
                 Assert.Empty(Directory.GetFiles(beltatraCfg.Transport.In));
@@ -285,9 +284,7 @@ namespace beltatra.Tests
                 ed508.SWIFTDocCtrlInfo.Add(new SwiftDocCtrlInfo { TerminalSessionNum = "0000000001", SWIFTCtrlCode = "0" });
                 host.Drop(beltatraCfg.Transport.In, "ed508.xml", host.BankSends(ed508, out _));
                 var ticket = Path.Combine(beltatraCfg.Swift.Out, "ed5080000000001.txt");
-                GateHost.Wait(() => File.Exists(ticket), ticket);
-                var text = File.ReadAllText(ticket);
-                Assert.StartsWith("{1:F21", text);
+                var text = GateHost.WaitText(ticket, "{1:F21");
                 Assert.Contains("{451:1}", text);
                 Assert.Contains("{108:MYREF}", text);
 
@@ -295,8 +292,7 @@ namespace beltatra.Tests
                 ed503.SWIFTContainer.Add(new SwiftContainer("0000000009", "MT103", "{1:F01BBBBRUMMAXXX0000000009}{2:O103AAAARUMMXXXXN}{4:\r\n:20:IN-1\r\n-}"));
                 host.Drop(beltatraCfg.Transport.In, "in503.xml", host.BankSends(ed503, out _));
                 var mt = Path.Combine(beltatraCfg.Swift.Out, "in5030000000009.txt");
-                GateHost.Wait(() => File.Exists(mt), mt);
-                Assert.Contains(":20:IN-1", File.ReadAllText(mt));
+                Assert.Contains(":20:IN-1", GateHost.WaitText(mt, "{1:F01"));
             }
         }
 
@@ -317,9 +313,7 @@ namespace beltatra.Tests
                 ed508.SWIFTDocCtrlInfo.Add(new SwiftDocCtrlInfo { TerminalSessionNum = "0000000001", SWIFTCtrlCode = "0" });
                 host.Drop(beltatraCfg.Transport.In, "ed508.xml", host.BankSends(ed508, out _));
                 var ticket = Path.Combine(beltatraCfg.Swift.Out, "ed5080000000001.txt");
-                GateHost.Wait(() => File.Exists(ticket), ticket);
-                Thread.Sleep(200);
-                Assert.Contains("{1:F01AAAARUMMAXXX0000000001}{2:I103BBBBRUMMXXXXN}{4:", File.ReadAllText(ticket));
+                Assert.Contains("{1:F01AAAARUMMAXXX0000000001}{2:I103BBBBRUMMXXXXN}{4:", GateHost.WaitText(ticket, "{1:F21"));
             }
         }
 
@@ -1096,6 +1090,15 @@ namespace beltatra.Tests
                 list.Add(attributes);
             }
             return list;
+        }
+
+        // Waits for the file's text, not its name: the gate creates a file before it writes it.
+        public static string WaitText(string path, string start)
+        {
+            string text = null;
+            Wait(() => { try { return (text = File.ReadAllText(path)).StartsWith(start); } catch (IOException) { return false; } },
+                $"'{start}' in {path}");
+            return text;
         }
 
         public static void Wait(Func<bool> condition, string what)
