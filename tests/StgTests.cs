@@ -96,6 +96,22 @@ namespace beltatra.Tests
             Assert.Equal(1, inserted);
         }
 
+        // The check gate rewrites a received envelope's record with the decoded ED; the screens'
+        // receive storage shows the decoded attributes without a reload.
+        [Fact]
+        public void AReceivedRecordRewrittenByTheGateShowsTheDecodedAttributes()
+        {
+            var id = Insert(BeltatraStg.Storages.Receive, "", DocState.Received);
+            var decoded = Path.GetTempFileName();
+            File.WriteAllText(decoded, "<ED574 EDNo=\"575\"/>");
+            BeltatraStg.GateStorages.Receive.Update(id, decoded,
+                new StorageAttributes { EDNo = "575", EDAuthor = "4583001999", DocType = DocTypes.ED574, EDDate = "2025-03-14", State = DocState.INP_ED });
+            WaitFor(() => { BeltatraStg.Storages.Receive.SelectAttributes(id, out var a); return a.EDNo == "575"; });
+            BeltatraStg.Storages.Receive.SelectAttributes(id, out var shown);
+            Assert.Equal(("4583001999", DocTypes.ED574, DocState.INP_ED), (shown.EDAuthor, shown.DocType, shown.State));
+            File.Delete(decoded);
+        }
+
         // A state only moves forward, unless forced; the gates' lists of input errors and sent
         // documents follow the state.
         [Fact]

@@ -1,8 +1,8 @@
 namespace beltatra.Stg.File
 {
     /// <summary>
-    /// Gate view of received documents that sends reads and updates straight to the master received
-    /// storage instead of the shadow.
+    /// Gate view of received documents that sends reads straight to the master received storage;
+    /// its writes reach the master first and are then mirrored to the shadow.
     /// </summary>
     public class ReceiveStorageAdapterForGates : FileStorageAdapterForGates, IReceivedStorageAdapterForGates
     {
@@ -14,12 +14,12 @@ namespace beltatra.Stg.File
         }
 
         /// <summary>
-        /// Hides the base Update, so the change goes to the master storage and not through the
-        /// shadowed path.
+        /// Rewrites the record's data and attributes in the master storage and queues the same
+        /// attributes to the shadow.
         /// </summary>
         public new void Update( string recordId, string filename, StorageAttributes attributes )
         {
-            _shadowedStorage.ReceiveStorage.Update( recordId, filename, attributes );
+            _shadowedStorage.Update( recordId, filename, attributes );
         }
 
         /// <summary>

@@ -22,6 +22,16 @@ namespace beltatra.Stg.File
             _shadowStorage = _receiveShadowStorage;
         }
 
+        /// <summary>
+        /// Rewrites a received record's data and attributes in the master storage, then queues the
+        /// same attributes to the shadow, as the other writes do.
+        /// </summary>
+        internal void Update( string recordId, string filename, StorageAttributes attributes )
+        {
+            ReceiveStorage.Update( recordId, filename, attributes );
+            _shadowStorageTaskBroker.DoChangingTask( new System.Threading.Tasks.Task( () => _shadowStorage.UpdateAttributes( recordId, attributes ) ) );
+        }
+
         internal override IStorageAdapterForGates CreateStorageForGates()
         {
             return new ReceiveStorageAdapterForGates( this );
