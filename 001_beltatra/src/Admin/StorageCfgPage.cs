@@ -105,9 +105,13 @@ namespace beltatra.Admin
 
         public void SaveConfig()
         {
-            // Directory is the fallback when neither database option is checked.
+            // Directory is the fallback when no other type option is checked.
             EnumTypes.StorageType sType = EnumTypes.StorageType.Directory;
-            if (rbTypeSQL.Checked)
+            if (rbTypeFile.Checked)
+            {
+                sType = EnumTypes.StorageType.File;
+            }
+            else if (rbTypeSQL.Checked)
             {
                 sType = EnumTypes.StorageType.MySql;
             }
