@@ -427,6 +427,21 @@ namespace beltatra.Tests
             });
             Assert.Equal(BeltatraWorkMode.Participant, beltatraCfg.BeltatraWorkMode);
         }
+
+        // A branch stored without its name and a matched UIC stored without its workplace number
+        // (no '#') are saved back as they were.
+        [Fact]
+        public void ConfigurationWithEntriesWithoutSeparatorIsSaved()
+        {
+            beltatraCfg.ClientInfo.ClientList = new[] { "4525000002" };
+            beltatraCfg.UicMatchingGuide.UicList = new[] { "4525000009" };
+            beltatraCfg.Save();
+            var shown = Modal.Answer(() => new ConfigView().ShowDialog(), config => { EditAndSave(config); return null; }, Branch, Yes);
+            Assert.True(shown[0].DialogResult == DialogResult.OK, AdminEnv.Describe(shown));
+            beltatraCfg.Init();
+            Assert.Equal(new[] { "4525000002", "4525000001#Филиал" }, beltatraCfg.ClientInfo.ClientList);
+            Assert.Equal(new[] { "4525000009" }, beltatraCfg.UicMatchingGuide.UicList);
+        }
     
 
         private static DialogResult? Yes(Form dialog) => DialogResult.Yes;

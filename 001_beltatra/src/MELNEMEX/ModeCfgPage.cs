@@ -126,7 +126,9 @@ namespace beltatra.MELNEMEX
             {
                 string[] uicMatchingList = new string[lvUIS.Items.Count];
                 for (int i = 0; i < lvUIS.Items.Count; i++)
-                    uicMatchingList[i] = lvUIS.Items[i].Text + "#" + lvUIS.Items[i].SubItems[1].Text;
+                    uicMatchingList[i] = lvUIS.Items[i].SubItems.Count > 1
+                        ? lvUIS.Items[i].Text + "#" + lvUIS.Items[i].SubItems[1].Text
+                        : lvUIS.Items[i].Text;
 
                 ConfigMappers.beltatraCfg.UicMatchingGuide.UicList = uicMatchingList;
             }
@@ -347,7 +349,7 @@ namespace beltatra.MELNEMEX
 
             AddParticipantUicDlg addDialog = new AddParticipantUicDlg();
             addDialog.tbUIS.Text = lviEdit.Text;
-            addDialog.tbNumber.Text = lviEdit.SubItems[1].Text;
+            addDialog.tbNumber.Text = lviEdit.SubItems.Count > 1 ? lviEdit.SubItems[1].Text : string.Empty;
             if (addDialog.ShowDialog() == DialogResult.OK)
                 editUIC(lviEdit, addDialog.tbUIS.Text, addDialog.tbNumber.Text);
         }
@@ -442,7 +444,7 @@ namespace beltatra.MELNEMEX
                     // UIC is tested first.
                     if (item.Text == UIC)
                         return string.Format(Resources.UicAlreadyExist, UIC);
-                    if (item.SubItems[1].Text == Number)
+                    if (item.SubItems.Count > 1 && item.SubItems[1].Text == Number)
                         return string.Format(Resources.ARMNumberAlreadyExist, Number);
                 }
 
@@ -473,7 +475,10 @@ namespace beltatra.MELNEMEX
             if (!IsAlreadyExistsUIC_Number(UIC, Number, lviEdit))
             {
                 lviEdit.Text = UIC;
-                lviEdit.SubItems[1].Text = Number;
+                if (lviEdit.SubItems.Count > 1)
+                    lviEdit.SubItems[1].Text = Number;
+                else
+                    lviEdit.SubItems.Add(Number);
             }
         }
 
