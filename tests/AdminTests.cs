@@ -536,6 +536,27 @@ namespace beltatra.Tests
             AdminEnv.WaitFor(() => input.Count == 1);
             Assert.True(input.DoesExist(kept));
         }
+
+        // The archive and clear settings show as stored (all, of a date, before a date), also
+        // after the synchronise box was ticked in a showing that was then closed.
+        [Fact]
+        public void ArchiveAndClearSettingsShowAsStoredAfterAClosedSynchroTick()
+        {
+            var form = Open();
+            Modal.Answer(() => Ui.Call(form, "miArchStg_Click", null, EventArgs.Empty), prm =>
+            {
+                Ui.Field<CheckBox>(prm, "cbSynchro").Checked = true;
+                return DialogResult.Cancel;
+            });
+            BeltatraUsr.Options.Set("OpenDay", "prms", "2#0#1#0");
+            bool[] shown = null;
+            Modal.Answer(() => Ui.Call(form, "miArchStg_Click", null, EventArgs.Empty), prm =>
+            {
+                shown = new[] { "rbArchAll", "rbClearDate", "rbClearDirBefore" }.Select(n => Ui.Field<RadioButton>(prm, n).Checked).ToArray();
+                return DialogResult.Cancel;
+            });
+            Assert.Equal(new[] { true, true, true }, shown);
+        }
     
 
         // Storages: six tabs on the six storages; a document is unloaded to a file, the storage

@@ -29,11 +29,11 @@ namespace beltatra.MELNEMEX {
                 btnOk.Visible = false;
                 btnCancel.Text = Admin.Properties.Resources.Close;
             }
-            // These lines run while cbSynchro still holds its previous state. If it is checked,
-            // each assignment also drives the other two groups through the handlers. Later lines
-            // then overwrite that, so cbSynchro is loaded last. If it were loaded first, the
+            // cbSynchro is cleared first, so these assignments do not drive the other two groups
+            // through the handlers, and cbSynchro is loaded last. If it were loaded first, the
             // archive values would override the stored clear values. If a stored mode matches none
             // of the three, all buttons in the group stay unchecked.
+            cbSynchro.Checked = false;
             rbArchBefore.Checked = OpenDayProcess.dlgPrm.archStgMode == BackupMode.DATEBEFORE;
             rbArchDate.Checked = OpenDayProcess.dlgPrm.archStgMode == BackupMode.DATE;
             rbArchAll.Checked = OpenDayProcess.dlgPrm.archStgMode == BackupMode.ALL;
