@@ -73,7 +73,7 @@ namespace beltatra.MELNEMEX
         {
             string[] arUisList = new string[lvUIS.Items.Count];
             for (int i = 0; i < lvUIS.Items.Count; i++)
-                arUisList[i] = lvUIS.Items[i].Text + '#' + lvUIS.Items[i].SubItems[1].Text;
+                arUisList[i] = lvUIS.Items[i].SubItems.Count > 1 ? lvUIS.Items[i].Text + '#' + lvUIS.Items[i].SubItems[1].Text : lvUIS.Items[i].Text;
             beltatraCfg.ClientInfo.ClientList = arUisList;
 
             //Также сохраняем UIC в Operator.config, чтобы он был правильно заполнен в отправляемых документах
@@ -136,7 +136,7 @@ namespace beltatra.MELNEMEX
             // The dialog is prefilled with the selected row so unchanged fields survive the edit.
             var dlgAddBranch = new addBranchDlg();
             dlgAddBranch.tbUIS.Text = lvUIS.SelectedItems[0].Text;
-            dlgAddBranch.tbName.Text = lvUIS.SelectedItems[0].SubItems[1].Text;
+            dlgAddBranch.tbName.Text = lvUIS.SelectedItems[0].SubItems.Count > 1 ? lvUIS.SelectedItems[0].SubItems[1].Text : string.Empty;
             if (dlgAddBranch.ShowDialog() == DialogResult.OK)
                 editBranch(lvUIS.SelectedItems[0], dlgAddBranch.tbUIS.Text, dlgAddBranch.tbName.Text);
         }
