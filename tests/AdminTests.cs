@@ -442,6 +442,20 @@ namespace beltatra.Tests
             Assert.Equal(new[] { "4525000002", "4525000001#Филиал" }, beltatraCfg.ClientInfo.ClientList);
             Assert.Equal(new[] { "4525000009" }, beltatraCfg.UicMatchingGuide.UicList);
         }
+
+        // The SVK's HTTP address keeps an https address as entered, and a cleared one stays empty.
+        [Fact]
+        public void SvkHttpAddressKeepsHttpsAndStaysEmptyWhenCleared()
+        {
+            var svk = AdminEnv.Shown(new SvkCfgPage());
+            var address = Ui.Field<TextBox>(svk, "tbHTTPAdrFrom");
+            foreach (var text in new[] { "https://127.0.0.1:8443/", "" })
+            {
+                address.Text = text;
+                Ui.Call(svk, "tbHTTPAdrTo_Leave", address, EventArgs.Empty);
+                Assert.Equal(text, address.Text);
+            }
+        }
     
 
         private static DialogResult? Yes(Form dialog) => DialogResult.Yes;

@@ -336,7 +336,10 @@ namespace beltatra.MELNEMEX
         private void tbHTTPAdrTo_Leave(object sender, EventArgs e)
         {
             var fieldUri = sender as TextBox;
-            fieldUri.Text = "http://" + fieldUri.Text.Trim().Replace("http://", "").Replace("HTTP://", "");
+            var text = fieldUri.Text.Trim();
+            if (text.Length == 0 || text.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                fieldUri.Text = text;
+            else fieldUri.Text = "http://" + text.Replace("http://", "").Replace("HTTP://", "");
         }
 
         private void reserveHostButton_Click(object sender, EventArgs e)
