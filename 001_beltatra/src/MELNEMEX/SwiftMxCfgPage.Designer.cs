@@ -185,7 +185,7 @@ namespace beltatra.MELNEMEX
 			{
 				dbSwiftMxIn.Directory = System.IO.Path.Combine(beltatra.Cfg.Helpers.Directories.Common.Exg, "swiftmx",  "cli");	
 			}            
-			this.nudInterval.Value = Math.Max(Convert.ToInt32(beltatraCfg.SwiftMx.RefreshInterval), nudInterval.Minimum);
+			this.nudInterval.Value = Math.Min(Math.Max(Convert.ToInt32(beltatraCfg.SwiftMx.RefreshInterval), nudInterval.Minimum), nudInterval.Maximum);
 			this.cbIsNotice.Checked = beltatraCfg.SwiftMx.SendNotification;
 			dbSwiftMxOut.MarkChecked = beltatraCfg.SwiftMx.OutEnabled;
 			dbSwiftMxOut.Directory = beltatraCfg.SwiftMx.Out;

@@ -58,10 +58,9 @@ namespace beltatra.MELNEMEX {
             // The enum value is used as a list index, so the Protocol order must match the order
             // of the two combo items.
             cbProtocolSnd.SelectedIndex = (int)beltatraCfg.Transport.Protocol;
-            // Math.Max raises stored values below the spinner minimum, since assigning under
-            // Minimum would throw. Values above Maximum are not clamped here, so a stored interval
-            // over 180 throws on load.
-            nudIntervalSend.Value = Math.Max(Convert.ToInt32(beltatraCfg.Transport.RefreshIntervalSend), nudIntervalSend.Minimum);
+            // Stored intervals are held within the spinner's Minimum..Maximum, since assigning
+            // outside them would throw.
+            nudIntervalSend.Value = Math.Min(Math.Max(Convert.ToInt32(beltatraCfg.Transport.RefreshIntervalSend), nudIntervalSend.Minimum), nudIntervalSend.Maximum);
             // A missing send timeout loads as 60 seconds instead of falling back to the minimum of
             // 5.
             nudTimeoutSend.Value = Math.Max(Convert.ToInt32(beltatraCfg.Transport.TimeoutSend ?? "60"), nudTimeoutSend.Minimum);
@@ -72,7 +71,7 @@ namespace beltatra.MELNEMEX {
             dbSnd.Directory = beltatraCfg.Transport.Out;
 
             cbRcvFromSVK.Checked = beltatraCfg.Transport.UseSvkRcv;
-            nudInterval.Value = Math.Max(Convert.ToInt32(beltatraCfg.Transport.RefreshInterval), nudInterval.Minimum);
+            nudInterval.Value = Math.Min(Math.Max(Convert.ToInt32(beltatraCfg.Transport.RefreshInterval), nudInterval.Minimum), nudInterval.Maximum);
             dbRcv.MarkChecked = beltatraCfg.Transport.InEnabled;
             dbRcv.Directory = beltatraCfg.Transport.In;
             dbInfo.MarkChecked = beltatraCfg.Transport.InfoEnabled;
