@@ -274,9 +274,6 @@ namespace beltatra.MELNEMEX
                                     Properties.Resources.melnemexDeleteMessageCaption, MessageBoxButtons.YesNo,
                                     MessageBoxIcon.Question) != DialogResult.Yes)
                     {
-                        string strLog = string.Join(", ", arrSelected);
-                        ObvezaLog.Print(LogMsgTypes.Info, Properties.Resources.melnemexStorage,
-                                 String.Format(Properties.Resources.melnemexMessDeleted, arrSelected.Length, strLog));
                         listViewStorage.Items.Clear();
                         FillStorage();
                         return;
@@ -344,7 +341,7 @@ namespace beltatra.MELNEMEX
             var tItem = GetSelectedStgItem();
             if (tItem != null)
             {
-                textBoxReason.Text = tItem.SubItems[7].Text;
+                textBoxReason.Text = tItem.SubItems[5].Text;
             }
         }
 
