@@ -147,8 +147,8 @@ namespace beltatra.Common.Tools
 			}
 
 		/// <summary>
-		/// Formats a 20-character account as 5.3.1.4.7 groups, e.g. "40702810K00000000001" becomes
-		/// "40702.810.K.0000.0000000001"; any other length is returned cleaned but without dots.
+		/// Formats a 20-character account as 5.3.1.4.7 groups, e.g. "40702810900000000001" becomes
+		/// "40702.810.9.0000.0000001"; any other length is returned cleaned but without dots.
 		/// </summary>
 		public static string SetRazdAcnt( string strAcnt )
 			{
@@ -163,7 +163,6 @@ namespace beltatra.Common.Tools
 			sAcnt = sAcnt.Insert( 9, "." );
 			sAcnt = sAcnt.Insert( 11, "." );
 			sAcnt = sAcnt.Insert( 16, "." );
-			sAcnt = sAcnt.Insert( 20, "." );
 
 			return sAcnt;
 			}
