@@ -203,6 +203,14 @@ namespace beltatra.Tests
             Assert.Contains(report.Fragments.Single().Lines, line => line.StartsWith("AddTransData: ") && line.ToUpper().Contains("UNKNOWN"));
         }
 
+        // A value is printed as it is, braces and all, as in the free text of an ED819.
+        [Fact]
+        public void ReportPrintsAValueWithBracesAsItIs()
+        {
+            var text = Report(Fill(new ED819 { FreeText = "Ref {1} of {date}" }, "819"), false);
+            Assert.Contains("Ref {1} of {date}", text.Descendants("data").Single().Value);
+        }
+
         // --- Validation ------------------------------------------------------------------------
 
         // A UFEBS document against the Xsd schemas; an invalid one is refused and its error log

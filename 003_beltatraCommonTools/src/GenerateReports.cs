@@ -2269,14 +2269,14 @@ namespace beltatra.Common.Tools
             }
         }
         /// <summary>
-        /// The value is passed as a format string, so a value containing braces throws
-        /// FormatException unless it is escaped. With nCharsInLine 76 the title column is 41
+        /// The value is used as a format string only when arguments are given; otherwise it is
+        /// printed as it is. With nCharsInLine 76 the title column is 41
         /// characters wide and values are wrapped at 35, so a long value takes several lines, with
         /// the title on the first line only.
         /// </summary>
         private static void WriteNameValue(IReportWriter sw, int nCharsInLine, string strTitle, string strValue, params object[] args)
         {
-            string s = string.Format(strValue, args);
+            string s = args != null && args.Length > 0 ? string.Format(strValue, args) : strValue;
 
             // For example, 76 / 2 = 38, so titles wrap at 38 + 3 = 41 characters and values wrap
             // at 38 - 3 = 35.
