@@ -408,6 +408,15 @@ namespace beltatra.Tests
             Assert.Contains("4583011999#BANKRU11AAA###Bank 4583011999#1#0", File.ReadAllLines(Path.Combine(CommonToolsInstall.Ensure(), "Spr", "swift.nsi.2")));
         }
 
+        // A BIC that is part of a longer BIC of the same participant is a BIC of its own.
+        [Fact]
+        public void ShorterBicOfAParticipantIsFoundByItself()
+        {
+            SwiftBic.Instance.ProcessEd574(Ed574("1", Customer("4583012999", "BANKRU12XXX", "1")));
+            SwiftBic.Instance.ProcessEd574(Ed574("2", Customer("4583012999", "BANKRU12", "2")));
+            Assert.Equal("4583012999", SwiftBic.Instance.find("BANKRU12").UIS);
+        }
+
         // The service office dictionary also takes the senders listed under each participant's
         // exchange, each found by its own BIC.
         [Fact]

@@ -154,11 +154,11 @@ namespace beltatra.Common.Tools
 			var anotherSwiftBics = swiftBics.Split( SwiftBicSeparator, System.StringSplitOptions.RemoveEmptyEntries );
 
 			var joinedBics = new StringBuilder(_swiftBics);
+			var knownBics = new HashSet<string>( _swiftBics.Split( SwiftBicSeparator, System.StringSplitOptions.RemoveEmptyEntries ) );
 			foreach( var anotherSwiftBic in anotherSwiftBics )
 				{
-				// Contains checks substrings of the whole joined string, so a BIC inside a longer
-				// one already present counts as present.
-				if( !_swiftBics.Contains( anotherSwiftBic ) )
+				// Compares whole BICs, so each distinct BIC is appended once.
+				if( knownBics.Add( anotherSwiftBic ) )
 					{
 					joinedBics.Append( SwiftBicSeparator[ 0 ] ).Append( anotherSwiftBic );
 					++added;
