@@ -211,6 +211,16 @@ namespace beltatra.Tests
             Assert.Contains("Ref {1} of {date}", text.Descendants("data").Single().Value);
         }
 
+        // The blank lines of a report stay in the in-memory report as empty lines.
+        [Fact]
+        public void ListedReportKeepsTheReportsBlankLines()
+        {
+            var report = new ListedReport();
+            using (var stream = new EDSerializer().Serialize(Fill(new ED819 { FreeText = "text" }, "819")))
+                GenerateReports.TransformStream(stream, DocTypes.ED819, new ListedReportWriter(report));
+            Assert.Contains(string.Empty, report.Fragments.Single().Lines);
+        }
+
         // --- Validation ------------------------------------------------------------------------
 
         // A UFEBS document against the Xsd schemas; an invalid one is refused and its error log

@@ -115,6 +115,8 @@ namespace beltatra.Common.Tools
 		{
 			if (_currentFragment == null)
 				return;
+			if (buffer.Length == 0)
+				_currentFragment.Add(string.Empty);
 			// Buffered text may hold several lines; each becomes its own fragment line.
 			using (StringReader reader = new StringReader(buffer))
 			{
