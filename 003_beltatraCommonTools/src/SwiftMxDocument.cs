@@ -53,7 +53,10 @@ namespace beltatra.Common.Tools
 		{
 			var bufLsize = swiftMxStream.Length >= Int32.MaxValue ? Int32.MaxValue : (int) swiftMxStream.Length;
 			var buffer = new byte[bufLsize];
-			swiftMxStream.Read(buffer, 0, bufLsize);
+			var totalRead = 0;
+			int bytesRead;
+			while (totalRead < bufLsize && (bytesRead = swiftMxStream.Read(buffer, totalRead, bufLsize - totalRead)) > 0)
+				totalRead += bytesRead;
 			swiftMxStream.Seek(0, SeekOrigin.Begin);
 
 			return ProcessSwiftMx(swiftMxStream, Convert.ToBase64String(buffer));
