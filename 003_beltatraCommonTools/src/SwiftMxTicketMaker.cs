@@ -51,8 +51,9 @@ namespace beltatra.Common.Tools
 			{
 				var doc = new SwiftMxDocument();
 				// The Load result is not checked, so a failed document still gives a TxInfAndSts
-				// with whatever header fields were read.
+				// with whatever header fields were read; one with no header is left out.
 				doc.Load(container.SWIFTDocument);
+				if (doc.SwiftMxHeader == null) continue;
 
 				SwiftDocCtrlInfo swiftDocCtrlInfo = null;
 
