@@ -109,7 +109,7 @@ namespace beltatra.Common.Tools.XmlValidation
 								throw new ObvezaApplicationException( String.Format( Resource.beltatraCommUndefinedXmNamespaceDefinitionException, reader.Value));
 							}
 						}
-
+						reader.MoveToElement();
 					}
 					// Element namespaces are checked against loaded schemas in addition to schema
 					// validation.
