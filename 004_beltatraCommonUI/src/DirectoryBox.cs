@@ -435,8 +435,8 @@ namespace beltatra.Common.UI
 				chbMark.Visible = value;
 				// With the tick shown, the icon sits at 24 and the label at 48. Without it, both
 				// shift left by 24.
-				pbIcon.Left = chbMark.Visible ? 24 : 0;
-				label.Left = chbMark.Visible ? 48 : 24;
+				pbIcon.Left = value ? 24 : 0;
+				label.Left = value ? 48 : 24;
 				label.Width = pathTextBox.Left - label.Left - 2;
 			}
 		}
