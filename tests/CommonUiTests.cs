@@ -404,6 +404,29 @@ namespace beltatra.Tests
                 Viewer().Close();
             }
         }
+
+        // A report without pages opens an empty viewer, and the next document is shown in it.
+        [Fact]
+        public void DocBrowserShowsAnEmptyReportAndThenTheNextDocument()
+        {
+            var report = Ui.TempFile();
+            File.WriteAllText(report, "<report/>");
+            var unexpected = new System.Collections.Generic.List<string>();
+            using (Ui.Guard(unexpected))
+            {
+                DocBrowser.ShowReport(report);
+                DocBrowser.ShowFile(Ui.Data("ed511.xml"));
+            }
+            try
+            {
+                Assert.Empty(unexpected);
+                Assert.Contains(Shown(), l => l.Contains("ED number: 511"));
+            }
+            finally
+            {
+                Viewer().Close();
+            }
+        }
     }
 
     /// <summary>

@@ -171,10 +171,12 @@ namespace beltatra.Common.UI
                 {
                     DocBrowserForm.Viewer = new DocBrowserForm();
 
-                    // Assumes at least one page; an empty parse throws here and the exception is
-                    // reported by the catch below.
-                    DocBrowserForm.Viewer.arrStr = (string[])arrStrRep[0];
-                    DocBrowserForm.Viewer.ShowString();
+                    // The first page is loaded only when the parse produced at least one page.
+                    if (arrCount > 0)
+                    {
+                        DocBrowserForm.Viewer.arrStr = (string[])arrStrRep[0];
+                        DocBrowserForm.Viewer.ShowString();
+                    }
 
                     if (bModal)
                         DocBrowserForm.Viewer.ShowDialog();
@@ -358,7 +360,7 @@ namespace beltatra.Common.UI
             {
                 DocBrowser.bPrintEnabled = bPrnEnabled;
 
-                var fs = new FileStream(LookingFile, FileMode.Open);
+                var fs = new FileStream(LookingFile, FileMode.Open, FileAccess.Read);
                 ShowStream(fs, bModal, true);
                 // In non-modal mode the viewer is still open after ShowStream returns, so the file
                 // is left open for it.
