@@ -73,6 +73,11 @@ namespace beltatra.Common.UI.ExtendedControls
 		{
 			CreateObjects();
 
+			if ( brBack != null )
+			{
+				e.Graphics.FillRectangle(brBack, ClientRectangle);
+			}
+
 			e.Graphics.DrawRectangle(new Pen(SystemColors.ControlDark), new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - 1, ClientRectangle.Height - 1));
 
             // Width of the last Label child, kept free on the right so the logo and text do not
