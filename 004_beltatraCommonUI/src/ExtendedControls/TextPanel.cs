@@ -57,7 +57,7 @@ namespace beltatra.Common.UI.ExtendedControls
 			// Relies on the ContentAlignment flag values being ordered Top < Middle < Bottom,
 			// which maps them to Near, Center and Far.
 			sf.LineAlignment =
-				TextAlign < ContentAlignment.MiddleCenter ? StringAlignment.Near :
+				TextAlign < ContentAlignment.MiddleLeft ? StringAlignment.Near :
 				TextAlign > ContentAlignment.MiddleRight ? StringAlignment.Far : StringAlignment.Center;
 			sf.Alignment =
 				(TextAlign==ContentAlignment.BottomLeft || TextAlign==ContentAlignment.MiddleLeft ||
@@ -132,7 +132,7 @@ namespace beltatra.Common.UI.ExtendedControls
 			// here.
 			Graphics gr = Graphics.FromHwnd(this.Handle);
 			sf.LineAlignment =
-				TextAlign < ContentAlignment.MiddleCenter ? StringAlignment.Near :
+				TextAlign < ContentAlignment.MiddleLeft ? StringAlignment.Near :
 				TextAlign > ContentAlignment.MiddleRight ? StringAlignment.Far : StringAlignment.Center;
 			sf.Alignment =
 				(TextAlign==ContentAlignment.BottomLeft || TextAlign==ContentAlignment.MiddleLeft ||
