@@ -634,6 +634,25 @@ namespace beltatra.Tests
             Assert.Equal(File.ReadAllBytes(Ui.Data("ed511.xml")), File.ReadAllBytes(file));
         }
 
+        // In the filter's type row, a type picked again is taken out of the chosen types.
+        [Fact]
+        public void StgControlFilterTakesOutATypePickedAgain()
+        {
+            string chosen = null;
+            Ui.When<Form>(d =>
+            {
+                var row = Ui.Field<System.Collections.IEnumerable>(d, "_controlList").Cast<Control>()
+                    .Single(r => (StorageAttribute)r.GetType().GetProperty("FilterAttribute").GetValue(r) == StorageAttribute.EDType);
+                var types = Ui.Field<ComboBox>(row, "_firstFilterControl");
+                foreach (var type in new object[] { DocTypes.Claim, DocTypes.ACK, DocTypes.ACK })
+                    types.SelectedItem = type;
+                chosen = Ui.Field<Control>(row, "_secondFilterControl").Text;
+                d.Close();
+            }, f => f.GetType().Name == "MessageFilterDialog");
+            Ui.Call(_control, "mIFilter_Click", null, EventArgs.Empty);
+            Assert.Equal(DocTypes.Claim.ToString(), chosen);
+        }
+
         // Delete with the events: after Yes, each record passes BeforeDeleteRecord; the refused
         // one stays, the other goes from the storage, AfterDeleteRecord follows and its row leaves.
         [Fact]

@@ -36,6 +36,12 @@ namespace beltatra.Common.UI.FilterTools.Filters
 
 			// Example: picking A, then B, then A again leaves "B".
 			_secondFilterControl.Text = string.Join(",", _comboboxSelectedItemList);
+
+			// Clear the pick so choosing the same item again is seen as a new selection.
+			if (sender is ComboBox comboBox)
+			{
+				comboBox.SelectedIndex = -1;
+			}
 		}
 
 		protected override void OnHandleCreated(EventArgs e)
