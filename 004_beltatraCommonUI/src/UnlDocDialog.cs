@@ -159,6 +159,12 @@ namespace beltatra.Common.UI
                 {
                     sd.FileName = unldoc.Filename;
                     if (sd.ShowDialog() != DialogResult.OK) return;
+                    // ### Workaround for MONO probem: firstly MONO do not ask "overwrite existing file?" question
+                    if (RuntimeChecker.IsRunningOnMono() && File.Exists(sd.FileName))
+                    {
+                        if (MsgBox.Show(this, string.Format(Resources.stgCntrlOverwriteFileQuestion, sd.FileName), Resources.uiSave, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+                            return;
+                    }
                     unldoc.SaveZK(sd.FileName);
                 }
                 else
