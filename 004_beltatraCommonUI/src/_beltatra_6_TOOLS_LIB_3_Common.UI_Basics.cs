@@ -57,7 +57,9 @@ namespace beltatra.Common.UI {
 				return listData;
 			}
 			set{
-				listData.Clear();
+				if (!ReferenceEquals(listData, value)) {
+					listData.Clear();
+				}
 				// Value must not be null, because setLVdata reads its Count.
 				listData = value;
 				setLVdata();
