@@ -333,7 +333,7 @@ namespace beltatra.Common.UI
             XmlReader xr = XmlReader.Create(xtr, xrs);
 
             // задаем читалку в текст
-            StreamWriter sw = new StreamWriter(logFileName);
+            StreamWriter sw = new StreamWriter(logFileName, false, Encoding.GetEncoding(1251));
 
             try
             {
@@ -345,10 +345,12 @@ namespace beltatra.Common.UI
                     // пишем если ошибка
                     if (_args != null)
                     {
-                        // A line written here has only 4 '#'-separated parts (severity, line,
-                        // position, message). The reader in execute(string, string) keeps only
-                        // 5-part lines.
-                        sw.WriteLine(String.Format("{0}#{1}#{2}#{3}", _args.Severity, xtr.LineNumber, xtr.LinePosition,
+                        // A line written here has 5 '#'-separated parts (image index, line,
+                        // position, empty EDNo, message), as the reader in execute(string, string)
+                        // expects.
+                        sw.WriteLine(String.Format("{0}#{1}#{2}#{3}#{4}",
+                                                   _args.Severity == XmlSeverityType.Warning ? 0 : 1,
+                                                   xtr.LineNumber, xtr.LinePosition, String.Empty,
                                                    _args.Message));
 
                         // гасим
