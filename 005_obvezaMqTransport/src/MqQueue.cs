@@ -115,6 +115,8 @@ namespace obveza.MqTransport
                         data_buffer = new byte[buffer_length];
                     }
 
+                    md = MqMessageDescriptor.makeDefault();
+                    md.Version = MqMessageDescriptor.MQMD_VERSION_2;
                     MQGET(ConnectionHandle, QueueHandle, ref md, ref gmo, buffer_length, data_buffer, out data_length, out completion_code, out reason_code);
                 }
 
