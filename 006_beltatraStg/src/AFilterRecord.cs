@@ -94,6 +94,7 @@ namespace beltatra.Stg
           return new ControlFilterRecord(value);
 
         case AttributeType.Int:
+        case AttributeType.Summa:
         case AttributeType.User:
           return new ExactFilterRecord(value);
 
