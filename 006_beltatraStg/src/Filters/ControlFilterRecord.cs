@@ -20,9 +20,9 @@ namespace beltatra.Stg.Filters
 		//----------------------------------------------------------------------
 		internal ControlFilterRecord(string value) : base(value, null)
 		{
-			// Any non-empty filter value means the flag is set, so "0" still matches records
-			// stored with "1".
-			_value = string.IsNullOrEmpty(value) ? "0" : "1";
+			// An empty filter value or "0" means the flag is not set; any other value means
+			// it is set.
+			_value = string.IsNullOrEmpty(value) || value == "0" ? "0" : "1";
 			Weight = CONTROL_FILTER_WEIGHT;
 		}
 
@@ -31,8 +31,8 @@ namespace beltatra.Stg.Filters
 		//----------------------------------------------------------------------
 		internal override bool IsMatched(string value)
 		{
-			// Records are compared against the literal "0" or "1" only.
-			return _value == value;
+			// As in StorageAttributes.Control, any record value other than "1" is unflagged.
+			return _value == (value == "1" ? "1" : "0");
 		}
 	}
 }
