@@ -196,6 +196,24 @@ namespace beltatra.Tests
             Assert.Empty(input.Find(new FilterAttributes(StorageAttribute.KA, "")));
         }
 
+        // A control filter of "0" finds the unflagged documents, "1" the flagged; a time bound in
+        // the filters' "hhmmss" form is read as a time of day.
+        [Fact]
+        public void ControlAndTimeFiltersReadTheirValuesAsMeant()
+        {
+            var input = BeltatraStg.Storages.Input;
+            var plain = Insert(input, "800000040");
+            var attributes = Ed(input, "800000041", DocState.ProcessReady);
+            attributes.Control = true;
+            var flagged = input.Insert(new byte[0], attributes);
+            WaitFor(() => input.DoesExist(flagged));
+
+            Assert.Equal(new[] { plain }, input.Find(new FilterAttributes(StorageAttribute.Control, "0")));
+            Assert.Equal(new[] { flagged }, input.Find(new FilterAttributes(StorageAttribute.Control, "1")));
+            input.SelectAttributes(plain, out attributes);
+            Assert.Contains(plain, input.Find(new FilterAttributes(StorageAttribute.Timestamp, attributes.TimeStamp.ToString("HHmmss"))));
+        }
+
         // What the storages hold is written to Root\Stg on Done and loaded on the next start; new
         // records take ids after the loaded ones.
         [Fact]

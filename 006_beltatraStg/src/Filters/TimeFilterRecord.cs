@@ -49,15 +49,15 @@ namespace beltatra.Stg.Filters
 			}
 
 			TimeSpan time;
-			// Filter bounds use TimeSpan.TryParse, so "10:30" is accepted here though the record
-			// time is "hhmmss".
-			if (!TimeSpan.TryParse(minValue, out time))
+			// Filter bounds are read as "hhmmss" first, then by TimeSpan.TryParse, so "10:30" is also
+			// accepted here though the record time is "hhmmss".
+			if (!TimeSpan.TryParseExact(minValue, TIME_FORMAT, null, System.Globalization.TimeSpanStyles.None, out time) && !TimeSpan.TryParse(minValue, out time))
 				throw new ObvezaApplicationException(string.Format(Properties.Resources.WrongTimeValue, minValue));
 			_minValue = time;
 
 			if (!string.IsNullOrEmpty(maxValue))
 			{
-				if (!TimeSpan.TryParse(maxValue, out time))
+				if (!TimeSpan.TryParseExact(maxValue, TIME_FORMAT, null, System.Globalization.TimeSpanStyles.None, out time) && !TimeSpan.TryParse(maxValue, out time))
 					throw new ObvezaApplicationException(string.Format(Properties.Resources.WrongTimeValue, maxValue));
 				_maxValue = time;
 			}
