@@ -59,10 +59,10 @@ namespace beltatra.Stg
 		{
 			string key = this.CreateKey(recordAttributes);
 			string str;
-			// A key whose id list is missing or null starts a new entry holding just this id.
-			if (!_indexTable.TryGetValue(key, out str) || str == null)
+			// A key whose id list is missing, null or empty starts a new entry holding just this id.
+			if (!_indexTable.TryGetValue(key, out str) || String.IsNullOrEmpty(str))
 			{
-				this._indexTable.Add(key, recordAttributes.RecId);
+				this._indexTable[key] = recordAttributes.RecId;
 				return;
 			}
 			// Duplicate ids are not checked, so adding the same record twice stores its id twice.
@@ -106,7 +106,6 @@ namespace beltatra.Stg
 			{
 				return _noKeys;
 			}
-			// A key left empty by DelIndex splits into one empty id rather than no ids.
 			return str.Split(VALUES_DELIMITER);
 		}
 
