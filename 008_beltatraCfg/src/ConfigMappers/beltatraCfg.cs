@@ -56,7 +56,7 @@ namespace beltatra.Cfg.ConfigMappers
 				new PropertyWrapper(
 					x => CasTransport.Amqp.Password = x,
 					() => CasTransport.Amqp.Password,
-					false),
+					true),
 				new PropertyWrapper(
 					x => CasTransport.Amqp.Username = x,
 					() => CasTransport.Amqp.Username,
