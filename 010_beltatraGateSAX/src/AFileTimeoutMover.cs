@@ -26,11 +26,17 @@ public abstract class AFileTimeoutMover
         thread.Start();
 
         // For example, a timeout of 30 waits 30000 ms. If the thread has not finished by then it
-        // is aborted and the result code is 2.
+        // is aborted where the runtime supports it, and the result code is 2.
         if (!thread.Join(_timeout * 1000))
         {
-            thread.Abort();
-            result = new Tuple<int, string>(2, Properties.Resource.TimeoutSendLimit);
+            try
+            {
+                thread.Abort();
+            }
+            catch (PlatformNotSupportedException)
+            {
+            }
+            return new Tuple<int, string>(2, Properties.Resource.TimeoutSendLimit);
         }
 
         return result;
