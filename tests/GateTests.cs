@@ -296,6 +296,41 @@ namespace beltatra.Tests
             }
         }
 
+        // The automatic ED598 receipt on the bank's ED503 that asks for one gives the time it was
+        // made in UTC, as its 'Z' says, also on a host in another zone.
+        [Fact]
+        public void Ed598ReceiptTimeIsInUtc()
+        {
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Moscow");
+            try
+            {
+                Isolated.Run(nameof(Ed598ReceiptTimeIsInUtcIn));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+            }
+        }
+
+        private static void Ed598ReceiptTimeIsInUtcIn()
+        {
+            using (var host = new GateHost(() => { beltatraCfg.Mode = WorkMode.DiskInOut; beltatraCfg.Processing.IsEd598AutoSendEnabled = true; }))
+            {
+                var ed503 = host.Header(new ED503 { SenderSWIFTBIC = "BBBBRUMMXXX", ReceiverSWIFTBIC = "AAAARUMMXXX", ActualReceiver = GateHost.Participant, SWIFTContainerQuantity = "1",
+                    IsNotice = "1", InitialED = new InitialED { EDNo = "5", EDDate = host.Date, EDAuthor = GateHost.Bank } }, "9", GateHost.Bank);
+                ed503.SWIFTContainer.Add(new SwiftContainer("0000000009", "MT103", "{1:F01BBBBRUMMAXXX0000000009}{2:O103AAAARUMMXXXXN}{4:\r\n:20:IN-1\r\n-}"));
+                host.Drop(beltatraCfg.Transport.In, "in503.xml", host.BankSends(ed503, out _));
+
+                StorageAttributes receipt = null;
+                GateHost.Wait(() => (receipt = GateHost.Records(BeltatraStg.Storages.Input).FirstOrDefault(a => a.DocType == DocTypes.ED598)) != null, "an ED598 in Input");
+                Assert.True(BeltatraStg.Storages.Input.SelectData(receipt.RecId, out byte[] data));
+                var made = DateTime.ParseExact(((ED598)Utils.ParseSigEnvelope(data)).ReceiptDateTime, "yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture,
+                    System.Globalization.DateTimeStyles.AdjustToUniversal);
+                Assert.InRange((DateTime.UtcNow - made).TotalMinutes, 0, 5);
+            }
+        }
+
         // With the SWIFT channel's AddSource on, the MT ticket for the bank's ED508 ends with the
         // sent message's blocks as the client wrote them.
         [Fact]

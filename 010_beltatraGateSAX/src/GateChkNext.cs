@@ -740,6 +740,7 @@ namespace beltatra.Gate.SAX
             }
             enter(ticket);
 
+            bool processed = false;
             if (!processGateMessage(ticket,
                     () =>
                     {
@@ -748,6 +749,7 @@ namespace beltatra.Gate.SAX
                             _messageProcessor.processTicket(ticket);
                             ticket.ClearSources(true);
                             leave(ticket, true);
+                            processed = true;
                         }
                         catch (ThreadAbortException)
                         {
@@ -757,6 +759,13 @@ namespace beltatra.Gate.SAX
                     ))
             {
                 return false;
+            }
+
+            // A ticket whose processing failed has gone to the Error storage; its record is marked
+            // Error, as a failed received envelope is, so that it is not taken up again each pass.
+            if (!processed)
+            {
+                return beltatra.Stg.BeltatraStg.GateStorages.Ticket.UpdateState(ticket.IdInStorage, DocState.Error);
             }
 
             // A ticket is marked Performed only after it has been processed and its sources
@@ -1552,7 +1561,7 @@ namespace beltatra.Gate.SAX
                 EDNo = number.ToString(),   // Номер сообщения
 
                 ActualReceiver = initialEd.EDAuthor,   // Код участника СПФС-получателя исходного сообщения ЭД 
-                ReceiptDateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ"),  // Дата и время формирования квитанции
+                ReceiptDateTime = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"),  // Дата и время формирования квитанции
 
                 EDRefID =
                 {
