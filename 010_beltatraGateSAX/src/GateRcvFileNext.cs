@@ -210,11 +210,11 @@ namespace beltatra.Gate.SAX
             {
                 try
                 {
-                    // An item that already has a result is not processed again and counts as a
-                    // failure.
+                    // An item that already has a result is not registered again; only the hand-over
+                    // to the check gate is repeated.
                     if (item.ProcessedMessage != null)
                     {
-                        return false;
+                        return item.ProcessedMessage is not RcvGateProcessedMessage registered || passToCheck(registered);
                     }
 
                     RcvGateProcessedMessage processedMessage = null;
@@ -263,6 +263,12 @@ namespace beltatra.Gate.SAX
                     return false;
                 }
             });
+        }
+
+        private bool passToCheck(RcvGateProcessedMessage processedMessage)
+        {
+            var key = processedMessage.IdInStorage;
+            return processedMessage.IsTicket ? _gateChk.processTicketMessage(BeltatraStg.GateStorages.Ticket.GetDataFilename(key), processedMessage.Attributes) : _gateChk.processEncodedMessage(BeltatraStg.GateStorages.Receive.GetDataFilename(key), processedMessage.Attributes);
         }
     }
 }
