@@ -126,6 +126,8 @@ namespace beltatra.Gate.SAX
           var directory = Directories.Common.Tmp;
 
           need_stop = false;
+          filename = null;
+          full_filename = null;
 
           while((item = sourceInc.GetNextItem(out get_result)) != null)
           {
@@ -202,6 +204,8 @@ namespace beltatra.Gate.SAX
               sourceInc.Delete(item);
               delFile(full_filename);
               leave(filename, true);
+              filename = null;
+              full_filename = null;
             }
             finally
             {
