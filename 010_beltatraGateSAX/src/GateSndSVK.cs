@@ -266,6 +266,8 @@ namespace beltatra.Gate.SAX
 				return false;
 			}
 			// распаковываем вложение на компоненты СВК
+			try
+			{
 			using (MemoryStream prims = new MemoryStream(payload))
 			{
 				// распаковываем конверт на получателей
@@ -323,6 +325,13 @@ namespace beltatra.Gate.SAX
 						_state = DocState.SendError;
 					}
 				}
+			}
+			}
+			catch (Exception e)
+			{
+				printLog(LogMsgTypes.Error, e.ToString());
+				Status.setError(e.Message);
+				_state = DocState.SendError;
 			}
 
 			// _state is a field kept between calls; each branch above sets it before this point,
