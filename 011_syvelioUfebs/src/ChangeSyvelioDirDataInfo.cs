@@ -109,8 +109,8 @@ namespace syvelio.Ufebs
         }
 
         /// <summary>
-        /// OURMXSWIFTBIC is not cleared here, so reloading the same object appends to the previous
-        /// entries.
+        /// All seven lists, OURMXSWIFTBIC included, are cleared here, so reloading the same object
+        /// replaces the previous entries.
         /// </summary>
         protected override void clearElements()
         {
@@ -120,6 +120,7 @@ namespace syvelio.Ufebs
             UfebsComponent.SenderISOUIS.Clear();
             UfebsComponent.SenderISOTSUIS.Clear();
             UfebsComponent.SenderISOCTCCRUIS.Clear();
+            UfebsComponent.OURMXSWIFTBIC.Clear();
         }
 
         /// <summary>
