@@ -60,7 +60,7 @@ namespace syvelio.Ufebs
 					// Encodes one chunk at a time, so the whole stream is never held in memory.
 					sr.Writer.WriteBase64(arrBuffer, 0, nReadBytes);
 				}
-				while (nReadBytes >= BUFFERSIZE); //пока не достигнут конец потока
+				while (nReadBytes > 0); //пока не достигнут конец потока
 				sr.Writer.WriteEndElement();
 			}
 
