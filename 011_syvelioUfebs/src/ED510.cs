@@ -81,12 +81,12 @@ namespace syvelio.Ufebs
         }
 
         /// <summary>
-        /// Only the paid list is cleared before a reload. Entries in FreeServicesCodeList stay and
-        /// are appended to.
+        /// Both the paid and the free lists are cleared before a reload.
         /// </summary>
         protected override void clear()
         {
             PayServicesCodeList.Clear();
+            FreeServicesCodeList.Clear();
         }
 
 
