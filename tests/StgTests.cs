@@ -232,6 +232,22 @@ namespace beltatra.Tests
             Assert.True(File.Exists(Path.Combine(Directories.Common.Stg, "tck", "tck.rec")));
         }
 
+        // A table file that does not load stops the start; it is not saved over by an empty table.
+        [Fact]
+        public void ADamagedTableFileIsNotOverwritten()
+        {
+            Insert(BeltatraStg.Storages.Input, "800000050");
+            BeltatraStg.Done(null);
+            var table = Path.Combine(Directories.Common.Stg, "inp", "inp.rec");
+            var saved = File.ReadAllBytes(table);
+            var damaged = saved.Take(saved.Length - 10).ToArray();
+            File.WriteAllBytes(table, damaged);
+
+            Assert.ThrowsAny<Exception>(() => AdminEnv.OpenStorages());
+            BeltatraStg.Done(null);
+            Assert.Equal(damaged, File.ReadAllBytes(table));
+        }
+
         // The backup storage (bck, not shadowed) as the backup screens use it: documents copied in
         // from another storage's files with their attributes, read back, cleared to restore into.
         [Fact]

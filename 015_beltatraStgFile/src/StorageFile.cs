@@ -88,10 +88,11 @@ namespace beltatra.Stg.File
             {
                 ObvezaLog.PrintArgs(LogMsgTypes.Error, ApplicationState.Name, Properties.Resources.StorageFileInitError,
                     NickName, ex.Message);
+                throw;
             }
 
-            // Set even when loading failed, so CheckInit does not try Init again on every call;
-            // the storage then starts empty.
+            // Set only after a successful load; if loading failed, the error is passed on and
+            // CheckInit tries Init again on the next call.
             IsInited = true;
 
             _events.AddInitEvent();
