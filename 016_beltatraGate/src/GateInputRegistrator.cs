@@ -91,8 +91,8 @@ namespace beltatra.Gate
 
         public void registerMessage(MessageProcessingData messageData)
         {
-            // Messages arriving before init has finished are dropped, not queued.
-            if (!_isInited) 
+            // Messages arriving before start has been called are dropped, not queued.
+            if (!_processingStarted) 
                 return;
 
             var item = createItem(messageData);
