@@ -102,13 +102,14 @@ namespace beltatra.Gate.MessageRegistrar
                     continue;
                 }
 
-                // Reached on success or file-not-found. errDescr still holds any earlier failure,
-                // so a success after a failed attempt still throws below.
+                // Reached on success or file-not-found, so any earlier failure is cleared.
+                errDescr = string.Empty;
+                ex = null;
                 break;
             }
 
-            // Any failed attempt raises GateSaxException carrying the last error, even when a
-            // later retry succeeded.
+            // Raises GateSaxException carrying the last error only when every attempt
+            // failed.
             if( errDescr.Length > 0 )
                 throw new GateSaxException(errDescr, ex);
         }
