@@ -149,7 +149,8 @@ namespace beltatra.Gate.QueueProcessing
 						}
 						// The timeout is one budget shared by all processors: with 1000 ms and a
 						// first wait of 300 ms, the next gets 700 ms.
-						timeout -= (int)(DateTime.UtcNow - start).TotalMilliseconds;
+						if (timeout != Timeout.Infinite)
+							timeout = Math.Max(0, timeout - (int)(DateTime.UtcNow - start).TotalMilliseconds);
 					}
 
 					return true;
