@@ -137,7 +137,14 @@ namespace beltatra.Gate
 
 			try
 			{
-				_startTask?.Wait();
+				try
+				{
+					_startTask?.Wait();
+				}
+				catch (Exception ex)
+				{
+					ObvezaLog.PrintArgs(LogMsgTypes.error, "ralneVan.Done", Resource.gateStopError, ex);
+				}
 
 				ObvezaLog.Print(LogMsgTypes.info, "ralneVan.Done", Resource.gateStop);
 
