@@ -195,6 +195,17 @@ namespace beltatra.Tests
             Assert.Equal(new[] { "ОК", "Отмена" }, shown);
         }
 
+        // Enter in the common message box confirms: OK, Yes or Retry, not Cancel.
+        [Fact]
+        public void CommonMsgBoxConfirmsOnEnter()
+        {
+            foreach (var (buttons, confirm) in new[] { (MessageBoxButtons.OKCancel, DialogResult.OK), (MessageBoxButtons.YesNoCancel, DialogResult.Yes), (MessageBoxButtons.RetryCancel, DialogResult.Retry) })
+            {
+                Ui.When<obveza.Common.Ui.Forms.MsgBox>(box => Ui.Call(box, "ProcessDialogKey", Keys.Enter));
+                Assert.Equal(confirm, obveza.Common.Ui.Forms.MsgBox.Show("Сохранить?", "Вопрос", buttons));
+            }
+        }
+
         // Show an error and save its text: the box shows action and text, the full view offers
         // Save, and the file holds the product, the machine and user, the source and action, the
         // text and the stack.

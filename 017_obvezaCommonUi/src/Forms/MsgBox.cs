@@ -189,11 +189,13 @@ namespace obveza.Common.Ui.Forms
                     break;
             }
 
-            // Enter picks the first button found in creation order, so for OKCancel it is Cancel,
-            // not OK; for AbortRetryIgnore it is Retry and for YesNo it is Yes.
+            // Enter picks the first confirming button found in creation order, so for OKCancel it is OK,
+            // not Cancel; for AbortRetryIgnore it is Retry and for YesNo it is Yes.
             AcceptButton = (IButtonControl)panel.Controls.OfType<Button>().FirstOrDefault(b =>
                 b.DialogResult == DialogResult.OK || b.DialogResult == DialogResult.Yes ||
-                b.DialogResult == DialogResult.Cancel || b.DialogResult == DialogResult.Retry);
+                b.DialogResult == DialogResult.Retry);
+            // Enter presses the focused button, so the accept button takes the focus when shown.
+            Shown += (s, e) => (AcceptButton as Control)?.Focus();
 
             // Escape picks No for YesNo and Ignore for AbortRetryIgnore; with plain OK there is no
             // cancel button, so Escape does nothing.
