@@ -22,6 +22,12 @@ namespace obveza.Logs
 	{
 		private MainLogsHashFile HashFile;
 
+		private MainLogsHashFile GetHashFile() {
+			if (HashFile == null)
+				HashFile = new MainLogsHashFile(true);
+			return HashFile;
+		}
+
 		public HashedMainLogsDirectory(string logs_directory_root) : base(logs_directory_root) { }
 
 		internal override string CreateLogFile() {
@@ -80,7 +86,7 @@ namespace obveza.Logs
 				mtx.WaitOne();
 				// The day's counter line is removed before the folder, so a failed deletion leaves
 				// files without a counter.
-				HashFile.DeleteHashLines(delegate(string date) { return date == date_logs_directory.FolderName; });
+				GetHashFile().DeleteHashLines(delegate(string date) { return date == date_logs_directory.FolderName; });
 
 				date_logs_directory.DeleteFolder();
 			}
@@ -90,11 +96,11 @@ namespace obveza.Logs
 		}
 
 		public System.Collections.Generic.IEnumerable<LogsCounter> GetDateRecordCounters() {
-			return HashFile.GetCounters();
+			return GetHashFile().GetCounters();
 		}
 
 		public void CheckHashAllLogs() {
-			DirectoryHashChecker.CheckHashAllLogs(HashFile);
+			DirectoryHashChecker.CheckHashAllLogs(GetHashFile());
 		}
 
 		public bool HillLogHash(System.Collections.Generic.List<string> di) {
@@ -103,7 +109,7 @@ namespace obveza.Logs
 				mtx.WaitOne();
 				// Keeps only counters for dates in the given list; any failure is reported as
 				// false.
-				HashFile.DeleteHashLines(delegate (string date) { return !di.Contains(date); });
+				GetHashFile().DeleteHashLines(delegate (string date) { return !di.Contains(date); });
 				return true;
 			}
 			catch { return false; }
