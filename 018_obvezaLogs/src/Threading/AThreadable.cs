@@ -197,7 +197,8 @@ namespace obveza.Logs.Threading
         /// <returns>True - запущен</returns>
         public virtual bool IsRunning()
         {
-            return _thread.ThreadState == ThreadState.Running;
+            return _thread.ThreadState == ThreadState.Running
+                || _thread.ThreadState == ThreadState.WaitSleepJoin;
         }
 
         public void Dispose()
@@ -227,6 +228,7 @@ namespace obveza.Logs.Threading
             {
                 var cTh = _threads.First();
                 cTh.Stop();
+                cTh.Resume();
                 cTh.WaitUntilNotStoped();
             }
         }
