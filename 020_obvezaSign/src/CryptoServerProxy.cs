@@ -183,7 +183,7 @@ namespace obveza.Sign
         {
             // Asks the server to close, then closes the socket. The field is not cleared, so a
             // later open() sees a disconnected client and replaces it.
-            if (Connection.Connected)
+            if (Connection != null && Connection.Connected)
             {
 
                 tryOperation(() =>
@@ -444,7 +444,7 @@ namespace obveza.Sign
         /// <summary>
         /// Holds _socketLock so exchanges on the shared socket never interleave. The action runs up
         /// to 3 times: the first two failures are swallowed and the third is rethrown. Each retry
-        /// restarts from the "command" prompt.
+        /// restarts on a new connection from the "command" prompt.
         /// </summary>
         private void tryOperation(Action action)
         {
@@ -454,11 +454,20 @@ namespace obveza.Sign
                 {
                     try
                     {
+                        open();
                         action();
                         return;
                     }
                     catch (Exception)
                     {
+                        lock (_connectionLock)
+                        {
+                            if (Connection != null)
+                            {
+                                Connection.Close();
+                            }
+                            Connection = null;
+                        }
                         if (trying_count + 1 == 3)
                         {
                             throw;
