@@ -46,14 +46,35 @@ namespace obveza.Sign
         public byte[] receive()
         {
             int length = _reader.ReadInt32();
+            if (length < 0)
+            {
+                throw new InvalidDataException("Negative frame length.");
+            }
             // Length 0 yields an empty array, so an empty string round-trips.
             if (length != 0)
             {
-                return _reader.ReadBytes(length);
+                return readFrame(length);
             }
             else
             {
                 return new byte[0];
+            }
+        }
+
+        private byte[] readFrame(int length)
+        {
+            using (MemoryStream buffer = new MemoryStream())
+            {
+                while (buffer.Length < length)
+                {
+                    byte[] chunk = _reader.ReadBytes((int)Math.Min(length - buffer.Length, 81920));
+                    if (chunk.Length == 0)
+                    {
+                        break;
+                    }
+                    buffer.Write(chunk, 0, chunk.Length);
+                }
+                return buffer.ToArray();
             }
         }
 
