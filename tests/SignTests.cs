@@ -204,6 +204,25 @@ namespace beltatra.Tests
             }
         }
 
+        // A profile whose certificate has expired fails the crypto step of the start with the
+        // signing error, not with an index error.
+        [Fact]
+        public void ExpiredCertificateFailsInitWithSignatureError()
+        {
+            string dir = Path.Combine(_profiles.Root, "beltatra-test-expired");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "local.pse"), "subject=CN=Сидоров\nserial=0D\nkeyid=6A7B8C9D\n" +
+                "notbefore=2020-01-01\nnotafter=2021-12-31\nnotbeforeprivate=2020-01-01\nnotafterprivate=2021-12-31\nkey=" + new string('a', 64) + "\n");
+            try
+            {
+                Assert.Throws<SignatureProxyException>(() => new SignProxy().Init("beltatra-test-expired", true));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         // The transport passwords of the configuration (022 SvkConfig, 008 AmqpMapper).
         [Fact]
         public void TransportPasswordIsStoredEncrypted()

@@ -182,8 +182,9 @@ namespace obveza.Sign
             if (col.Count > 1)
                 throw new SignatureProxyException(Properties.Resource.obvezaSignCertificateDuplicationException);
 
-            // An empty result is not checked here, so col[0] decides what happens when no valid
-            // private certificate exists.
+            // An empty result means no valid private certificate exists, so initialisation fails.
+            if (col.Count == 0)
+                throw new SignatureProxyException(Properties.Resource.obvezaSignCryptoSystemNotInitializedException);
             userCertInfo = new CertInfo(col[0]);
         }
 
