@@ -57,18 +57,25 @@ namespace obveza.Tools
         }
 
         /// <summary>
-        /// Lazy enumeration: endpwent runs only if the caller enumerates to the end.
+        /// Lazy enumeration: endpwent runs when the enumeration ends or is disposed.
         /// </summary>
         internal static IEnumerable<string> GetUsers()
         {
             Passwd record;
-            while ((record = Syscall.getpwent()) != null)
+            Syscall.setpwent();
+            try
             {
-                // Only accounts whose home directory starts with /home are listed.
-                if (record.pw_dir.StartsWith(HOME_DIR_PATH))
-                    yield return record.pw_name;
+                while ((record = Syscall.getpwent()) != null)
+                {
+                    // Only accounts whose home directory starts with /home are listed.
+                    if (record.pw_dir.StartsWith(HOME_DIR_PATH))
+                        yield return record.pw_name;
+                }
             }
-            Syscall.endpwent();
+            finally
+            {
+                Syscall.endpwent();
+            }
         }
     }
 }
