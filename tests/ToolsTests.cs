@@ -114,6 +114,38 @@ namespace beltatra.Tests
             Assert.Throws<DataSerializerException>(() => again.GetOptions("ivanov", out _));
         }
 
+        // A user deleted and added again under the same name starts without the old role.
+        [Fact]
+        public void UserAddedAgainAfterDeletionHasNoRole()
+        {
+            var root = NewFolder();
+            Directory.CreateDirectory(Path.Combine(root, UsrStorage.USR_STORAGE_FOLDERNAME, UsrStorage.USR_PREFERENCES_FOLDERNAME));
+            var storage = new UsrStorage(root, "kbradm");
+            storage.Init();
+            Assert.True(storage.Add(new UserInfo { UserName = "ivanov", Role = UserRole.Operator }));
+            storage.Delete("ivanov");
+            Assert.True(storage.Add(new UserInfo { UserName = "Ivanov" }));
+
+            var again = new UsrStorage(root, "kbradm");
+            again.Init();
+            Assert.Equal(UserRole.Unknown, again.GetProperties("ivanov").Role);
+        }
+
+        // An archive whose entries sit in folders is extracted with its folders.
+        [Fact]
+        public void ArchiveWithFoldersIsExtracted()
+        {
+            var root = NewFolder();
+            var archive = Path.Combine(root, "backup.zip");
+            using (var package = System.IO.Packaging.Package.Open(archive, FileMode.Create))
+            using (var part = package.CreatePart(new Uri("/Stg/in/a.rec", UriKind.Relative), "text/plain").GetStream())
+                part.Write(new byte[] { 1, 2 }, 0, 2);
+
+            using (var zip = new UnzipFile(archive, root))
+                zip.GetFiles(Path.Combine(root, "out"));
+            Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(Path.Combine(root, "out", "Stg", "in", "a.rec")));
+        }
+
         [Fact]
         public void PackedDataIsUnpacked()
         {

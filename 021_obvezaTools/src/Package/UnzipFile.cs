@@ -51,6 +51,10 @@ namespace obveza.Tools.Package {
                 // leaves existing files untouched.
                 CheckEntryFilename(outputFilename);
 
+                Directory.CreateDirectory(Path.GetDirectoryName(outputFilename));
+                if (string.IsNullOrEmpty(entry.Name))
+                    continue;
+
                 if (File.Exists(outputFilename))
                     File.Delete(outputFilename);
 
@@ -108,7 +112,10 @@ namespace obveza.Tools.Package {
                 throw new ObvezaApplicationException(string.Format(Resource.UnzipFilenameMatched, _zipFilename));
             }
 
-            if (!absoluteFilename.StartsWith(_absoluteRootPath)) {
+            string rootWithSeparator = _absoluteRootPath.EndsWith(Path.DirectorySeparatorChar.ToString())
+                ? _absoluteRootPath
+                : _absoluteRootPath + Path.DirectorySeparatorChar;
+            if (!absoluteFilename.StartsWith(rootWithSeparator)) {
                 throw new ObvezaApplicationException(Resource.UnzipFileCanExtractedInto);
             }
         }
