@@ -75,6 +75,9 @@ namespace obveza.Tools.UserStorage
             // see null after a read.
             Nick = recordXmlReader.GetAttribute("NICKNAME")??string.Empty;
             FullName = recordXmlReader.GetAttribute("FULLNAME")??string.Empty;
+            Role = int.TryParse(recordXmlReader.GetAttribute("ROLE"), out var role) ? role : 0;
+            HistoricalModifierUsername = recordXmlReader.GetAttribute("USERNAME")??string.Empty;
+            HistoricalLastAccess = recordXmlReader.GetAttribute("LASTACCESS")??string.Empty;
         }
     }
 }
