@@ -240,10 +240,13 @@ namespace obveza.Tools.UserStorage
 
             var recId = userData.RecId;
 
-            // The security-officer record is left in place, so a user re-added under the same name
-            // gets back the old role.
+            // The security-officer record is removed as well, so a user re-added under the same name
+            // starts without the old role.
             this._userDictionary.Remove(keyUpper);
             this.SaveAdminPart();
+
+            if (this._userMelnemexPartDictionary.Remove(keyUpper))
+                this.SaveMelnemexPart();
             
             this.OptionsPart.RemoveOptions(recId);
         }
