@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Security.Principal;
 using obveza.Tools.Properties;
 
@@ -7,7 +9,9 @@ namespace obveza.Tools.UserTools
     public static class UserTools
     {
         static UserTools()
-            => CurrentUserName = LinuxUserTools.GetCurrentUser().pw_name;
+            => CurrentUserName = RuntimeInformation.IsOSPlatform(OSPlatform.Windows)
+                ? Environment.UserName
+                : LinuxUserTools.GetCurrentUser().pw_name;
 
         public static bool IsAdmin()
         {
