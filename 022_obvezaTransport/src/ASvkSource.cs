@@ -114,6 +114,7 @@ namespace obveza.Transport
                 try
                 {
                     query_method(delay_count == 1);
+                    errorMessage = null;
                     // A success at any attempt clears a previous disconnect state.
                     processConnect();
                 }
