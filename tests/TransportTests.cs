@@ -137,6 +137,24 @@ namespace beltatra.Tests
             receiver.Close();
         }
 
+        // An empty message is taken off the queue and not handed on as read.
+        [Fact]
+        public void ClientMqDropsAnEmptyMessage()
+        {
+            Queue("QM1", "CLIENT.IN");
+            const string uri = "wmq://127.0.0.1:1414/CHAN/QM1/CLIENT.IN";
+            var sender = new MqMessageSender(uri, false);
+            Assert.True(sender.Put("empty.xml", new byte[0]).Processed);
+            sender.Close();
+
+            var receiver = new BufferedMqReceiver(uri, true);
+            Assert.NotNull(receiver.GetNextItem(out var result));
+            Assert.False(result.DataRead);
+            receiver.performAgain();
+            Assert.Null(receiver.GetNextItem(out result));
+            receiver.Close();
+        }
+
         [Fact]
         public void SvkOverMqSendsAnInfoMessageAndReceivesItsFileBack()
         {

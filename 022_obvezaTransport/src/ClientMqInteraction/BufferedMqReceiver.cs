@@ -40,7 +40,9 @@ namespace obveza.Transport.ClientMqInteraction {
 
 		public override GetMessageDataResult getData(SourceItem item) {
 			var res = new GetMessageDataResult();
-			_mqReader.Read(item, res);
+			if (!_mqReader.Read(item, res)) {
+				return res;
+			}
 
 			var rawData = item.Data;
 			var data = rawData;
@@ -86,7 +88,7 @@ namespace obveza.Transport.ClientMqInteraction {
 			}
 
 			item.Data = data;
-			// DataRead is always set, whatever the reader reported into res.
+			// Reached only when the reader found data; an empty message returns unread above.
 			res.DataRead = true;
 
 			return res;
