@@ -16,7 +16,7 @@ namespace obveza.Transport
     {
         /// <summary>
         /// Computed once per process; if detection fails it is 0.0, which is below both thresholds,
-        /// so plain File.Copy is used.
+        /// so plain File.Copy or File.Move is used.
         /// </summary>
         private static readonly Version _platformVersion = GetPlatformVersion();
         private static readonly Version _version60 = new Version(6, 0);
@@ -59,6 +59,10 @@ namespace obveza.Transport
             else if ((_platformVersion >= _version60) && (!File.Exists(destination) || overwrite))
             {
                 MoveOrCopyFile(source, destination, overwrite, move);
+            }
+            else if (move)
+            {
+                File.Move(source, destination);
             }
             else
             {
