@@ -41,6 +41,7 @@ namespace obveza.Ufebs
                 EDNo = sr.Reader.GetAttribute("EDNo");
                 EDDate = sr.Reader.GetAttribute("EDDate");
                 EDAuthor = sr.Reader.GetAttribute("EDAuthor");
+                EDReceiver = sr.Reader.GetAttribute("EDReceiver");
             }
             else
             {
@@ -61,7 +62,7 @@ namespace obveza.Ufebs
         /// <returns>Объект типа EDRefID</returns>
         public object Clone()
         {
-            EDRefID ed = new EDRefID();
+            EDRefID ed = (EDRefID)MemberwiseClone();
 
             ed.EDNo = EDNo;
             ed.EDDate = EDDate;
