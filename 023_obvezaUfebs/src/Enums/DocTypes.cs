@@ -46,7 +46,7 @@ namespace obveza.Ufebs.Enums
         ED231 = 231,
         ED232 = 232,
         ED234 = 234,
-        ED237 = 235,
+        ED237 = 237,
         ED238 = 238,
         ED240 = 240,
         ED241 = 241,
