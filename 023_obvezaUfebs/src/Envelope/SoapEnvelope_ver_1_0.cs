@@ -98,8 +98,9 @@ namespace obveza.Ufebs.Envelope
         internal void Save(XmlWriter xw)
         {
             xw.WriteStartElement("props", "MessageInfo", BaseEDSerializer.NSManager.LookupNamespace("props13"));
-            foreach (string rec in this.To)
-                xw.WriteElementString("props", "To", null, rec);
+            if (this.To != null)
+                foreach (string rec in this.To)
+                    xw.WriteElementString("props", "To", null, rec);
             xw.WriteElementString("props", "From", null, this.From);
             if (this.AppMessageID != null)
                 xw.WriteElementString("props", "AppMessageID", null, this.AppMessageID);
