@@ -67,7 +67,7 @@ namespace obveza.Ufebs
       {
         // продолжаем читать до тех пор, пока не встретим закрывающий элемент
         if ((sr.Reader.NodeType == XmlNodeType.EndElement) &&
-            (sr.Reader.LocalName == "") &&
+            (sr.Reader.LocalName == "LimitInfo") &&
             (sr.Reader.NamespaceURI == sr.NSMan.LookupNamespace("ed")))
           break;
       }
