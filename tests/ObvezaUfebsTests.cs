@@ -105,6 +105,20 @@ namespace beltatra.Tests
             Assert.Throws<ObvezaUfebsException>(() => new SoapEnvelope(ack) { MessageInfo13 = Header(), SigEnvelopeBody = body }.Save(new MemoryStream()));
         }
 
+        // A part written with an end tag, as other senders may write it, leaves the elements after
+        // it to be read; a reference keeps its receiver.
+        [Fact]
+        public void PartWithEndTagLeavesTheFollowingElements()
+        {
+            const string xml = "<ED541 xmlns=\"urn:cbr-ru:ed:v2.0\" EDNo=\"1\" EDDate=\"2024-03-05\" EDAuthor=\"4525000000\">"
+                + "<PartInfo PartNo=\"1\" PartQuantity=\"2\" PartAggregateID=\"A1\"></PartInfo>"
+                + "<EDRefID EDNo=\"7\" EDDate=\"2024-03-04\" EDAuthor=\"4525000000\" EDReceiver=\"4583001999\"/></ED541>";
+            var ed = (syvelio.Ufebs.ED541)new syvelio.Ufebs.Serialization.EDSerializer().Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+            Assert.Equal(2, ed.PartInfo.PartQuantity);
+            Assert.Equal("7", ed.EDRefID.EDNo);
+            Assert.Equal("4583001999", ed.EDRefID.EDReceiver);
+        }
+
         [Fact]
         public void SignatureEnvelopeIsReadBack()
         {

@@ -68,12 +68,11 @@ namespace obveza.Ufebs
       // A self-closing element has no end tag to search for, so the reader is left on it.
       if (sr.Reader.IsEmptyElement == true)
         return this;
-      // When the element has content, the reader advances until PreCheckElement matches "PartInfo"
-      // again.
+      // When the element has content, the reader advances until the closing "PartInfo" tag.
       while (sr.Reader.Read())
       {
-        // продолжаем читать до тех пор, пока не встретим элемент PartInfo
-        if (BaseEDSerializer.PreCheckElement(sr, "PartInfo", "ed"))
+        // продолжаем читать до тех пор, пока не встретим закрывающий тег PartInfo
+        if (sr.Reader.NodeType == System.Xml.XmlNodeType.EndElement && sr.Reader.LocalName == "PartInfo")
           break;
       }
 

@@ -48,12 +48,11 @@ namespace obveza.Ufebs
       // A self-closing element ends here, with the reader left on it.
       if (sr.Reader.IsEmptyElement == true)
         return this;
-      // For non-empty content, the reader advances until PreCheckElement matches "PURBICInfo"
-      // again.
+      // For non-empty content, the reader advances until the closing "PURBICInfo" tag.
       while (sr.Reader.Read())
       {
-        // продолжаем читать до тех пор, пока не встретим элемент PURBICInfo
-        if (BaseEDSerializer.PreCheckElement(sr, "PURBICInfo", "ed"))
+        // продолжаем читать до тех пор, пока не встретим закрывающий тег PURBICInfo
+        if (sr.Reader.NodeType == System.Xml.XmlNodeType.EndElement && sr.Reader.LocalName == "PURBICInfo")
           break;
       }
 
