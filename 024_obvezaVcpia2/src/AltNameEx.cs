@@ -23,8 +23,8 @@ namespace obveza.Vcpia2
         /// </summary>
         internal AltNameEx(Interop.VcertInterop.altname_ex_t altnameex) : this()
         {
-	        // The stored count is what _Fill writes back, even if entries are added to OtherNames
-	        // later.
+	        // The stored count is taken from the native structure; _Fill recomputes it from
+	        // OtherNames.
 	        _othername_num = altnameex.othername_num;
             IntPtr offset = IntPtr.Zero;
 
@@ -45,11 +45,12 @@ namespace obveza.Vcpia2
         }
 
         /// <summary>
-        /// The count comes from _othername_num and not from the collection's size, and the array
+        /// The count comes from the collection's size, and the array
         /// from _Get. The caller must later pass the same structure to _Free.
         /// </summary>
         internal void _Fill(ref Interop.VcertInterop.altname_ex_t altnameex)
         {
+	        _othername_num = (uint)_othernames.Count;
 	        altnameex.othername_num = _othername_num;
 	        altnameex.othernames = _othernames._Get();
         }
