@@ -131,9 +131,9 @@ namespace obveza.Vcpia2 {
 			if (collection == null) {
 				throw new ArgumentNullException("collection");
 			}
-			// The count is read on every pass, so adding a collection to itself would keep growing
-			// and never stop; pass a copy instead.
-			for (int i = 0; i < collection.InnerList.Count; ++i) {
+			// The count is read once before the loop, so adding a collection to itself adds each
+			// of its items a single time.
+			for (int i = 0, count = collection.InnerList.Count; i < count; ++i) {
 				Add((Certificate)collection[i]);
 			}
 		}	// AddRange(CertificateCollection)

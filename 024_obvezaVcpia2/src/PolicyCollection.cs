@@ -87,7 +87,7 @@ namespace obveza.Vcpia2
                 throw new NotSupportedException("Policies are read only");
 
             // Goes through the indexer, so each element is cast to Policy.
-            for (int i = 0; i < collection.InnerList.Count; i++)
+            for (int i = 0, count = collection.InnerList.Count; i < count; i++)
                 InnerList.Add(collection[i]);
         }
 

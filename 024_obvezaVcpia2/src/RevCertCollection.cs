@@ -61,7 +61,7 @@ namespace obveza.Vcpia2
             if (_readOnly)
                 throw new NotSupportedException("RevCerts are read only");
 
-            for (int i = 0; i < collection.InnerList.Count; i++)
+            for (int i = 0, count = collection.InnerList.Count; i < count; i++)
                 InnerList.Add(collection[i]);
         }
 
