@@ -324,6 +324,7 @@ namespace obveza.Vcpia2 {
 				// DestroyStructure releases marshalled fields inside the structure but not the
 				// block that _Get allocated for it.
 				Marshal.DestroyStructure(p, typeof(VcertInterop.alt_certid_t));
+				Marshal.FreeCoTaskMem(p);
 			}
 		}
 	}	// CertificateId
