@@ -102,8 +102,7 @@ namespace obveza.Vcpia2
 
         /// <summary>
         /// Every managed flag is copied to the native bit of the same value, so each enum constant
-        /// must match the native bit. ReqiureAttachedChain (0x20000) has no branch and is never
-        /// passed on.
+        /// must match the native bit. ReqiureAttachedChain (0x20000) is passed on as well.
         /// </summary>
         internal bool _Fill(out VcertInterop.verify_param_t param)
         {
@@ -155,6 +154,10 @@ namespace obveza.Vcpia2
             if ((this._flags & CmsVerifyFlags.UseAttachedChain) != 0)
             {
                 param.flag |= 0x10000;
+            }
+            if ((this._flags & CmsVerifyFlags.ReqiureAttachedChain) != 0)
+            {
+                param.flag |= 0x20000;
             }
             // The policy and extended-key-usage arrays are allocated here and must be released
             // with _Free once the native call is done.
