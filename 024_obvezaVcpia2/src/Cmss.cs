@@ -209,7 +209,7 @@ namespace obveza.Vcpia2
 
 			/// <summary>
 			/// If this throws partway through, the receivers block is already allocated and
-			/// receiverNum is already set, so the caller must still call _Free.
+			/// receiverNum counts the entries written so far, so the caller must still call _Free.
 			/// </summary>
 			internal void _Fill(ref VcertInterop.encrypt_param_t param) {
 				param.mycert = IntPtr.Zero;
@@ -220,9 +220,9 @@ namespace obveza.Vcpia2
 														"Receivers");
 				}
 
-				// The count is set before the entries are written, so if a receiver fails later,
-				// _Free will step over entries that were never filled.
-				param.receiverNum = _receivers.Count;
+				// The count grows as each entry is written, so if a receiver fails later,
+				// _Free steps only over entries that were filled.
+				param.receiverNum = 0;
 
 				int certsize = Marshal.SizeOf(typeof(VcertInterop.certificate_t));
 				// The block holds Count certificate_t entries laid end to end; three receivers
@@ -250,6 +250,7 @@ namespace obveza.Vcpia2
 					// Each entry's marshalled fields must later be released with DestroyStructure,
 					// which _Free does for receiverNum entries.
 					Marshal.StructureToPtr(ctmp, pcerts, false);
+					param.receiverNum++;
 					pcerts = new IntPtr(pcerts.ToInt64() + certsize);
 				}
 			}	// _Fill(ref encrypt_param_t)
