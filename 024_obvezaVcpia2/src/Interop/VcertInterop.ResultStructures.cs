@@ -132,8 +132,8 @@ namespace obveza.Vcpia2.Interop
 			// Строки, переданные указателями, копируются из неуправляемой памяти в кодировке Windows-1251
 			public altname_t(altname_t2 src)
 			{
-				// One 1000-byte buffer is shared by every string. marshalPtrToString overwrites it
-				// fully on each use, so no text carries over from one field to the next.
+				// One 1000-byte buffer is shared by every string. marshalPtrToString decodes only the
+				// bytes it has just read, so no text carries over from one field to the next.
 				var marshalBuffer = new byte[1000];
 				emailAddress = src.emailAddress;
 				DNS = src.DNS;
@@ -170,15 +170,14 @@ namespace obveza.Vcpia2.Interop
 					return null;
 				try
 				{
-					// This copies the full buffer length whatever the string length is, so the
-					// source must have 1000 readable bytes. A shorter allocation at the end of a
-					// memory page can fault, and that fault is caught below.
-					Marshal.Copy(ptr, dataBuffer, 0, dataBuffer.Length);
+					// Bytes are read one at a time and reading stops at the terminator, so no
+					// memory past the end of the string is touched.
 					int len = 0;
 					// Finds the first NUL. If there is none in 1000 bytes, the whole buffer is
 					// used and the string is cut at 1000 bytes.
 					for (int i = 0; i < dataBuffer.Length; i++)
 					{
+						dataBuffer[i] = Marshal.ReadByte(ptr, i);
 						if (dataBuffer[i] == 0)
 							break;
 						len++;
