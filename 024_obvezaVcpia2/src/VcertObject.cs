@@ -4878,8 +4878,8 @@ namespace obveza.Vcpia2
 
             try
             {
-                // The engine writes decrypt details into this block. They are released with
-                // VCERT_FreeDecryptResult before the block itself is freed.
+                // The engine writes decrypt details into this block. After a successful call they
+                // are released with VCERT_FreeDecryptResult before the block itself is freed.
                 decrypt_result_ptr = Marshal.AllocHGlobal(
                     Marshal.SizeOf(
                         typeof(VcertInterop.decrypt_result_t)));
@@ -4895,6 +4895,8 @@ namespace obveza.Vcpia2
                 
                 if (retCode != 0)
                 {
+                    Marshal.FreeHGlobal(decrypt_result_ptr);
+                    decrypt_result_ptr = IntPtr.Zero;
                     throw new VcertException(retCode);
                 }
                 MarshalFromMemBlk(ref Data_mem, out Data);
@@ -4980,6 +4982,8 @@ namespace obveza.Vcpia2
 
                 if (retCode != 0)
                 {
+                    Marshal.FreeHGlobal(decrypt_result_ptr);
+                    decrypt_result_ptr = IntPtr.Zero;
                     throw new VcertException(retCode);
                 }
             }
@@ -5091,6 +5095,8 @@ namespace obveza.Vcpia2
 
                     if (retCode != 0)
                     {
+                        Marshal.FreeHGlobal(decrypt_result_ptr);
+                        decrypt_result_ptr = IntPtr.Zero;
                         throw new VcertException(retCode);
                     }
 
@@ -5191,6 +5197,8 @@ namespace obveza.Vcpia2
 
                 if (retCode != 0)
                 {
+                    Marshal.FreeHGlobal(decrypt_result_ptr);
+                    decrypt_result_ptr = IntPtr.Zero;
                     throw new VcertException(retCode);
                 }
             }
