@@ -137,8 +137,8 @@ namespace obveza.Vcpia2
                 param.flag |= VcertInterop.VERIFY_DO_NOT_CHECK_KEY_TIME;
             if ((_flags & VerifyFlags.NoCacheCertificate) != 0)
                 param.flag |= VcertInterop.VERIFY_DO_NOT_CACHE_CERTIFICATE;
-            // NoAttachedCertificate is never copied into the native flags, so setting it has no
-            // effect on this struct.
+            if ((_flags & VerifyFlags.NoAttachedCertificate) != 0)
+                param.flag |= VcertInterop.VERIFY_DO_NOT_CHECK_ATTACHED_CERTIFICATE;
             if ((_flags & VerifyFlags.UseRevocationTime) != 0)
                 param.flag |= VcertInterop.VERIFY_USE_REVOCATION_TIME;
             // The policy and extended key usage pointers set below are native buffers that _Free
