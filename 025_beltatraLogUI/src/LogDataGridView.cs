@@ -12,6 +12,7 @@ namespace beltatra.Log.UI {
 
         public LogDataGridView()
         {
+            InitializeComponent();
         }
 
         /// <summary>
