@@ -67,5 +67,25 @@ namespace beltatra.Tests
                 Assert.Equal(0, Count("tssInfo"));
             });
         }
+
+        // Cancelling the options leaves the window following the log.
+        [Fact]
+        public void LogWindowFollowsTheLogAfterItsOptionsAreCancelled()
+        {
+            Ui.SignIn();
+            WithLog(() =>
+            {
+                ObvezaLog.Print(LogMsgTypes.Error, "Шлюз", "нет связи");
+                Assert.True(Ui.Pump(() => System.IO.File.ReadAllText(ObvezaLog.LogFileName, System.Text.Encoding.GetEncoding(1251)).Contains("нет связи")));
+                LogFormRev3.Start();
+                Assert.True(Ui.Pump(() => Count("tssError") >= 1));
+                var errors = Count("tssError");
+
+                Ui.When<LogOptionsDialog>(d => d.DialogResult = DialogResult.Cancel);
+                Ui.Call(Window(), "toolStripStatusLabel5_Click", null, EventArgs.Empty);
+                ObvezaLog.Print(LogMsgTypes.Error, "Шлюз", "нет связи");
+                Assert.True(Ui.Pump(() => Count("tssError") == errors + 1));
+            });
+        }
     }
 }

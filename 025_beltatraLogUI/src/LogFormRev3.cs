@@ -420,7 +420,10 @@ namespace beltatra.Log.UI
         {
             // Runs on whatever thread ObvezaLog prints from. The grid picks up new rows later, on
             // TableRefreshTimer_Tick.
-            AddRecords(e.Records);
+            lock (_recordQueueLock)
+            {
+                AddRecords(e.Records);
+            }
         }
 
         private void uarmLog_OnNameChanged(object sender, EventArgs e)
@@ -582,12 +585,13 @@ namespace beltatra.Log.UI
 
         private void toolStripStatusLabel5_Click(object sender, EventArgs e)
         {
-            // The timer stays stopped if the dialog is cancelled. Otherwise it is restarted when
+            // The timer is restarted at once if the dialog is cancelled. Otherwise it is restarted when
             // the reload completes.
             TableRefreshTimer.Enabled = false;
             LogOptionsDialog ldfrm = GetDisplayOptions();
             if (ldfrm.ShowDialog(this) != DialogResult.OK)
             {
+                TableRefreshTimer.Enabled = true;
                 return;
             }
             UnboundEventsFromObvezaLog();
