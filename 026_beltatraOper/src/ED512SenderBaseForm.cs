@@ -70,8 +70,8 @@ namespace beltatra.Oper
         }
 
         /// <summary>
-        /// Rebuilds TU from the current controls on each read. The last combo item is the "any"
-        /// entry and maps to the all-nines address. When nothing is selected, the typed text is
+        /// Rebuilds TU from the current controls on each read. The "any" combo entry, the only
+        /// item that is not an address item, maps to the all-nines address. When nothing is selected, the typed text is
         /// used as entered.
         /// </summary>
         protected ISenderUis SenderUIS
@@ -81,7 +81,7 @@ namespace beltatra.Oper
                 // Clears the previous address first, so a stale value never survives if a branch
                 // below sets nothing.
                 TU.SetUis(null);
-                if (cbUIS.SelectedIndex == cbUIS.Items.Count - 1)
+                if (cbUIS.SelectedIndex >= 0 && !(cbUIS.Items[cbUIS.SelectedIndex] is ED512ModPart.UisItem))
                 {
                     TU.SetUis("9999999999");
                 }
@@ -138,9 +138,9 @@ namespace beltatra.Oper
                 return;
             }
 
-            // Relies on "any" being the last combo item. Because the combo is Sorted, this holds
-            // only while that text sorts after every address item.
-            if (cbUIS.SelectedIndex == cbUIS.Items.Count - 1)
+            // The "any" entry is the only combo item that is not an address item, wherever the
+            // Sorted combo places it.
+            if (!(cbUIS.Items[cbUIS.SelectedIndex] is ED512ModPart.UisItem))
             {
                 Caption = Resources.operAny;
                 return;
