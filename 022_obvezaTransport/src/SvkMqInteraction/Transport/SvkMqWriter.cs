@@ -49,8 +49,8 @@ namespace obveza.Transport.SvkMqInteraction.Transport
             soapEnvelope.MessageInfo13.MessageID = "guid:" + Guid.NewGuid().ToString("N");
             soapEnvelope.MessageInfo13.LegacyTransportFileName = item.Filename;
             soapEnvelope.MessageInfo13.Priority = item.Priority;
-            soapEnvelope.MessageInfo13.CreateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ");
-            soapEnvelope.MessageInfo13.SendTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ");
+            soapEnvelope.MessageInfo13.CreateTime = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+            soapEnvelope.MessageInfo13.SendTime = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
             soapEnvelope.MessageInfo13.AckRequest = item.AckRequest;
             // The envelope's body is the signed envelope inside the message (closed below).
             soapEnvelope.StreamBody = new MemoryStream(item.Data);
