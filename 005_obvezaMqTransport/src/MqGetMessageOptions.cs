@@ -12,6 +12,9 @@ namespace obveza.MqTransport
     {
         public const int MQGMO_VERSION_1 = 1;
         public const int MQGMO_NO_WAIT = 0;
+        public const int MQGMO_BROWSE_FIRST = 16;
+        public const int MQGMO_BROWSE_NEXT = 32;
+        public const int MQGMO_ACCEPT_TRUNCATED_MSG = 64;
 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         private byte[] StrucId;                     // "GMO "

@@ -90,7 +90,7 @@ namespace obveza.MqTransport
             int buffer_length = INITIAL_BUFFER_SIZE;
             var messages_headers = new List<MqMessageHeader>();
             var gmo = MqGetMessageOptions.makeDefault();
-            gmo.Options = MQOO_OUTPUT;
+            gmo.Options = MqGetMessageOptions.MQGMO_BROWSE_FIRST;
             long total_data_size = 0;
             // The loop stops at max_messages_count or once the summed data length reaches
             // MAX_BROWSE_DATA_SIZE. With max_messages_count of 0 or less, the list is empty.
@@ -133,8 +133,8 @@ namespace obveza.MqTransport
                 var message_header = new MqMessageHeader(md.MsgId, md.Format, data_length);
                 messages_headers.Add(message_header);
                 // Options change after the first message, so only the first message is read with
-                // MQOO_OUTPUT.
-                gmo.Options = MQOO_INQUIRE;
+                // MQGMO_BROWSE_FIRST and the others with MQGMO_BROWSE_NEXT.
+                gmo.Options = MqGetMessageOptions.MQGMO_BROWSE_NEXT;
                 total_data_size += data_length;
             }
             return messages_headers;
@@ -169,7 +169,7 @@ namespace obveza.MqTransport
             byte[] buffer = new byte[INITIAL_BUFFER_SIZE];
             int buflen = INITIAL_BUFFER_SIZE;
             MqGetMessageOptions gmo = MqGetMessageOptions.makeDefault();
-            gmo.Options = MQOO_OUTPUT;
+            gmo.Options = MqGetMessageOptions.MQGMO_BROWSE_FIRST;
             
             var md = MqMessageDescriptor.makeDefault();
             md.Version = MqMessageDescriptor.MQMD_VERSION_2;
@@ -206,7 +206,7 @@ namespace obveza.MqTransport
             if (!Opened)
                 throw new MqException("The queue " + QueueName + " is not opened");
             MqGetMessageOptions gmo = MqGetMessageOptions.makeDefault();
-            gmo.Options = MQOO_OUTPUT;
+            gmo.Options = MqGetMessageOptions.MQGMO_BROWSE_FIRST;
 
             var md = MqMessageDescriptor.makeDefault();
             md.Version = MqMessageDescriptor.MQMD_VERSION_2; // Задать параметры сообщения не обязательно, но версия MQMD_VERSION_2 необходима для чтения заголовка
@@ -230,7 +230,7 @@ namespace obveza.MqTransport
             if (!Opened)
                 throw new MqException("The queue " + QueueName + " is not opened");
             MqGetMessageOptions gmo = MqGetMessageOptions.makeDefault();
-            gmo.Options = 64; // MQ_GMO_DELETE_MSG | 
+            gmo.Options = MqGetMessageOptions.MQGMO_ACCEPT_TRUNCATED_MSG; // a get with no buffer removes the message
             MqMessageDescriptor md = MqMessageDescriptor.makeDefault();
             md.Version = MqMessageDescriptor.MQMD_VERSION_2;
             md.MsgId = message_header.MessageId;
