@@ -191,7 +191,7 @@ namespace obveza.Logs {
                     lock (_sysLogLock) {
                         _syslog = new SyslogManager(syslogsender, new SyslogRfc5424MessageSerializer( ), 10);
                         _syslog.Start( );
-                        _syslog.WaitUntilNotStarted(Timeout.Infinite);
+                        _syslog.WaitUntilStarted(Timeout.Infinite);
                     }
                 } catch (Exception x) {
                     PrintArgs(LogMsgTypes.Error, Properties.Resources.obvezaLogInitializationCaption + SYS_LOG, Properties.Resources.obvezaLogInitErrorCaption + " SysLog: {0}", x.Message);
@@ -234,7 +234,7 @@ namespace obveza.Logs {
             lock (_sysLogLock) {
                 if (_syslog != null) {
                     _syslog.Stop( );
-                    _syslog.WaitUntilNotStoped(10000);
+                    _syslog.WaitUntilStopped(10000);
                     _syslog = null;
                 }
             }

@@ -127,7 +127,7 @@ namespace obveza.Logs.Threading
         {
             // Running or WaitSleepJoin (blocked on the pause event or sleeping inside an
             // iteration) are both accepted. Unstarted and finished threads throw. This only sets
-            // the flag; WaitUntilNotStoped waits for the thread to end.
+            // the flag; WaitUntilStopped waits for the thread to end.
             switch (_thread.ThreadState)
             {
                 case ThreadState.Running:
@@ -170,7 +170,7 @@ namespace obveza.Logs.Threading
         /// Returns true once the worker has entered its thread procedure and false on timeout. -1
         /// waits without limit.
         /// </summary>
-        public bool WaitUntilNotStarted(int parTimeout = -1)
+        public bool WaitUntilStarted(int parTimeout = -1)
         {
             return _startEvent.WaitOne(parTimeout);
         }
@@ -179,7 +179,7 @@ namespace obveza.Logs.Threading
         /// Ждем, пока не остановимся
         /// при этом операция должна быть запущена
         /// </summary>
-        public void WaitUntilNotStoped(int parTimeout = -1)
+        public void WaitUntilStopped(int parTimeout = -1)
         {
             // parTimeout bounds only the wait for the stop event. After it, Join allows 5 more
             // seconds before the thread is aborted.
@@ -229,7 +229,7 @@ namespace obveza.Logs.Threading
                 var cTh = _threads.First();
                 cTh.Stop();
                 cTh.Resume();
-                cTh.WaitUntilNotStoped();
+                cTh.WaitUntilStopped();
             }
         }
 
