@@ -246,9 +246,9 @@ namespace beltatra.Log.UI
             this.KeyPreview = true;
             this.Name = "LogFormRev3";
             this.ShowInTaskbar = false;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LogFormRev2_FormClosing);
-            this.Load += new System.EventHandler(this.LogFormRev2_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LogFormRev2_KeyDown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LogFormRev3_FormClosing);
+            this.Load += new System.EventHandler(this.LogFormRev3_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LogFormRev3_KeyDown);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.Panel2.PerformLayout();

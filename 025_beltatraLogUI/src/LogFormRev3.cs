@@ -117,7 +117,7 @@ namespace beltatra.Log.UI
 
         #region Events
 
-        private void LogFormRev2_Load(object sender, EventArgs e)
+        private void LogFormRev3_Load(object sender, EventArgs e)
         {
             ApplyOptions();
             ProcessLog();
@@ -144,7 +144,7 @@ namespace beltatra.Log.UI
 
         #endregion
 
-        private void LogFormRev2_FormClosing(object sender, FormClosingEventArgs e)
+        private void LogFormRev3_FormClosing(object sender, FormClosingEventArgs e)
         {
             TableRefreshTimer.Stop();
             ObvezaLog.Print(LogMsgTypes.Info, Resources.beltatraLogWindow, Resources.beltatraLogWindowClose);
@@ -471,7 +471,7 @@ namespace beltatra.Log.UI
             textBoxDetailText.Height = splitContainer1.Panel2.Height;
         }
 
-        private void LogFormRev2_KeyDown(object sender, KeyEventArgs e)
+        private void LogFormRev3_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode != Keys.Escape)
             {
