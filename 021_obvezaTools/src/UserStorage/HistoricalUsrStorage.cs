@@ -113,12 +113,12 @@ namespace obveza.Tools.UserStorage
                 if (!_userDictionary.TryGetValue(username.ToUpper(), out var userData))
                     return null;
 
-                var dataStreamLength = _historicalOptionsPart.GetOptions(userData.RecId);
+                var optionsData = _historicalOptionsPart.GetOptions(userData.RecId);
                 // An empty or missing options file means no options, returned as null.
-                if (dataStreamLength.Length == 0) return null;
+                if (optionsData.Length == 0) return null;
 
                 var userOptions = new UserOptions();
-                userOptions.Load(new MemoryStream(dataStreamLength));
+                userOptions.Load(new MemoryStream(optionsData));
 
                 return userOptions;
             }

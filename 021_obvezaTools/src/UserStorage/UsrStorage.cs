@@ -358,11 +358,11 @@ namespace obveza.Tools.UserStorage
                 if (!_userDictionary.TryGetValue(username.ToUpper(), out var user))
                     return false;
 
-                var dataStreamLength = OptionsPart.GetOptions(user.RecId);
-                if (dataStreamLength.Length == 0) return false;
+                var optionsData = OptionsPart.GetOptions(user.RecId);
+                if (optionsData.Length == 0) return false;
 
                 options = new UserOptions();
-                options.Load(new MemoryStream(dataStreamLength));
+                options.Load(new MemoryStream(optionsData));
 
                 return true;
             }

@@ -26,12 +26,12 @@ namespace obveza.Tools.UserStorage
                 {
                     if (optionsStream.Length == 0) return emptyOptions;
 
-                    var dataStreamLength = new byte[optionsStream.Length];
+                    var optionsData = new byte[optionsStream.Length];
                     // A single Read call is assumed to fill the buffer; for a file stream this
                     // holds for the whole length.
-                    optionsStream.Read(dataStreamLength, 0, dataStreamLength.Length);
+                    optionsStream.Read(optionsData, 0, optionsData.Length);
 
-                    return dataStreamLength;
+                    return optionsData;
                 }
             }
             catch (FileNotFoundException)
