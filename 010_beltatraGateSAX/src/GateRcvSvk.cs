@@ -292,7 +292,7 @@ namespace beltatra.Gate.SAX
           {
             // The number is kept only if it is all digits and shorter than 10 characters. The
             // author is kept only if it is exactly 10 digits. Otherwise each is null.
-            sax_attrs.EDNo = doc_info.strNumber != null && doc_info.strNumber.Length < 10 && doc_info.strNumber.IsDidits()
+            sax_attrs.EDNo = doc_info.strNumber != null && doc_info.strNumber.Length < 10 && doc_info.strNumber.IsDigits()
                                ? doc_info.strNumber
                                : null;
             if(doc_info.strDate != null && doc_info.strDate.IsDate())
@@ -300,7 +300,7 @@ namespace beltatra.Gate.SAX
               sax_attrs.EDDate = doc_info.strDate;
             }
             sax_attrs.EDAuthor =
-              doc_info.strAuthor != null && doc_info.strAuthor.Length == 10 && doc_info.strAuthor.IsDidits()
+              doc_info.strAuthor != null && doc_info.strAuthor.Length == 10 && doc_info.strAuthor.IsDigits()
                 ? doc_info.strAuthor
                 : null;
             sax_attrs.DocType = doc_info.docType;

@@ -43,14 +43,14 @@ public class RcvSvkGateMessage : ASourceGateMessage
             {
                 // EDNo is kept only when it is digits and shorter than 10 characters, and EDAuthor
                 // only when it is exactly 10 digits; otherwise the field stays null.
-                attributes.EDNo = info.strNumber is { Length: < 10 } && obveza.Tools.ValueInq.IsDidits(info.strNumber)
+                attributes.EDNo = info.strNumber is { Length: < 10 } && obveza.Tools.ValueInq.IsDigits(info.strNumber)
                     ? info.strNumber
                     : null;
 
                 if (info.strDate is not null && obveza.Tools.ValueInq.IsDate(info.strDate))
                     attributes.EDDate = info.strDate;
 
-                attributes.EDAuthor = info.strAuthor is { Length: 10 } && obveza.Tools.ValueInq.IsDidits(info.strAuthor)
+                attributes.EDAuthor = info.strAuthor is { Length: 10 } && obveza.Tools.ValueInq.IsDigits(info.strAuthor)
                     ? info.strAuthor
                     : null;
                 attributes.DocType = info.docType;

@@ -65,12 +65,12 @@ namespace beltatra.Gate
 				{
 					// The number is kept only when it is all digits and shorter than 10
 					// characters; the author only when it is exactly 10 digits.
-					attrs.EDNo = (docInfo.strNumber != null && docInfo.strNumber.Length < 10 && obveza.Tools.ValueInq.IsDidits(docInfo.strNumber)) ? docInfo.strNumber : null;
+					attrs.EDNo = (docInfo.strNumber != null && docInfo.strNumber.Length < 10 && obveza.Tools.ValueInq.IsDigits(docInfo.strNumber)) ? docInfo.strNumber : null;
 
 					if (docInfo.strDate != null && obveza.Tools.ValueInq.IsDate(docInfo.strDate))
 						attrs.EDDate = docInfo.strDate;
 
-					attrs.EDAuthor = (docInfo.strAuthor != null && docInfo.strAuthor.Length == 10 && obveza.Tools.ValueInq.IsDidits(docInfo.strAuthor) ? docInfo.strAuthor : null);
+					attrs.EDAuthor = (docInfo.strAuthor != null && docInfo.strAuthor.Length == 10 && obveza.Tools.ValueInq.IsDigits(docInfo.strAuthor) ? docInfo.strAuthor : null);
 					attrs.DocType = docInfo.docType;
 				}
 			}

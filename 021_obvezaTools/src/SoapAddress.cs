@@ -25,7 +25,7 @@ namespace obveza.Tools
 			}
 
 			WPNumber = address.Substring( UIC_PREFIX.Length + UIC_LENGTH );
-			if (WPNumber.Length != 0 && (WPNumber.Length != WP_NUMBER_LENGTH || !ValueInq.IsDidits( WPNumber ))) {
+			if (WPNumber.Length != 0 && (WPNumber.Length != WP_NUMBER_LENGTH || !ValueInq.IsDigits( WPNumber ))) {
 				throw new FormatException( Resource.WrongWorkPlaceNumberFormat );
 			}
 		}
@@ -54,7 +54,7 @@ namespace obveza.Tools
 
 		public static bool IsCorrectlyFormattedUIC( string uic )
 		{
-			return uic != null && uic.Length == UIC_LENGTH && ValueInq.IsDidits( uic );
+			return uic != null && uic.Length == UIC_LENGTH && ValueInq.IsDigits( uic );
 		}
 
 		public override string ToString()

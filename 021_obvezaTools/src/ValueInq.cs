@@ -34,7 +34,7 @@ namespace obveza.Tools
         /// Проверка строки на присутствие только символов цифр
         /// </summary>
         /// <param name="str">Проверяемое значение</param>
-        public static bool IsDidits(this string str)
+        public static bool IsDigits(this string str)
         {
             // An empty string returns true, since the loop never runs.
             if (str == null)
