@@ -7,8 +7,8 @@ cd "$(dirname "$0")"
 root=$(realpath -m "${1:-install}")
 mkdir -p "$root/Bin" "$root/Cfg"
 cp -a out/Bin/. "$root/Bin/"
-cp 006_beltatraStg/Cfg/storage.desc "$root/Cfg/"
-cp -a 019_obvezaPrint/Cfg/PrnPrm "$root/Cfg/"
+cp Cfg/storage.desc "$root/Cfg/"
+cp -a Cfg/PrnPrm "$root/Cfg/"
 cp -a out/Xsd "$root/"
 # The exchange folders of the default configuration: the gates read and write them, and create none.
 mkdir -p "$root"/Exg/{snd,rcv,inc,out,info} "$root"/Exg/{ufebs,own,swift,swiftmx,agent}/{cli,chk} \

@@ -33,7 +33,7 @@ namespace beltatra.Tests
     {
         // The shipped storage.desc's folder.
         internal static readonly string DescDir =
-            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdminEnv).Assembly.Location), "..", "..", "006_beltatraStg", "Cfg"));
+            Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdminEnv).Assembly.Location), "..", "..", "Cfg"));
 
         // The configuration files as the other tests left them, put back by Stop.
         private static Dictionary<string, byte[]> _cfg;

@@ -446,7 +446,7 @@ namespace beltatra.Tests
     /// </summary>
     public class StgControlTests : IDisposable
     {
-        private static readonly string DescDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "006_beltatraStg", "Cfg");
+        private static readonly string DescDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "Cfg");
         private readonly Form _host = new Form { Size = new System.Drawing.Size(900, 500) };
         private readonly StgControl _control = new StgControl { Dock = DockStyle.Fill };
         private readonly beltatra.Stg.IStorageForGui _storage;
