@@ -250,10 +250,7 @@ namespace beltatra.Gate.SAX
                         return true;
                     }
 
-                    var key = processedMessage.IdInStorage;
-                    // The check gate receives the stored data file, taken from the storage that
-                    // matches the message kind.
-                    return processedMessage.IsTicket ? _gateChk.processTicketMessage(BeltatraStg.GateStorages.Ticket.GetDataFilename(key), processedMessage.Attributes) : _gateChk.processEncodedMessage(BeltatraStg.GateStorages.Receive.GetDataFilename(key), processedMessage.Attributes);
+                    return passToCheck(processedMessage);
                 }
                 catch (NotEnoughSpaceException e)
                 {
@@ -265,6 +262,10 @@ namespace beltatra.Gate.SAX
             });
         }
 
+        /// <summary>
+        /// The check gate receives the stored data file, taken from the storage that matches the
+        /// message kind.
+        /// </summary>
         private bool passToCheck(RcvGateProcessedMessage processedMessage)
         {
             var key = processedMessage.IdInStorage;
