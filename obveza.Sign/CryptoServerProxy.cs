@@ -108,7 +108,7 @@ namespace obveza.Sign
         {
             lock (_connectionLock)
             {
-                if (Connection != null && Connection.Connected)
+                if (Connection != null)
                 {
                     Connection.Close();
                 }
@@ -460,14 +460,7 @@ namespace obveza.Sign
                     }
                     catch (Exception)
                     {
-                        lock (_connectionLock)
-                        {
-                            if (Connection != null)
-                            {
-                                Connection.Close();
-                            }
-                            Connection = null;
-                        }
+                        close();
                         if (trying_count + 1 == 3)
                         {
                             throw;
