@@ -712,6 +712,11 @@ namespace beltatra.Tests
     /// </summary>
     internal static class Isolated
     {
+        // Each gate's queue processors hold a pool thread for as long as they run, and the pool
+        // starts with one thread a core: on a two-core runner the gates' work then waited for the
+        // pool to grow, over 30 s for the first SWIFT file in a full run.
+        static Isolated() => ThreadPool.SetMinThreads(100, 100);
+
         public static void Run(string method, params object[] arguments) => Run(typeof(GateTests), method, arguments);
 
         /// <summary>
