@@ -726,6 +726,13 @@ namespace beltatra.Tests
         public static void Run(Type type, string method, params object[] arguments)
         {
             var root = CfgStgRoot.Ensure();
+            // The run may make Root\Log afresh with a log list of its own (GateHost, the start test):
+            // this domain's log, open there, is closed for the run and opened again in that list.
+            var logs = ObvezaLog.MainLogsDirectory as HashedMainLogsDirectory;
+            if (logs?.FolderName == Directories.Common.Log)
+                ObvezaLog.Done();
+            else
+                logs = null;
             var domain = AppDomain.CreateDomain(method, null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
             try
             {
@@ -740,6 +747,8 @@ namespace beltatra.Tests
             finally
             {
                 AppDomain.Unload(domain);
+                if (logs != null && File.Exists(MainLogsHashFile.FileName))
+                    ObvezaLog.Init(logs, "Core", "beltatra");
             }
         }
 
