@@ -110,6 +110,7 @@ namespace beltatra.MELNEMEX
             this.dbIn.Name = "dbIn";
             this.dbIn.TextBoxOffset = 104;
             this.dbIn.Type = beltatra.Common.UI.DirectoryBox.DirectoryBoxType.In;
+            this.dbIn.MarkChanged += new System.EventHandler<bool>(this.dbIn_MarkChanged);
             // 
             // UfebsCfgPage
             // 

@@ -67,9 +67,9 @@ namespace beltatra.MELNEMEX
             // NumericValue is bounded by the designer to 2 through 99, so a stored amount outside
             // that range may not load as stored.
             nbUfebsSubfolders.NumericValue = beltatraCfg.Ufebs.SubfoldersAmount;
-            // This is a plain method with no event wiring, so the validation checkbox follows the
-            // input mark only when configuration is loaded.
-            dbIn_MarkChanged();
+            // The validation checkbox follows the input mark as loaded and, through MarkChanged,
+            // as the user changes it.
+            dbIn_MarkChanged(this, dbIn.MarkChecked);
         }
 
         public void SaveConfig() {
@@ -92,7 +92,7 @@ namespace beltatra.MELNEMEX
 
         #region Control's methods
 
-        private void dbIn_MarkChanged() {
+        private void dbIn_MarkChanged(object sender, bool cbChecked) {
             cbValidate.Enabled = dbIn.MarkChecked;
         }
 
