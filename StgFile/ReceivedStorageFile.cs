@@ -53,16 +53,16 @@ namespace beltatra.Stg.File
 
         /// <summary>
         /// The data comes from a file the caller names. It must exist; FileMode.Open throws
-        /// otherwise, after the attributes have already been updated.
+        /// otherwise, before the attributes are updated.
         /// </summary>
         public void Update(string recordId, string filename, StorageAttributes attributes)
         {
             lock (_lockThis)
             {
                 CheckInit();
-                _records.UpdateRecord(recordId, attributes);
                 using (var fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
+                    _records.UpdateRecord(recordId, attributes);
                     WriteData(recordId, fileStream);
                 }
 
