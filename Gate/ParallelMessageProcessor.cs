@@ -181,7 +181,7 @@ namespace beltatra.Gate
 
 		/// <summary>
 		/// Returns true only when the extension handled the error. On failure the message is closed
-		/// and the processing counter is decremented here, so callers must not decrement it again.
+		/// here; the processing counter is left to the caller's processing-state area.
 		/// </summary>
 		protected bool performError(Exception error, ASourceGateMessage message)
 		{
@@ -193,7 +193,6 @@ namespace beltatra.Gate
 				}
 
 				leave(message, false);
-				DecProcessingState();
 			}
 			catch (NotEnoughSpaceException e)
 			{
@@ -205,7 +204,6 @@ namespace beltatra.Gate
 				// as fatal and shows the error dialog.
 				var errorText = LogFatalException(message, ex);
 				leave(message, false);
-				DecProcessingState();
 				performFatalError(errorText, ex);
 			}
 
