@@ -59,24 +59,25 @@ namespace beltatra.Gate.MessageRegistrar
             }
 
             // Not awaited: reading runs in the background and Start returns success right away.
-            StartMessageReceiving();
+            // The loop keeps the token of this start, so a later Start does not revive it.
+            StartMessageReceiving(_cancellationToken);
 
             return (ErrorCode = RegistrarStatus.E_SUCCESS);
         }
 
-        private async Task StartMessageReceiving()
+        private async Task StartMessageReceiving(CancellationToken cancellationToken)
         {
             try
             {
                 ReceiveMessageResult firstMessage = null;
-                while (!_cancellationToken.IsCancellationRequested)
+                while (!cancellationToken.IsCancellationRequested)
                 {
                     try
                     {
                         // Waits until a message with data is read; a message read ahead in the
                         // last pass is reused instead of reading again.
-                        firstMessage = await GetMessageAsync(firstMessage);
-                        if (_cancellationToken.IsCancellationRequested)
+                        firstMessage = await GetMessageAsync(firstMessage, cancellationToken);
+                        if (cancellationToken.IsCancellationRequested)
                         {
                             break;
                         }
@@ -95,12 +96,13 @@ namespace beltatra.Gate.MessageRegistrar
                         _messageHandlingContextRegistrar(firstQueueFileInfo);
                         firstMessage = nextMessage;
                     }
-                    catch (ObvezaException e)
+                    catch (Exception e) when (!(e is OperationCanceledException))
                     {
                         ObvezaLog.Print( LogMsgTypes.Error, _gateName, e.Message );
-                        // After a receiver error, waits the update interval before trying again;
-                        // cancellation during the wait ends the loop through the outer catch.
-                        await Task.Delay( TimeSpan.FromSeconds( _seconds ), _cancellationToken );
+                        // After a receiver or registration error, waits the update interval before
+                        // trying again; cancellation during the wait ends the loop through the
+                        // outer catch.
+                        await Task.Delay( TimeSpan.FromSeconds( _seconds ), cancellationToken );
                     }
                 }
             }
@@ -110,11 +112,11 @@ namespace beltatra.Gate.MessageRegistrar
             }
         }
 
-        private async Task<ReceiveMessageResult> GetMessageAsync( ReceiveMessageResult firstMessage )
+        private async Task<ReceiveMessageResult> GetMessageAsync( ReceiveMessageResult firstMessage, CancellationToken cancellationToken )
         {
             // With no data the read is retried after the update interval; the receiver stays open,
             // as messages handed on are accepted through it.
-            while (!_cancellationToken.IsCancellationRequested && (firstMessage == null || !firstMessage.DataRead))
+            while (!cancellationToken.IsCancellationRequested && (firstMessage == null || !firstMessage.DataRead))
             {
                 firstMessage = await _messageReceiver.GetNextItemAsync();
 
@@ -123,7 +125,7 @@ namespace beltatra.Gate.MessageRegistrar
                     break;
                 }
 
-                await Task.Delay(TimeSpan.FromSeconds(_seconds), _cancellationToken);
+                await Task.Delay(TimeSpan.FromSeconds(_seconds), cancellationToken);
             }
 
             return firstMessage;
