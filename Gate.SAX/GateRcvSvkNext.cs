@@ -208,10 +208,10 @@ namespace beltatra.Gate.SAX
             if (QueueProcessors != null) {
                 _queueProcessors = AQueueProcessor.CreateQueueProcessors(QueueProcessors);
                 _queueProcessors.Start();
+                result = MessageRegistrar.RegistrarStatus.Started;
             }
 
-            // Always returns rsStartError, even after the processors are started; callers see no
-            // success status from this method.
+            // A start error is returned only when there are no processors to start.
             return result;
         }
 
