@@ -1505,15 +1505,23 @@ namespace beltatra.Common.UI
 					// A pending full reload replaces every queued insert and update.
 					if (_needRefresh)
 					{
-						_insertKeys.Clear();
+						lock (lockThis)
+						{
+							_insertKeys.Clear();
+						}
 						_updateKeys = new ConcurrentQueue<string>();
 						Invoke(new Action(RefreshList));
 						return;
 					}
 					if (_insertKeys.Count > 0 && !_refreshing)
 					{
-						List<string> keys = _insertKeys;
-						_insertKeys = new List<string>();
+						// Swapped under the lock that the UI thread adds under.
+						List<string> keys;
+						lock (lockThis)
+						{
+							keys = _insertKeys;
+							_insertKeys = new List<string>();
+						}
 						procInserts(keys);
 					}
 					if (_updateKeys.Count > 0 && !_refreshing)
@@ -1653,8 +1661,9 @@ namespace beltatra.Common.UI
 
 		/// <summary>
 		/// Runs on the UI thread. Keys are peeked and removed only after their row is repainted.
-		/// The pass stops at a key whose row isn't inserted yet, keeping it for a later pass, and
-		/// it also stops after 500 ms so a large backlog doesn't freeze the UI.
+		/// The pass stops at a key whose row isn't inserted yet, keeping it for a later pass; a key
+		/// with no row and no insert pending is dropped. It also stops after 500 ms so a large
+		/// backlog doesn't freeze the UI.
 		/// </summary>
 		private void procUpdates()
 		{
@@ -1676,8 +1685,16 @@ namespace beltatra.Common.UI
 					ListViewItem item = FindItem(key);
 					if (item == null)
 					{
-						ObvezaLog.Print(LogMsgTypes.Debug, "Refresh", "update: record " + key + " has not yet inserted to ListView.");
-						break;
+						lock (lockThis)
+						{
+							if (_insertKeys.Contains(key))
+							{
+								ObvezaLog.Print(LogMsgTypes.Debug, "Refresh", "update: record " + key + " has not yet inserted to ListView.");
+								break;
+							}
+						}
+						_updateKeys.TryDequeue(out key);
+						continue;
 					}
 					try
 					{
