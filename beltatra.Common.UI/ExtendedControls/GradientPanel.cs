@@ -108,11 +108,19 @@ namespace beltatra.Common.UI.ExtendedControls
                 e.Graphics.DrawString(strLogo, fntLogo, SystemBrushes.Control, rc);
 			}
 
+            // The icon sits in the left upper corner and the text starts after it.
+            int textLeft = 2;
+            if (iconTitle != null)
+            {
+                e.Graphics.DrawIcon(iconTitle, 2, 2);
+                textLeft += iconTitle.Width + 2;
+            }
+
             if (Text != string.Empty)
             {
                 RectangleF rc = new RectangleF(
-                    2, 0,
-                    ClientRectangle.Width - BtnWidth - 2, ClientRectangle.Height);
+                    textLeft, 0,
+                    ClientRectangle.Width - BtnWidth - textLeft, ClientRectangle.Height);
                 using (StringFormat sf = new StringFormat())
                 {
                     sf.Alignment = StringAlignment.Near;
