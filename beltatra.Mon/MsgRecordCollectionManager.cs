@@ -331,8 +331,9 @@ namespace beltatra.Mon
                 if (recParent == null)
                 {
                     // A record without a parent is positioned by its timestamp among the outgoing
-                    // records.
+                    // records, and enters the time index that RefillList builds from.
                     place = FindTimeStampPlace(rec.dtTimeStamp);
+                    _messagesTimeIndex.Add(rec);
                 }
                 else
                 {
@@ -365,8 +366,8 @@ namespace beltatra.Mon
                 if ((rec = FindRecord(stg, key)) != null)
                 {
                     listView.Items.Remove(rec);
-                    // Only outgoing records are held in the id indexes and the time index. Other
-                    // records are removed from the ListView alone.
+                    // Only outgoing records are held in the id indexes. A record without a parent
+                    // leaves the time index, and a reply its parent's reply list.
                     if (rec.MsgType == MsgTypes.Outgoing)
                     {
                         if (!string.IsNullOrEmpty(rec.strAppMessageID))
@@ -377,9 +378,10 @@ namespace beltatra.Mon
                         {
                             _outgoingMessagesMsgIdIndex.Remove(rec.strMessageID);
                         }
-
-                        _messagesTimeIndex.Remove(rec);
                     }
+
+                    _messagesTimeIndex.Remove(rec);
+                    rec.Parent?.arrReply.Remove(rec);
                 }
             }
         }
