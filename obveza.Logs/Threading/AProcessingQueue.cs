@@ -37,7 +37,7 @@ namespace obveza.Logs.Threading {
         }
 
         public void Clean() {
-            for (int I = 0; I < _queue.Count; ++I) {
+            for (int I = 0, count = _queue.Count; I < count; ++I) {
                 _queueSemaphore.WaitOne();
                 T buffer;
                 _queue.TryDequeue(out buffer);
