@@ -69,8 +69,14 @@ namespace obveza.Logs {
 
         static async void DoPrintEvent(object sender, PrintRecordEventArgs printRecordEvent) {
             await Task.Run(() => {
-                if (OnPrint != null) {
-                    OnPrint(sender, printRecordEvent);
+                try {
+                    if (OnPrint != null) {
+                        OnPrint(sender, printRecordEvent);
+                    }
+                } catch (Exception e) {
+                    // A failing subscriber is written to the crash log, not let out of this async
+                    // void method, where it would end the process.
+                    _defaultLogger.PrintCrash("CrashLog", "{0}: {1} - {2}", LogMsgTypes.Error, "OnPrint", e.ToString());
                 }
             });
         }
