@@ -84,12 +84,12 @@ namespace beltatra.Common.Tools
 		private void WriteTxInfAndStsElement(SwiftMxHeader swiftMxHeader, Action writeControlResult)
 		{
 			// Order of children: original group info, status and reasons, then sender and receiver
-			// agents. Both agents are written as InstgAgt.
+			// agents: the sender as InstgAgt, the receiver as InstdAgt.
 			_writer.WriteStartElement("TxInfAndSts");
 			MakeOrgnlGrpInfElement(swiftMxHeader);
 			writeControlResult();
 			MakeInstgAgtElement(swiftMxHeader.BicFiSender);
-			MakeInstgAgtElement(swiftMxHeader.BicFiReceiver);
+			MakeInstgAgtElement(swiftMxHeader.BicFiReceiver, "InstdAgt");
 			_writer.WriteEndElement();
 		}
 
@@ -101,9 +101,9 @@ namespace beltatra.Common.Tools
 			_writer.WriteEndElement();
 		}
 
-		private void MakeInstgAgtElement(string bic)
+		private void MakeInstgAgtElement(string bic, string agentElement = "InstgAgt")
 		{
-			_writer.WriteStartElement("InstgAgt");
+			_writer.WriteStartElement(agentElement);
 			_writer.WriteStartElement("FinInstnId");
 			_writer.WriteElementString("BICFI", bic);
 			_writer.WriteEndElement();
