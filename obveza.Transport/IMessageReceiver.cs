@@ -6,6 +6,9 @@ namespace obveza.Transport
     /// <summary>
     /// Интерфейс для всех провайдеров, которые являются источниками сообщений
     /// </summary>
+    /// <remarks>
+    /// Pulls items one at a time and removes them after processing.
+    /// </remarks>
     public interface IMessageReceiver : IMessageSource
     {
         /// <summary>
@@ -18,5 +21,7 @@ namespace obveza.Transport
         ///     Получить следующее доступное сообщение, но не более 524288 (512 килобайт) асинхронно
         /// </summary>
         Task<ReceiveMessageResult> GetNextItemAsync();
+
+        void Delete(SourceItem item);
     }
 }
