@@ -112,6 +112,19 @@ namespace beltatra.Tests
             File.Delete(decoded);
         }
 
+        // The check gate's rewrite from a decoded file that is not there fails and leaves the
+        // received record's attributes as they were.
+        [Fact]
+        public void AReceivedRecordRewriteFromAMissingFileLeavesTheRecordAsItWas()
+        {
+            var id = Insert(BeltatraStg.Storages.Receive, "800000060", DocState.Received);
+            var missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            Assert.ThrowsAny<IOException>(() => BeltatraStg.GateStorages.Receive.Update(id, missing,
+                new StorageAttributes { EDNo = "575", DocType = DocTypes.ED574, State = DocState.Decoded }));
+            BeltatraStg.GateStorages.Receive.SelectAttributes(id, out var kept);
+            Assert.Equal(("800000060", DocTypes.ED501, DocState.Received), (kept.EDNo, kept.DocType, kept.State));
+        }
+
         // A state only moves forward, unless forced; the gates' lists of input errors and sent
         // documents follow the state.
         [Fact]
