@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using obveza.Logs;
 using obveza.Logs.SysLog;
@@ -73,6 +74,54 @@ namespace beltatra.Tests
             ObvezaLog.Print(LogMsgTypes.Info, "Gate", "снова");
             ObvezaLog.Done();
             Assert.Contains(LogWriter.ReadLog(ObvezaLog.LogFileName, 0, true), r => r.Text == "снова");
+        }
+
+        // A subscriber that follows the log through OnPrint and fails on a record does not end the
+        // process: the records after it still reach the subscriber.
+        [Fact]
+        public void ASubscriberThatFailsDoesNotStopTheLog()
+        {
+            var dir = new HashedMainLogsDirectory(ToolsTests.NewFolder());
+            ObvezaLog.initLogRecovery(dir);
+            LogHash.IsMELNEMEXRecoveryState = false;
+            Assert.Null(ObvezaLog.Init(dir, "Core", "beltatra"));
+            var failed = new ManualResetEventSlim();
+            var later = new ManualResetEventSlim();
+            ObvezaLog.PrintRecordHandler subscriber = (s, e) => {
+                if (e.Records.Any(r => r.Text == "later")) later.Set();
+                if (e.Records.Any(r => r.Text == "fails")) { failed.Set(); throw new InvalidOperationException("fails"); }
+            };
+            ObvezaLog.OnPrint += subscriber;
+            try {
+                ObvezaLog.Print(LogMsgTypes.Info, "Gate", "fails");
+                Assert.True(failed.Wait(10000));
+                ObvezaLog.Print(LogMsgTypes.Info, "Gate", "later");
+                Assert.True(later.Wait(10000));
+            } finally {
+                ObvezaLog.OnPrint -= subscriber;
+                ObvezaLog.Done();
+            }
+        }
+
+        // The syslog queue's Clean drops every record waiting in it: once started, the queue sends
+        // only what was pushed after.
+        [Fact]
+        public void CleanedRecordsAreNotSentToSyslog()
+        {
+            using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) {
+                udp.Client.ReceiveTimeout = 10000;
+                var queue = new SysLogQueue(new SysLogSettings("127.0.0.1", ((IPEndPoint)udp.Client.LocalEndPoint).Port, SysLogTransport.UDP, Facility.LocalUse0), "AWS-S");
+                LogRecord Record(string text) => new LogRecord(LogMsgTypes.Info, "01.02.2024 10:00:00.000", "PC1", "ivanov", "Gate", text);
+                foreach (var text in new[] { "old1", "old2", "old3", "old4" })
+                    queue.Push(Record(text));
+                queue.Clean();
+                queue.Push(Record("new"));
+                queue.Start();
+                IPEndPoint from = null;
+                Assert.EndsWith("<Gate>: new", Encoding.UTF8.GetString(udp.Receive(ref from)));
+                queue.Stop();
+                queue.WaitUntilStopped(10000);
+            }
         }
 
         [Fact]
