@@ -458,6 +458,23 @@ namespace beltatra.Tests
         }
     
 
+        // The UFEBS page's validation mark can be set only while the input folder's mark is
+        // ticked, also as the user unticks and ticks that mark after the page has loaded.
+        [Fact]
+        public void UfebsValidationFollowsTheInputFoldersMark()
+        {
+            beltatraCfg.Ufebs.InEnabled = true;
+            var page = AdminEnv.Shown(new UfebsCfgPage());
+            page.LoadConfig();
+            var mark = Ui.Field<CheckBox>(Ui.Field<Control>(page, "dbIn"), "chbMark");
+            var validate = Ui.Field<CheckBox>(page, "cbValidate");
+            Assert.True(validate.Enabled);
+            mark.Checked = false;
+            Assert.False(validate.Enabled);
+            mark.Checked = true;
+            Assert.True(validate.Enabled);
+        }
+
         private static DialogResult? Yes(Form dialog) => DialogResult.Yes;
 
         // Opening the day: the new processing date and first document number are kept, every
