@@ -235,6 +235,24 @@ namespace beltatra.Tests
             Assert.Contains(lines, l => l.Contains(nameof(ErrorBoxShowsTheErrorAndSavesItsText)));
         }
 
+        // A dialog's title panel draws its icon in the left upper corner, before its text.
+        [Fact]
+        public void GradientPanelDrawsItsIconInTheUpperLeftCorner()
+        {
+            using (var square = new System.Drawing.Bitmap(16, 16))
+            using (var drawn = new System.Drawing.Bitmap(300, 40))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(square))
+                    g.Clear(System.Drawing.Color.Red);
+                var panel = new beltatra.Common.UI.ExtendedControls.GradientPanel
+                {
+                    Size = drawn.Size, Dock = DockStyle.Top, Text = "Ошибка", Icon = System.Drawing.Icon.FromHandle(square.GetHicon())
+                };
+                panel.DrawToBitmap(drawn, panel.ClientRectangle);
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), drawn.GetPixel(10, 10).ToArgb());
+            }
+        }
+
         // Show progress: Show starts the bar, Step and Set move it and change the text; after
         // Close the box is gone and further steps are ignored.
         [Fact]
