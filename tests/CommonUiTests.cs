@@ -600,6 +600,26 @@ namespace beltatra.Tests
             Assert.True(Ui.Pump(() => Column("STATE").Single() == DocInquirer.GetDocStateDescription(DocState.Transmitted)));
         }
 
+        // A record the storage changes and then deletes before the list catches up leaves its
+        // row, and a later change of another record is still shown.
+        [Fact]
+        public void StgControlFollowsAChangeAfterARecordChangedThenDeleted()
+        {
+            var gone = Insert("300000001");
+            var kept = Insert("300000002");
+            Load(2);
+            void Transmit(string id)
+            {
+                _storage.SelectAttributes(id, out var attributes);
+                attributes.State = DocState.Transmitted;
+                _storage.UpdateAttributes(id, attributes);
+            }
+            Transmit(gone);
+            _storage.Delete(gone);
+            Transmit(kept);
+            Assert.True(Ui.Pump(() => Column("STATE").SequenceEqual(new[] { DocInquirer.GetDocStateDescription(DocState.Transmitted) })));
+        }
+
         // Filter by each kind of filter row: the dialog's checked row becomes the storage filter,
         // and the list keeps only the records that pass it; "Off" shows all again.
         [Fact]
