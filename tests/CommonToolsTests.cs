@@ -316,6 +316,18 @@ namespace beltatra.Tests
             Assert.Contains(messages, m => m.Contains("pacs.009.001.08"));
         }
 
+        // The SWIFT MX status report the check gate writes for an ED514 answered by an ED201: each
+        // container rejected, with its sender as the instructing and its receiver as the instructed agent.
+        [Fact]
+        public void SwiftMxStatusReportNamesTheSenderAndTheReceiverAgents()
+        {
+            var text = new StringWriter();
+            SwiftMxTicketMaker.MakeTicket(text, Ed514("BANKRUMMXXX"), Fill(new ED201 { Annotation = "Отказ" }, "201"));
+            var status = XDocument.Parse(text.ToString()).Descendants("TxInfAndSts").Single();
+            Assert.Equal(("RJCT", "BANKRUMMXXX", "CBRFRUMMXXX"),
+                (status.Element("TxSts").Value, status.Element("InstgAgt")?.Value, status.Element("InstdAgt")?.Value));
+        }
+
         // Each container of an ED504/509/513/514 checked against its schemas: valid ones pass, an
         // invalid one is refused with the schema error in the message's log.
         [Fact]
