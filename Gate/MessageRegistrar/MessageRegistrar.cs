@@ -93,8 +93,10 @@ namespace beltatra.Gate.MessageRegistrar
                             listedFileInfo.SetLastFile();
                         }
 
-                        _messageHandlingContextRegistrar(firstQueueFileInfo);
+                        // The read-ahead message is taken over first, so an item whose
+                        // registration fails is logged and passed over, and the next is kept.
                         firstMessage = nextMessage;
+                        _messageHandlingContextRegistrar(firstQueueFileInfo);
                     }
                     catch (Exception e) when (!(e is OperationCanceledException))
                     {
