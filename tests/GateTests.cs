@@ -671,6 +671,29 @@ namespace beltatra.Tests
             }
         }
 
+        // A SWIFT envelope that cannot be stored while the Input storage's folder is away stays in
+        // the store queue, and is stored and sent once the folder is back; the gate then counts no
+        // work in progress.
+        [Fact]
+        public void SwiftEnvelopeIsStoredOnceTheInputFolderIsBack() => Isolated.Run(nameof(SwiftEnvelopeIsStoredOnceTheInputFolderIsBackIn));
+
+        private static void SwiftEnvelopeIsStoredOnceTheInputFolderIsBackIn()
+        {
+            using (var host = new GateHost(() => beltatraCfg.Mode = WorkMode.DiskInOut))
+            {
+                var gate = RalneVan.Gates.OfType<beltatra.Gate.SAX.SwiftMtProcessing.GateEd503>().Single();
+                var input = Path.GetDirectoryName(BeltatraStg.GateStorages.Input.GetDataFilename("1"));
+                Directory.Delete(input, true);
+                host.Drop(beltatraCfg.Swift.In, "mt1.txt", GateHost.Mt103("0000000001", "PAY-1"));
+                GateHost.Wait(() => gate.Status.Bad > 0, "the envelope's failed store");
+
+                Directory.CreateDirectory(input);
+                host.BankReads(GateHost.WaitFile(beltatraCfg.Transport.Out), out byte[] ed, out _);
+                GateHost.WaitRecord(BeltatraStg.Storages.Input, ((ED503)new EDSerializer().Deserialize(new MemoryStream(ed))).EDNo, DocState.EdSent);
+                GateHost.Wait(() => Ui.Field<int>(gate, "_processingStateValue") == 0, "no work in progress");
+            }
+        }
+
         // At the next start the send gate queues again the documents handed over to it and not yet
         // sent (in Sending, as the operator's send leaves them), not the ones it has sent: only the
         // waiting one goes out.
