@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -6,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using beltatra.Cfg;
 using beltatra.Cfg.ConfigMappers;
@@ -14,6 +16,7 @@ using beltatra.Cfg.EnumTypes;
 using beltatra.Cfg.Helpers;
 using beltatra.Common.Tools;
 using beltatra.Gate;
+using beltatra.Gate.MessageRegistrar;
 using beltatra.Stg;
 using obveza.Crypto;
 using obveza.Logs;
@@ -21,6 +24,7 @@ using obveza.Sign;
 using obveza.Transport;
 using obveza.Transport.Amqp;
 using obveza.Transport.Http;
+using obveza.Transport.ResultTypes;
 using obveza.Transport.SvkMqInteraction;
 using obveza.Transport.SvkMqInteraction.Transport;
 using obveza.Ufebs;
@@ -725,6 +729,97 @@ namespace beltatra.Tests
                 Assert.Single(Directory.GetFiles(beltatraCfg.Transport.Out));
                 Assert.Equal(DocState.EdSent, GateHost.Records(BeltatraStg.Storages.Input).Single(a => a.EDNo == "800000100").State);
             }
+        }
+
+        // ---- the registrar of a channel over AMQP ----
+
+        // The registrar registers each message its receiver gives; a read that fails is logged and
+        // tried again after the update interval, and the messages after it are still registered.
+        [Fact]
+        public void RegistrarGoesOnAfterAFailedRead()
+        {
+            var receiver = new QueueReceiver();
+            var registered = new ConcurrentQueue<string>();
+            var registrar = new MessageRegistrar<QueueFileInfo>("test", receiver, info => registered.Enqueue(info.Filename));
+            foreach (var entry in new object[] { "a.xml", new IOException("connection lost"), "b.xml", "c.xml" })
+                receiver.Entries.Enqueue(entry);
+            try
+            {
+                Assert.Equal(RegistrarStatus.E_SUCCESS, registrar.Start("queue"));
+                GateHost.Wait(() => registered.Count == 2, "two messages registered");
+                Assert.Equal(new[] { "a.xml", "b.xml" }, registered.ToArray());
+            }
+            finally
+            {
+                registrar.Done();
+            }
+        }
+
+        // A registrar stopped and started again reads with one loop: the loop of the first start
+        // ends with the stop and does not go on reading beside the new one.
+        [Fact]
+        public void RegistrarStartedAgainReadsWithOneLoop()
+        {
+            var receiver = new QueueReceiver();
+            var registrar = new MessageRegistrar<QueueFileInfo>("test", receiver, info => { });
+            registrar.Start("queue");
+            registrar.Done();
+            registrar.Start("queue");
+            try
+            {
+                Assert.Equal(2, receiver.Reads);
+                receiver.Answer(0, "a.xml");
+                receiver.Answer(1, "b.xml");
+                GateHost.Wait(() => receiver.Reads >= 3, "the read ahead after a message");
+                Thread.Sleep(1000);
+                Assert.Equal(3, receiver.Reads);
+            }
+            finally
+            {
+                registrar.Done();
+            }
+        }
+
+        /// <summary>
+        /// A receiver whose reads take its entries in turn, or wait for an answer when there is
+        /// none: a name is a message of that file name, an exception is thrown from the read.
+        /// </summary>
+        private sealed class QueueReceiver : IMessageReceiver
+        {
+            public readonly ConcurrentQueue<object> Entries = new ConcurrentQueue<object>();
+            private readonly List<TaskCompletionSource<ReceiveMessageResult>> _reads = new List<TaskCompletionSource<ReceiveMessageResult>>();
+
+            public int Reads { get { lock (_reads) return _reads.Count; } }
+
+            public Task<ReceiveMessageResult> GetNextItemAsync()
+            {
+                var read = new TaskCompletionSource<ReceiveMessageResult>(TaskCreationOptions.RunContinuationsAsynchronously);
+                lock (_reads) _reads.Add(read);
+                if (Entries.TryDequeue(out var entry))
+                    Answer(read, entry);
+                return read.Task;
+            }
+
+            public void Answer(int read, object entry)
+            {
+                lock (_reads) Answer(_reads[read], entry);
+            }
+
+            private static void Answer(TaskCompletionSource<ReceiveMessageResult> read, object entry)
+            {
+                if (entry is Exception e)
+                    read.SetException(e);
+                else
+                    read.SetResult(new ReceiveMessageResult(new SourceItem { Filename = (string)entry }) { DataRead = true });
+            }
+
+            public string UriSource => "queue";
+            public bool CheckSource() => true;
+            public Task CheckSourceUnsafeAsync() => Task.CompletedTask;
+            public void Close() { }
+            public Task CloseAsync() => Task.CompletedTask;
+            public void Delete(SourceItem item) { }
+            public SourceItem GetNextItem(out GetMessageDataResult result) => throw new NotSupportedException();
         }
     }
 
