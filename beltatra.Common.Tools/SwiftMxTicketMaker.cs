@@ -88,8 +88,8 @@ namespace beltatra.Common.Tools
 			_writer.WriteStartElement("TxInfAndSts");
 			MakeOrgnlGrpInfElement(swiftMxHeader);
 			writeControlResult();
-			MakeInstgAgtElement(swiftMxHeader.BicFiSender);
-			MakeInstgAgtElement(swiftMxHeader.BicFiReceiver, "InstdAgt");
+			MakeAgentElement("InstgAgt", swiftMxHeader.BicFiSender);
+			MakeAgentElement("InstdAgt", swiftMxHeader.BicFiReceiver);
 			_writer.WriteEndElement();
 		}
 
@@ -101,7 +101,7 @@ namespace beltatra.Common.Tools
 			_writer.WriteEndElement();
 		}
 
-		private void MakeInstgAgtElement(string bic, string agentElement = "InstgAgt")
+		private void MakeAgentElement(string agentElement, string bic)
 		{
 			_writer.WriteStartElement(agentElement);
 			_writer.WriteStartElement("FinInstnId");
